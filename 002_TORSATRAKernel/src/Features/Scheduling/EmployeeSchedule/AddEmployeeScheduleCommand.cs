@@ -1,0 +1,3 @@
+namespace TORSATRA.Kernel.Features.Scheduling.EmployeeSchedule;
+
+public record AddEmployeeScheduleCommand(DateOnly Timestamp, Guid ScheduleGroupId, Guid EmployeeId, Guid ScheduleTypeId);

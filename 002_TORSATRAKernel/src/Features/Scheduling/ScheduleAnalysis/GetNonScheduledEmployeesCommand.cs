@@ -1,0 +1,16 @@
+#region Dependencies.Usings
+
+using TORSATRA.Shared.Features.Scheduling.Contracts;
+
+using FluentResults;
+
+#endregion
+
+namespace TORSATRA.Kernel.Features.Scheduling.ScheduleAnalysis;
+
+#region Contract
+
+/// <summary> . </summary>
+public record GetNonScheduledEmployeesCommand(Guid? DepartmentId, DateOnly Date);
+
+#endregion

@@ -1,0 +1,5 @@
+namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
+
+public record AddScheduleGroupCommand(
+    string Name,
+    Guid DepartmentId);

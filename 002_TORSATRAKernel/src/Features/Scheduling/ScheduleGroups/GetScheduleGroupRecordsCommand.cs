@@ -1,0 +1,5 @@
+namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
+
+public record GetScheduleGroupRecordsCommand(
+    Shared.General.Enumerations.DataFilter Filter,
+    Guid? DepartmentId);

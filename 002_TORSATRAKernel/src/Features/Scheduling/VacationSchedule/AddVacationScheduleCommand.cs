@@ -1,0 +1,18 @@
+using TORSATRA.Kernel.Features.Employees.Employees;
+using TORSATRA.Kernel.Features.Employees.ScheduleTypes;
+using TORSATRA.Kernel.Features.Employees.VacationSchedule;
+using TORSATRA.Kernel.Features.GeneralSettings.NonWorkingDays;
+using TORSATRA.Kernel.Features.Projects.ProjectSchedule;
+using TORSATRA.Shared.Features.Employees.VacationSchedule;
+using TORSATRA.Shared.Features.Projects.ProjectSchedule;
+using TORSATRA.Shared.General.Enumerations;
+using FluentResults;
+using Microsoft.EntityFrameworkCore;
+
+namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule;
+
+/// <summary>
+/// Request to put one schedule type on an employee's vacation schedule for a single day given by
+/// Timestamp.
+/// </summary>
+public record AddVacationScheduleCommand(DateOnly Timestamp, Guid EmployeeId, Guid ScheduleTypeId);
