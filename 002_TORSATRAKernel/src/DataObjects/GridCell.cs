@@ -31,7 +31,7 @@ public class GridCell
     /// <summary>
     /// Builds a left-aligned, vertically centred cell that shows code as literal text.
     /// </summary>
-    public static GridCell DrawCell(string code, string backgroundColor, string allBorderColor, bool bold)
+    public static GridCell DrawCell(string code, string backgroundColor = "#FFFFFF", string allBorderColor = "#CCCCCC", bool bold = false)
     {
         var myCell = new GridCell
         {
@@ -39,7 +39,7 @@ public class GridCell
             {
                 Text = code,
                 TextAlignment = TextAligment.Left,
-                VerticalAlignment = VerticalTextAligment.Middle,
+                VerticalAlignment = VerticalTextAligment.Center,
                 Bold = bold
             },
             BackgroundColor = backgroundColor
@@ -53,7 +53,7 @@ public class GridCell
     /// <summary>
     /// Same layout as DrawCell, but the text goes into ToBeTranslatedText and Text stays empty.
     /// </summary>
-    public static GridCell DrawTranslatedCell(string translationString, string backgroundColor, string allBorderColor, bool bold)
+    public static GridCell DrawTranslatedCell(string translationString, string backgroundColor = "#FFFFFF", string allBorderColor = "#CCCCCC", bool bold = false)
     {
         var myCell = new GridCell
         {
@@ -61,7 +61,7 @@ public class GridCell
             {
                 ToBeTranslatedText = translationString,
                 TextAlignment = TextAligment.Left,
-                VerticalAlignment = VerticalTextAligment.Middle,
+                VerticalAlignment = VerticalTextAligment.Center,
                 Bold = bold
             },
             BackgroundColor = backgroundColor
@@ -94,7 +94,7 @@ public class GridCell
     /// Assigns four new border objects rather than recolouring the existing ones, so borders shared
     /// with other cells are left untouched.
     /// </summary>
-    public void AllBorders(string color)
+    public void AllBorders(string color = "#CCCCCC")
     {
         LeftBorder = new GridCellBorder(color);
         RightBorder = new GridCellBorder(color);

@@ -26,7 +26,7 @@ public static class ScheduleDataParser
             {
                 foreach (var (date, item) in employee)
                 {
-                    if (item.ItemType == ScheduleItemType.Work)
+                    if (item.ItemType == ScheduleItemType.Project)
                     {
                         groupOccupation.TryGetValue(date, out var currentCount);
                         groupOccupation[date] = currentCount + 1;
@@ -51,7 +51,7 @@ public static class ScheduleDataParser
         {
             foreach (var (date, record) in item)
             {
-                if (record.ItemType == ScheduleItemType.Work)
+                if (record.ItemType == ScheduleItemType.Project)
                 {
                     result.TryGetValue(date, out var currentCount);
                     result[date] = currentCount + 1;
@@ -73,7 +73,7 @@ public static class ScheduleDataParser
         {
             foreach (var (date, record) in item)
             {
-                if (record.ItemType != ScheduleItemType.Work)
+                if (record.ItemType != ScheduleItemType.Project)
                 {
                     result.TryGetValue(date, out var currentCount);
                     result[date] = currentCount + 1;
@@ -96,7 +96,7 @@ public static class ScheduleDataParser
         {
             foreach (var (date, record) in item)
             {
-                if (record.ItemType != ScheduleItemType.Work)
+                if (record.ItemType != ScheduleItemType.Project)
                 {
                     result.TryGetValue(date, out var currentHours);
                     result[date] = currentHours + record.Hours;
@@ -108,7 +108,7 @@ public static class ScheduleDataParser
     }
 
     /// <summary>
-    /// Counts every item except Holiday and HalfHoliday, so other absence types still count as
+    /// Counts every item except Year and Vacation, so other absence types still count as
     /// scheduled. An employee listed in two groups is counted twice.
     /// </summary>
     public static Dictionary<DateOnly, int> GetDayScheduled(Dictionary<ScheduleGroupDto, Dictionary<EmployeeDto, Dictionary<DateOnly, ScheduleItemDto>>> dataset)
@@ -121,7 +121,7 @@ public static class ScheduleDataParser
             {
                 foreach (var (date, record) in employee)
                 {
-                    if (record.ItemType != ScheduleItemType.HalfHoliday && record.ItemType != ScheduleItemType.Holiday)
+                    if (record.ItemType != ScheduleItemType.Vacation && record.ItemType != ScheduleItemType.Year)
                     {
                         result.TryGetValue(date, out var currentCount);
                         result[date] = currentCount + 1;
@@ -147,7 +147,7 @@ public static class ScheduleDataParser
             {
                 foreach (var (date, record) in employee)
                 {
-                    if (record.ItemType != ScheduleItemType.HalfHoliday && record.ItemType != ScheduleItemType.Holiday)
+                    if (record.ItemType != ScheduleItemType.Vacation && record.ItemType != ScheduleItemType.Year)
                     {
                         result.TryGetValue(date, out var currentHours);
                         result[date] = currentHours + record.Hours;

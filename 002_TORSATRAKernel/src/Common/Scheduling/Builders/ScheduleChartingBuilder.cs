@@ -169,7 +169,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
         {
             var groups = new Dictionary<string, List<DateOnly>>();
 
-            if (timeScale == TimeLineOverview.CalculationPeriod)
+            if (timeScale == TimeLineOverview.EvaluationPeriod)
             {
                 var periodResult = await baseScheduleReader.GetCalculationPeriods(startDate, endDate);
                 if (periodResult.IsFailed)
@@ -212,7 +212,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
                 }
             }
 
-            if (timeScale != TimeLineOverview.CalculationPeriod)
+            if (timeScale != TimeLineOverview.EvaluationPeriod)
             {
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }
@@ -242,7 +242,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
         {
             var groups = new Dictionary<string, List<DateOnly>>();
 
-            if (timeScale == TimeLineOverview.CalculationPeriod)
+            if (timeScale == TimeLineOverview.EvaluationPeriod)
             {
                 var periodResult = await baseScheduleReader.GetCalculationPeriods(startDate, endDate);
                 if (periodResult.IsFailed)
@@ -285,7 +285,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
                 }
             }
 
-            if (timeScale != TimeLineOverview.CalculationPeriod)
+            if (timeScale != TimeLineOverview.EvaluationPeriod)
             {
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }
@@ -315,7 +315,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
         {
             var groups = new Dictionary<string, List<DateOnly>>();
 
-            if (timeScale == TimeLineOverview.CalculationPeriod)
+            if (timeScale == TimeLineOverview.EvaluationPeriod)
             {
                 var periodResult = await baseScheduleReader.GetCalculationPeriods(startDate, endDate);
                 if (periodResult.IsFailed)
@@ -339,7 +339,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
 
             var data = ScheduleDataParser.GetDayScheduled(result.Value);
 
-            if (timeScale != TimeLineOverview.CalculationPeriod)
+            if (timeScale != TimeLineOverview.EvaluationPeriod)
             {
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }
@@ -369,7 +369,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
         {
             var groups = new Dictionary<string, List<DateOnly>>();
 
-            if (timeScale == TimeLineOverview.CalculationPeriod)
+            if (timeScale == TimeLineOverview.EvaluationPeriod)
             {
                 var periodResult = await baseScheduleReader.GetCalculationPeriods(startDate, endDate);
                 if (periodResult.IsFailed)
@@ -393,7 +393,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
 
             var data = ScheduleDataParser.GetHoursScheduled(result.Value);
 
-            if (timeScale != TimeLineOverview.CalculationPeriod)
+            if (timeScale != TimeLineOverview.EvaluationPeriod)
             {
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }

@@ -63,14 +63,14 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             // + 11, which is the second Friday.
             var endDate = startDate.AddDays(weeks * 7).AddDays(-3);
             var startCol = 0;
-            // ByEmployeeAndGroup leaves row 0 empty, so the header and all date rows start one row
+            // EmployeeProject leaves row 0 empty, so the header and all date rows start one row
             // lower.
-            var startRow = renderMethod == ScheduleRenderMethod.ByEmployeeAndGroup ? 1 : 0;
+            var startRow = renderMethod == ScheduleRenderMethod.EmployeeProject ? 1 : 0;
             var gridMatrix = new DataObjects.GridMatrix();
             
-            // Compact has no caption row. In the other modes the four captions take one row, and
+            // Screen has no caption row. In the other modes the four captions take one row, and
             // startRow moves past it.
-            if (renderMethod != ScheduleRenderMethod.Compact)
+            if (renderMethod != ScheduleRenderMethod.Screen)
             {
                 gridMatrix.Set(startCol, startRow, new DataObjects.GridCell
                 {
@@ -245,9 +245,9 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             }
 
             int sizeStart = 0;
-            // Fixed-width leading columns come before the date columns: one for ByGroup, two for
-            // ByEmployeeAndGroup. sizeStart shifts the 25-wide columns to after them.
-            if(renderMethod == ScheduleRenderMethod.ByGroup)
+            // Fixed-width leading columns come before the date columns: one for Vacation, two for
+            // EmployeeProject. sizeStart shifts the 25-wide columns to after them.
+            if(renderMethod == ScheduleRenderMethod.Vacation)
             {
                 gridMatrix.SetColumn(0, new DataObjects.GridColumn
                 {
@@ -255,7 +255,7 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
                 });
                 sizeStart = 1;
             }
-            else if(renderMethod == ScheduleRenderMethod.ByEmployeeAndGroup)
+            else if(renderMethod == ScheduleRenderMethod.EmployeeProject)
             {
                 gridMatrix.SetColumn(0, new DataObjects.GridColumn
                 {

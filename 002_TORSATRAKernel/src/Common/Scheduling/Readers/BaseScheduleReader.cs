@@ -7,7 +7,6 @@ using TORSATRA.Kernel.Features.Scheduling.YearSchedule;
 using TORSATRA.Kernel.Features.Scheduling.YearScheduleItems;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Enumerations;
-using TORSATRA.Shared.General.Results;
 using FluentResults;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;
@@ -58,7 +57,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                 if 
                 (
                        filter == ScheduleItemsType.Vacation 
-                    || filter == ScheduleItemsType.All
+                    || filter == ScheduleItemsType.EmployeeProject
                 )
                 {
                     // With no operational item, only the non-system vacation items are loaded.
@@ -79,7 +78,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
 
                 // Employee items are added only for All, so Vacation returns year and vacation
                 // items without them.
-                if (filter == ScheduleItemsType.All)
+                if (filter == ScheduleItemsType.EmployeeProject)
                 {
                     List<ScheduleItemDto> raw = await _dbContext.EmployeeScheduleItems.AsNoTracking().ScheduleItemToDto().ToListAsync();
                     result.AddRange(raw);

@@ -65,7 +65,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 foreach (var item in projectSchedule.Where(c => c.EmployeeId == employee.Id))
                     result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                         item.ScheduleType.Description, item.ScheduleType.Hours,
-                         item.ScheduleType.IsSystem ? ScheduleItemType.Occupied : ScheduleItemType.ScheduledDay);
+                         item.ScheduleType.IsSystem ? ScheduleItemType.ProjectSystem : ScheduleItemType.Project);
 
                 foreach (var item in vacationSchedule.Where(c => c.EmployeeId == employee.Id))
                 {
@@ -74,7 +74,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                     if(operationalItem == null)
                         result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                         item.ScheduleType.Description, item.ScheduleType.Hours,
-                                         item.ScheduleType.IsSystem ? ScheduleItemType.Vacation : ScheduleItemType.NoneScheduledDay);
+                                         item.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                     else { result[employee][item.Timestamp] = operationalItem; }
                 }
 
@@ -84,7 +84,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 foreach (var item in yearData)
                     result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                         item.ScheduleType.Description, item.ScheduleType.Hours,
-                         ScheduleItemType.ByYear);
+                         ScheduleItemType.Year);
             }
             return Result.Ok(result);
         }
@@ -146,21 +146,21 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         foreach (var item in projectSchedule.Where(c => c.EmployeeId == employee.Id && c.ScheduleGroupId == group.Id))
                             result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                item.ScheduleType.Description, item.ScheduleType.Hours,
-                                item.ScheduleType.IsSystem ? ScheduleItemType.Occupied : ScheduleItemType.ScheduledDay);
+                                item.ScheduleType.IsSystem ? ScheduleItemType.ProjectSystem : ScheduleItemType.Project);
 
                         foreach (var item in vacationSchedule.Where(c => c.EmployeeId == employee.Id))
                         {
                             if (operationalItem == null)
                                 result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                                 item.ScheduleType.Description, item.ScheduleType.Hours,
-                                                 item.ScheduleType.IsSystem ? ScheduleItemType.Vacation : ScheduleItemType.NoneScheduledDay);
+                                                 item.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                             else { result[group][employee][item.Timestamp] = operationalItem; }
                         }
 
                         foreach (var item in yearData)
                             result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                item.ScheduleType.Description, item.ScheduleType.Hours,
-                                ScheduleItemType.ByYear);
+                                ScheduleItemType.Year);
                     }
                 }
             }
@@ -219,21 +219,21 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         foreach (var item in projectSchedule.Where(c => c.EmployeeId == employee.Id && c.ScheduleGroupId == group.Id))
                             result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                item.ScheduleType.Description, item.ScheduleType.Hours,
-                                item.ScheduleType.IsSystem ? ScheduleItemType.Occupied : ScheduleItemType.ScheduledDay);
+                                item.ScheduleType.IsSystem ? ScheduleItemType.ProjectSystem : ScheduleItemType.Project);
 
                         foreach (var item in vacationSchedule.Where(c => c.EmployeeId == employee.Id))
                         {
                             if (operationalItem == null)
                                 result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                                 item.ScheduleType.Description, item.ScheduleType.Hours,
-                                                 item.ScheduleType.IsSystem ? ScheduleItemType.Vacation : ScheduleItemType.NoneScheduledDay);
+                                                 item.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                             else { result[group][employee][item.Timestamp] = operationalItem; }
                         }
 
                         foreach (var item in yearData)
                             result[group][employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                item.ScheduleType.Description, item.ScheduleType.Hours,
-                                ScheduleItemType.ByYear);
+                                ScheduleItemType.Year);
                     }
                 }
             }
@@ -289,7 +289,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 foreach (var item in yearData)
                     result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                         item.ScheduleType.Description, item.ScheduleType.Hours,
-                         ScheduleItemType.ByYear);
+                         ScheduleItemType.Year);
 
                 // Leave only fills days not already taken by a yearly day.
                 foreach (var item in employeeVacationSchedule)
@@ -299,7 +299,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         if (operationalItem == null)
                             result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                             item.ScheduleType.Description, item.ScheduleType.Hours,
-                                             item.ScheduleType.IsSystem ? ScheduleItemType.Vacation : ScheduleItemType.NoneScheduledDay);
+                                             item.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                         else { result[employee][item.Timestamp] = operationalItem; }
                     }
                 }
@@ -372,7 +372,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 foreach (var item in yearData)
                     result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                         item.ScheduleType.Description, item.ScheduleType.Hours,
-                         ScheduleItemType.ByYear);
+                         ScheduleItemType.Year);
 
                 foreach (var item in employeeVacationSchedule)
                 {
@@ -381,7 +381,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         if (operationalItem == null)
                             result[employee][item.Timestamp] = new(item.ScheduleType.Id, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
                                             item.ScheduleType.Description, item.ScheduleType.Hours,
-                                             item.ScheduleType.IsSystem ? ScheduleItemType.Vacation : ScheduleItemType.NoneScheduledDay);
+                                             item.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                         else { result[employee][item.Timestamp] = operationalItem; }
                     }
                 }
@@ -444,12 +444,12 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                     // for this employee, on the same day make the whole call fail.
                     var yearDataDictionary = yearData.ToDictionary(c => c.Timestamp, c =>
                         new ScheduleItemDto(c.ScheduleTypeId, c.ScheduleType.Code, c.ScheduleType.HtmlColor,
-                        c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.ByYear));
-                    // Leave is always labelled NoneScheduledDay here, whatever IsSystem says,
+                        c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.Year));
+                    // Leave is always labelled Vacation here, whatever IsSystem says,
                     // unlike the group and occupation views.
                     var vacationScheduleDictionary = vacationSchedule.ToDictionary(c => c.Timestamp, c =>
                         new ScheduleItemDto(c.ScheduleTypeId, c.ScheduleType.Code, c.ScheduleType.HtmlColor,
-                     c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.NoneScheduledDay));
+                     c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.Vacation));
                     var projectScheduleGroup = projectSchedule.Where(c => c.ScheduleGroupId == group.Id).ToList();
                  
                     var dic = new Dictionary<DateOnly, ScheduleItemDto>();
@@ -463,14 +463,14 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         {
                             if(!yearDataDictionary.ContainsKey(item.Timestamp) && !vacationScheduleDictionary.ContainsKey(item.Timestamp))
                                 dic[item.Timestamp] = new(item.ScheduleTypeId, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
-                               item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.ScheduledDay);
+                               item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.Project);
                         }else if (yearDataDictionary.ContainsKey(item.Timestamp))
                             dic[item.Timestamp] = yearDataDictionary[item.Timestamp];
                         else if (vacationScheduleDictionary.ContainsKey(item.Timestamp))
                             dic[item.Timestamp] = vacationScheduleDictionary[item.Timestamp];
                         else
                             dic[item.Timestamp] = new(item.ScheduleTypeId, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
-                                   item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.ScheduledDay);
+                                   item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.Project);
                     }
                     result[group.ToDto()] = dic;
                 }
@@ -519,7 +519,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
             // duplicate date here fails the whole call.
             var yearDataDictionary = yearData.ToDictionary(c => c.Timestamp, c =>
                 new ScheduleItemDto(c.ScheduleTypeId, c.ScheduleType.Code, c.ScheduleType.HtmlColor,
-                c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.ByYear));
+                c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.Year));
            
             var result = new Dictionary<EmployeeDto, Dictionary<DateOnly, ScheduleItemDto>>();
             foreach (var employee in employees)
@@ -528,7 +528,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 // method returns a failure.
                 var vacationScheduleDictionary = vacationSchedule.Where(c => c.EmployeeId == employee.Id).ToDictionary(c => c.Timestamp, c =>
                  new ScheduleItemDto(c.ScheduleTypeId, c.ScheduleType.Code, c.ScheduleType.HtmlColor,
-                c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.NoneScheduledDay));
+                c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.Vacation));
                 // Bookings across all of the project's groups are merged into one calendar. When
                 // two groups book the same day, the row read last overwrites the earlier one.
                 var projectScheduleGroup = projectSchedule.Where(c => c.EmployeeId == employee.Id).ToList();
@@ -541,7 +541,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                     {
                         if (!yearDataDictionary.ContainsKey(item.Timestamp) && !vacationScheduleDictionary.ContainsKey(item.Timestamp))
                             dic[item.Timestamp] = new(item.ScheduleTypeId, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
-                           item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.ScheduledDay);
+                           item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.Project);
                     }
                     else if (yearDataDictionary.ContainsKey(item.Timestamp))
                         dic[item.Timestamp] = yearDataDictionary[item.Timestamp];
@@ -549,7 +549,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                         dic[item.Timestamp] = vacationScheduleDictionary[item.Timestamp];
                     else
                         dic[item.Timestamp] = new(item.ScheduleTypeId, item.ScheduleType.Code, item.ScheduleType.HtmlColor,
-                               item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.ScheduledDay);
+                               item.ScheduleType.Description, item.ScheduleType.Hours, ScheduleItemType.Project);
                 }
                 result[employee] = dic;
             }

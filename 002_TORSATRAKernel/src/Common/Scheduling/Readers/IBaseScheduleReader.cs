@@ -23,7 +23,7 @@ public interface IBaseScheduleReader
     /// </summary>
     Task<Result<List<ScheduleItemDto>>> GetScheduleItemsList(
                                             ScheduleItemsType filter,
-                                            ScheduleItemDto operationalItem);
+                                            ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Returns the calculation periods that fall in the date range.

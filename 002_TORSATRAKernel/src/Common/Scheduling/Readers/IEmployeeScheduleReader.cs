@@ -17,7 +17,7 @@ public interface IEmployeeScheduleReader
                                                                                         Guid scheduleGroupId,
                                                                                         DateOnly startDate,
                                                                                         DateOnly endDate,
-                                                                                        ScheduleItemDto operationalItem);
+                                                                                        ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Adds a grouping by schedule group above the employee and date levels.
@@ -26,7 +26,7 @@ public interface IEmployeeScheduleReader
                                                                                                                         Guid departmentId,
                                                                                                                         DateOnly startDate,
                                                                                                                         DateOnly endDate,
-                                                                                                                        ScheduleItemDto operationalItem);
+                                                                                                                        ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Same shape as GetEmployeeSchedulePerDepartment; the name points to a wider set of employees.
@@ -35,7 +35,7 @@ public interface IEmployeeScheduleReader
                                                                                                                 Guid departmentId,
                                                                                                                 DateOnly startDate,
                                                                                                                 DateOnly endDate,
-                                                                                                                ScheduleItemDto operationalItem);
+                                                                                                                ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Covers the whole range with no department filter.
@@ -43,7 +43,7 @@ public interface IEmployeeScheduleReader
     Task<Result<Dictionary<EmployeeDto, Dictionary<DateOnly, ScheduleItemDto>>>> GetEmployeeOccupation(
                                                                                         DateOnly startDate,
                                                                                         DateOnly endDate,
-                                                                                        ScheduleItemDto operationalItem);
+                                                                                        ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Same shape as GetEmployeeOccupation, limited to one department.
@@ -52,7 +52,7 @@ public interface IEmployeeScheduleReader
         Guid departmentId,
         DateOnly startDate,
         DateOnly endDate,
-        ScheduleItemDto operationalItem);
+        ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Looks at one employee from the other side, keyed by schedule group instead of by employee.
@@ -61,7 +61,7 @@ public interface IEmployeeScheduleReader
                                                                                             Guid employeeId,
                                                                                             DateOnly startDate,
                                                                                             DateOnly endDate,
-                                                                                            bool withVacationAndYearItems);
+                                                                                            bool withVacationAndYearItems = false);
 
     /// <summary>
     /// Keyed by employee for one project; withVacationAndYearItems decides whether those items are
@@ -71,5 +71,5 @@ public interface IEmployeeScheduleReader
                                                                                         Guid projectId,
                                                                                         DateOnly startDate,
                                                                                         DateOnly endDate,
-                                                                                        bool withVacationAndYearItems);
+                                                                                        bool withVacationAndYearItems = false);
 }

@@ -15,7 +15,7 @@ public interface IVacationScheduleReader
     Task<Result<Dictionary<EmployeeDto, Dictionary<DateOnly, ScheduleItemDto>>>> GetVacationSchedule(
                                                                                       DateOnly startDate,
                                                                                       DateOnly endDate,
-                                                                                      ScheduleItemDto operationalItem);
+                                                                                      ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Returns a date map with no employee level, because only one employee is asked for.
@@ -24,7 +24,7 @@ public interface IVacationScheduleReader
                                                             Guid employeeId,
                                                             DateOnly startDate,
                                                             DateOnly endDate,
-                                                            ScheduleItemDto operationalItem);
+                                                            ScheduleItemDto? operationalItem = null);
 
     /// <summary>
     /// Same shape as GetVacationSchedule, limited to one department.
@@ -33,5 +33,5 @@ public interface IVacationScheduleReader
                                                                                      Guid departmentId,
                                                                                      DateOnly startDate,
                                                                                      DateOnly endDate,
-                                                                                     ScheduleItemDto operationalItem);
+                                                                                     ScheduleItemDto? operationalItem = null);
 }

@@ -1,16 +1,10 @@
-using TORSATRA.Kernel.Common.Interfaces;
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
 using TORSATRA.Kernel.Features.Basic.CalculationPeriods;
 using TORSATRA.Kernel.Features.Basic.Departments;
-using TORSATRA.Kernel.Features.Basic.Organizations;
 using TORSATRA.Kernel.Features.Basic.Projects;
 using TORSATRA.Kernel.Features.Scheduling.ProjectHours;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroupProject;
-using TORSATRA.Kernel.Features.Security.ApplicationUsers;
-using TORSATRA.Kernel.Features.Security.ApplicationUsers.Exceptions;
-using TORSATRA.Kernel.Features.Security.Roles;
-using TORSATRA.Kernel.Features.Security.Roles.Exceptions;
 using FluentResults;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Logging;

@@ -57,9 +57,9 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     // kinds apart.
                     if (operationalItem == null)
                     {
-                        // System schedule types are reported as vacation and all others as
-                        // regular; yearly days are always reported as large.
-                        scheduleVacation[vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.vacation : ScheduleItemType.regular);
+                        // System schedule types are reported as VacationSystem and all others as
+                        // Vacation; yearly days are always reported as Year.
+                        scheduleVacation[vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                     }
                     else
                     {
@@ -72,7 +72,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                 // would let personal entries win.
                 foreach (var ys in yearData)
                 {
-                    scheduleVacation[ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.large);
+                    scheduleVacation[ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.Year);
                 }
 
                 // Only dates with leave or a yearly day appear; days with neither have no key
@@ -130,7 +130,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     {
                         if (operationalItem == null)
                         {
-                            schedule[employee][vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.vacation : ScheduleItemType.regular);
+                            schedule[employee][vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                         }
                         else
                         {
@@ -142,7 +142,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     // personal leave so the yearly day wins.
                     foreach (var ys in yearData)
                     {
-                        schedule[employee][ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.large);
+                        schedule[employee][ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.Year);
                     }
                 }
 
@@ -190,7 +190,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     {
                         if (operationalItem == null)
                         {
-                            schedule[employee][vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.vacation : ScheduleItemType.regular);
+                            schedule[employee][vs.Timestamp] = new ScheduleItemDto(vs.ScheduleType.Id, vs.ScheduleType.Code, vs.ScheduleType.HtmlColor, vs.ScheduleType.Description, vs.ScheduleType.Hours, vs.ScheduleType.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation);
                         }
                         else
                         {
@@ -202,7 +202,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     // override personal leave and the operational marker.
                     foreach (var ys in yearData)
                     {
-                        schedule[employee][ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.large);
+                        schedule[employee][ys.Timestamp] = new ScheduleItemDto(ys.ScheduleType.Id, ys.ScheduleType.Code, ys.ScheduleType.HtmlColor, ys.ScheduleType.Description, ys.ScheduleType.Hours, ScheduleItemType.Year);
                     }
                 }
 

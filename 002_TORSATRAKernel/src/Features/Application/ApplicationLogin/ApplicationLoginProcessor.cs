@@ -35,7 +35,7 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
 
         public async Task<Result<string>> CreateMagicGuidAsync(CreateMagicGuidCommand command, IUserContext? userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Change))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Edit))
                 return Result.Fail<string>("Common.RightsConflict");
             
             _logger.LogDebug("Executing CreateMagicGuidAsync({0})", command);
@@ -74,7 +74,7 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
 
         public async Task<Result<List<UserLoginRecordDto>>> GetAuthorizedUsersAsync(IUserContext? userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Change))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Edit))
                 return Result.Fail<List<UserLoginRecordDto>>("Common.RightsConflict");
 
             _logger.LogDebug("Executing GetAuthorizedUsersAsync()");
@@ -88,7 +88,7 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
 
         public async Task<Result<bool>> RemoveLoginCredentialsAsync(RemoveLoginCredentialsCommand command, IUserContext? userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Change))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Edit))
                 return Result.Fail<bool>("Common.RightsConflict");
 
             _logger.LogDebug("Executing RemoveLoginCredentialsAsync({0})", command);
@@ -105,7 +105,7 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
 
         public async Task<Result<bool>> IsUserLoginEnabledAsync(CanUserLoginCommand command, IUserContext? userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Change))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Edit))
                 return Result.Fail<bool>("Common.RightsConflict");
 
             _logger.LogDebug("Executing IsUserLoginEnabledAsync({0})", command);

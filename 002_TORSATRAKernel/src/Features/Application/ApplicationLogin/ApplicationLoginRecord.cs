@@ -7,8 +7,8 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
         public Guid Id { get; set; }
         public Guid EmployeeId { get; set; }
         public EmployeeRecord? Employee { get; set; }
-        public string Username { get; set; } = "";
-        public string HashedPassword { get; set; } = "";
+        public string? Username { get; set; } = "";
+        public string? HashedPassword { get; set; } = "";
         public string MagicGuid { get; set; } = "";
     }
 }

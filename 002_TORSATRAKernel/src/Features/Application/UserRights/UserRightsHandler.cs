@@ -1,7 +1,6 @@
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
 using TORSATRA.Kernel.Features.Basic.Employees;
-using TORSATRA.Kernel.Handler;
 using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.General.Interfaces;
@@ -289,7 +288,7 @@ public class UserRightsHandler : IUserRightsHandler
             {
                 // The query already filters by Right, so the name comparison here is repeated, not
                 // narrowing further.
-                if (right.Flags.HasFlag(UserRightFlags.ADMIN) && 
+                if (right.Flags.HasFlag(UserRightFlags.SystemAdmin) && 
                     right.Right == UserRightsConstants.ApplicationSettings)
                 {
                     admins++;

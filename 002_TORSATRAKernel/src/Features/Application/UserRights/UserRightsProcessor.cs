@@ -1,5 +1,4 @@
 using TORSATRA.Kernel.Context;
-using TORSATRA.Kernel.Handler;
 using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.General.Interfaces;
@@ -67,7 +66,7 @@ internal class UserRightsProcessor : IUserRightsProcessor
 		// Only certain employees can change the rights of employees
 		// ------------------------
 
-		if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.ADMIN))
+		if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.SystemAdmin))
 		{
 			return Result.Fail("Common.RightsConflict");
 		}
@@ -111,7 +110,7 @@ internal class UserRightsProcessor : IUserRightsProcessor
 		// Only certain employees can change the rights of employees
 		// ------------------------
 
-		if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.ADMIN))
+		if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.SystemAdmin))
 		{
 			return Result.Fail("Common.RightsConflict");
 		}

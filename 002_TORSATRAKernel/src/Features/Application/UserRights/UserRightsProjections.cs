@@ -6,7 +6,7 @@ public static class UserRightsProjections
     /// Maps a single tracked record in memory. The IQueryable form below is what the handler
     /// queries use.
     /// </summary>
-    public static UserRightDto ToDto(UserRightsRecord input)
+    public static UserRightDto ToDto(this UserRightsRecord input)
     {
         return new UserRightDto(
             Right: input.Right,

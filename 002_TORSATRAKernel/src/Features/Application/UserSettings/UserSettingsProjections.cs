@@ -2,7 +2,7 @@ namespace TORSATRA.Kernel.Features.Application.UserSettings;
 
 public static class UserSettingsProjections
 {
-    public static UserSettingsDto ToDto(UserSettingsRecord input)
+    public static UserSettingsDto ToDto(this UserSettingsRecord input)
     {
         return new UserSettingsDto(input.Theme, input.VacationScheduleWeeks, input.EmployeeScheduleWeeks);
     }

@@ -49,7 +49,7 @@ public class BranchProcessor : IBranchProcessor
     public async Task<Result<BranchDto>> EditAsync(EditBranchCommand command, IUserContext userContext,
         CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Branches, UserRightFlags.Update))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Branches, UserRightFlags.Edit))
             return Result.Fail("Common.RightsConflict");
 
         _logger.LogDebug("Executing EditAsync({0})", command);

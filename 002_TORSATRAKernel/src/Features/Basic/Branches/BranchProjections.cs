@@ -7,7 +7,7 @@ public static class BranchProjections
     /// <summary>
     /// Maps an entity that is already loaded, such as one just saved or edited.
     /// </summary>
-    public static BranchDto ToDto(BranchRecord input) => new(input.Id, input.Code, input.Name);
+    public static BranchDto ToDto(this BranchRecord input) => new(input.Id, input.Code, input.Name);
 
     /// <summary>
     /// Stays an IQueryable, so the Select becomes SQL and does not run in memory.

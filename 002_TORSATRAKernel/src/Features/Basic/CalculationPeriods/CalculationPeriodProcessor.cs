@@ -34,7 +34,7 @@ public class CalculationPeriodProcessor : ICalculationPeriodProcessor
     {
         // A missing Add right returns before any logging or database access, so denied attempts
         // leave no audit entry.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.CalculationPeriods, UserRightFlags.Add))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.CalculationPeriods, UserRightFlags.Create))
         {
             return Result.Fail("Common.RightsConflict");
         }

@@ -7,7 +7,7 @@ public static class CalculationPeriodProjections
     /// <summary>
     /// Maps an in-memory record, used after add and edit where the entity is already loaded.
     /// </summary>
-    public static CalculationPeriodDto ToDto(CalculationPeriodRecord input)
+    public static CalculationPeriodDto ToDto(this CalculationPeriodRecord input)
     {
         return new CalculationPeriodDto(input.Id, input.Code, input.PeriodStart, input.PeriodEnd);
     }

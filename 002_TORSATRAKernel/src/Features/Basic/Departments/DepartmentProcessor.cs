@@ -31,7 +31,7 @@ namespace TORSATRA.Kernel.Features.Basic.Departments
         {
             // The rights check runs before any logging or database work, so a refused call leaves
             // no debug or audit trace.
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Departments, UserRightFlags.Add))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.Departments, UserRightFlags.Create))
             {
                 return Result.Fail<DepartmentDto>("Common.RightsConflict");
             }

@@ -8,7 +8,7 @@ public static class DepartmentProjections
     /// <summary>
     /// Maps a record already in memory; Branch is null whenever the navigation has not been loaded.
     /// </summary>
-    public static DepartmentDto ToDto(DepartmentRecord input) =>
+    public static DepartmentDto ToDto(this DepartmentRecord input) =>
         new(
             input.Id,
             input.Name,

@@ -97,7 +97,7 @@ public class EmployeeHandler : IEmployeeHandler
             await _dbContext.SaveChangesAsync();
 
             // ToDto maps the saved entity, whose Department navigation was not loaded here.
-            return Result.Ok(ToDto(newRecord));
+            return Result.Ok(newRecord.ToDto());
         }
         catch (Exception error)
         {
@@ -175,7 +175,7 @@ public class EmployeeHandler : IEmployeeHandler
             _dbContext.Update(record);
             await _dbContext.SaveChangesAsync();
 
-            return Result.Ok(ToDto(record));
+            return Result.Ok(record.ToDto());
         }
         catch (Exception error)
         {

@@ -25,7 +25,7 @@ public class EmployeeProcessor : IEmployeeProcessor
     {
         // The right check runs before anything is logged or touched, so a refused call leaves no
         // debug or audit trace.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Add))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Employees, UserRightFlags.Create))
         {
             return FluentResults.Result.Fail("Common.RightsConflict");
         }

@@ -7,7 +7,7 @@ public static class EmployeeProjections
     /// Builds the display object from an already loaded record; a department or branch that was not
     /// loaded becomes null rather than failing.
     /// </summary>
-    public static EmployeeDto ToDto(EmployeeRecord input)
+    public static EmployeeDto ToDto(this EmployeeRecord input)
     {
         return new EmployeeDto(
             input.Id,

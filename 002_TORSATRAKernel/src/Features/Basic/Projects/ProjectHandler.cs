@@ -2,6 +2,7 @@ using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
 using TORSATRA.Kernel.Features.Basic.Branches;
 using FluentResults;
+using Microsoft.Extensions.Logging;
 using Microsoft.EntityFrameworkCore;
 
 namespace TORSATRA.Kernel.Features.Basic.Projects;
@@ -242,8 +243,8 @@ public class ProjectHandler(ApplicationDbContext dbContext, ILogger<IProjectHand
             // Any filter value other than Active or InActive returns projects in both states.
             query = command.Filter switch
             {
-                Shared.General.Enumerations.DataFilter.Active => query.Where(e => e.IsActive),
-                Shared.General.Enumerations.DataFilter.InActive => query.Where(e => !e.IsActive),
+                Shared.General.Enumerations.DataFilter.ActiveOnly => query.Where(e => e.IsActive),
+                Shared.General.Enumerations.DataFilter.InactiveOnly => query.Where(e => !e.IsActive),
                 _ => query
             };
 

@@ -3,6 +3,7 @@ using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.General.Interfaces;
 using FluentResults;
+using Microsoft.Extensions.Logging;
 
 namespace TORSATRA.Kernel.Features.Basic.Projects;
 
@@ -45,7 +46,7 @@ public class ProjectProcessor(IProjectHandler handler, IUserRightChecker rightCh
 
     public async Task<Result<ProjectDto>> EditAsync(EditProjectCommand command, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Projects, UserRightFlags.Update))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.Projects, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }

@@ -7,7 +7,7 @@ public static class ProjectProjections
     /// In-memory mapping for an already loaded record; the branch is null unless the navigation has
     /// been loaded.
     /// </summary>
-    public static ProjectDto ToDto(ProjectRecord input) => new(
+    public static ProjectDto ToDto(this ProjectRecord input) => new(
           input.Id,
           input.Code,
           input.Name,

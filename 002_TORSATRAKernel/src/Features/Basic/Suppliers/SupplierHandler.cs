@@ -200,8 +200,8 @@ public class SupplierHandler : ISupplierHandler
             // Any filter value not listed falls back to returning all suppliers.
             query = command.Filter switch
             {
-                Shared.General.Enumerations.DataFilter.OnlyActive   => query.Where(e => e.IsActive),
-                Shared.General.Enumerations.DataFilter.OnlyInactive => query.Where(e => !e.IsActive),
+                Shared.General.Enumerations.DataFilter.ActiveOnly   => query.Where(e => e.IsActive),
+                Shared.General.Enumerations.DataFilter.InactiveOnly => query.Where(e => !e.IsActive),
                 Shared.General.Enumerations.DataFilter.All          => query,
                 _ => query
             };

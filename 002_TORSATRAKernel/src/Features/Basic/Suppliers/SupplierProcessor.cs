@@ -17,7 +17,7 @@ public class SupplierProcessor(ISupplierHandler handler, IUserRightChecker right
    {
       // The rights check runs before logging or any data access, so a refused call leaves no debug
       // trace and no audit entry.
-      if(!rightChecker.HasRight(userContext, UserRightsConstants.Suppliers, UserRightFlags.Write)) 
+      if(!rightChecker.HasRight(userContext, UserRightsConstants.Suppliers, UserRightFlags.Edit)) 
       {
          return Result.Fail("Common.RightsConflict");
       }
@@ -44,7 +44,7 @@ public class SupplierProcessor(ISupplierHandler handler, IUserRightChecker right
    {
       // Changing needs the Update flag, which is checked apart from the Write flag used for
       // adding.
-      if(!rightChecker.HasRight(userContext, UserRightsConstants.Suppliers, UserRightFlags.Update)) 
+      if(!rightChecker.HasRight(userContext, UserRightsConstants.Suppliers, UserRightFlags.Edit)) 
       {
          return Result.Fail("Common.RightsConflict");
       }

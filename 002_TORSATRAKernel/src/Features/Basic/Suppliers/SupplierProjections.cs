@@ -10,7 +10,7 @@ public static class SupplierProjections
    /// <summary>
    /// Reshapes a supplier record into its public DTO.
    /// </summary>
-   public static SupplierDto ToDto(SupplierRecord input) 
+   public static SupplierDto ToDto(this SupplierRecord input) 
    {
       // Same field order as the query projection; keep both in step when the DTO changes.
       return new SupplierDto(input.Id, input.Code, input.Name, input.IsActive);

@@ -76,8 +76,8 @@ namespace TORSATRA.Kernel.Features.Scheduling.CalendarBuilder
                     return Result.Fail(scheduleDataResult.Errors);
                 }
 
-                // The company calendar lists Engagement items in its legend.
-                var scheduleItemDtosResult = await _baseScheduleReader.GetScheduleItemsList(Shared.General.Enumerations.ScheduleItemsType.Engagement, null);
+                // The company calendar lists the year items in its legend.
+                var scheduleItemDtosResult = await _baseScheduleReader.GetScheduleItemsList(Shared.General.Enumerations.ScheduleItemsType.Year, null);
                 if (!scheduleItemDtosResult.IsSuccess)
                 {
                     return Result.Fail(scheduleItemDtosResult.Errors);
@@ -149,9 +149,9 @@ namespace TORSATRA.Kernel.Features.Scheduling.CalendarBuilder
                     return Result.Fail(scheduleDataResult.Errors);
                 }
 
-                // The employee calendar lists Employee items in its legend, unlike the company
+                // The employee calendar lists year and vacation items in its legend, unlike the company
                 // calendar.
-                var scheduleItemDtosResult = await _baseScheduleReader.GetScheduleItemsList(Shared.General.Enumerations.ScheduleItemsType.Employee, null);
+                var scheduleItemDtosResult = await _baseScheduleReader.GetScheduleItemsList(Shared.General.Enumerations.ScheduleItemsType.Vacation, null);
                 if (!scheduleItemDtosResult.IsSuccess)
                 {
                     return Result.Fail(scheduleItemDtosResult.Errors);

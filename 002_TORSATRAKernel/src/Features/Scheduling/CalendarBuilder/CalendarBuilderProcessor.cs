@@ -39,7 +39,7 @@ public class CalendarBuilderProcessor : ICalendarBuilderProcessor
         RenderEmployeeCalendarCommand command, IUserContext userContext, CancellationToken ct)
     {
         // Verify user rights
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.Read))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.View))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -70,7 +70,7 @@ public class CalendarBuilderProcessor : ICalendarBuilderProcessor
         RenderYearCalendarCommand command, IUserContext userContext, CancellationToken ct)
     {
         // Verify user rights
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.Read))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.View))
         {
             return Result.Fail("Common.RightsConflict");
         }

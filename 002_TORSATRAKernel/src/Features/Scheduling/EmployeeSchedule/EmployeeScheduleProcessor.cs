@@ -2,6 +2,8 @@ using TORSATRA.Kernel.Context;
 using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.General.Interfaces;
+using FluentResults;
+using Microsoft.Extensions.Logging;
 
 namespace TORSATRA.Kernel.Features.Scheduling.EmployeeSchedule;
 
@@ -29,7 +31,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result<EmployeeScheduleDto>> AddAsync(AddEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Add);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");
@@ -52,7 +54,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result<List<EmployeeScheduleDto>>> AddRangeAsync(AddRangeEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Add);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");
@@ -101,7 +103,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result> RemoveAsync(RemoveEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Add);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");
@@ -124,7 +126,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result> RemoveRangeAsync(RemoveRangeEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Add);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");

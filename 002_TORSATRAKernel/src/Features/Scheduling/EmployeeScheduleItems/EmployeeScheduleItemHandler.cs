@@ -1,7 +1,9 @@
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
+using FluentResults;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
 
 namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems;
 

@@ -41,7 +41,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
         {
             // Rights are checked before anything is logged or handed to the handler, so a refused
             // call leaves no debug or audit trace.
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Write))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Edit))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -72,7 +72,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
         public async Task<Result<ScheduleItemDto>> EditAsync(EditScheduleItemCommand command, IUserContext userContext, CancellationToken ct)
         {
             // Same write right as adding; there is no separate edit right.
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Write))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Edit))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -130,7 +130,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
         /// </summary>
         public async Task<Result> RemoveAsync(Guid id, IUserContext userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Write))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectScheduleItems, UserRightFlags.Edit))
             {
                 return Result.Fail("Common.RightsConflict");
             }

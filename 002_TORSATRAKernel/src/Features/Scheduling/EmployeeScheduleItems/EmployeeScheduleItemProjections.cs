@@ -13,13 +13,13 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
         /// </summary>
         /// <param name="input">Employee schedule item record</param>
         /// <returns>Dto representing ScheduleItemRecord</returns>
-        public static ScheduleItemDto ToDto(EmployeeScheduleItemRecord input)
+        public static ScheduleItemDto ToDto(this EmployeeScheduleItemRecord input)
         {
             // Record-to-dto mapping for in-memory use; must stay in step with ScheduleItemToDto so
             // both paths give the same dto.
             return new ScheduleItemDto(
                 input.Id, input.Code, input.HtmlColor, input.Description, input.Hours,
-                input.IsSystem ? Shared.General.Enumerations.ScheduleItemType.System : Shared.General.Enumerations.ScheduleItemType.Engagement);
+                input.IsSystem ? Shared.General.Enumerations.ScheduleItemType.ProjectSystem : Shared.General.Enumerations.ScheduleItemType.Project);
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
             // Built as an expression so the provider can translate it into the query instead of
             // loading whole records; IsSystem maps to System, anything else to Engagement.
             Expression<Func<EmployeeScheduleItemRecord, ScheduleItemDto>> expr = s => new ScheduleItemDto(s.Id, s.Code, s.HtmlColor, s.Description, s.Hours,
-                s.IsSystem ? Shared.General.Enumerations.ScheduleItemType.System : Shared.General.Enumerations.ScheduleItemType.Engagement);
+                s.IsSystem ? Shared.General.Enumerations.ScheduleItemType.ProjectSystem : Shared.General.Enumerations.ScheduleItemType.Project);
             return query.Select(expr);
         }
     }

@@ -1,11 +1,9 @@
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
 using TORSATRA.Kernel.Features.Basic.CalculationPeriods;
-using TORSATRA.Kernel.Features.Basic.CostCenters;
 using TORSATRA.Kernel.Features.Basic.Departments;
 using TORSATRA.Kernel.Features.Basic.Employees;
 using TORSATRA.Kernel.Features.Basic.Projects;
-using TORSATRA.Kernel.Features.Basic.ScheduleTypes;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
 using FluentResults;
 using Microsoft.EntityFrameworkCore;
@@ -31,23 +29,23 @@ public class ProjectHoursHandler : IProjectHoursHandler
     {
         if (await _dbContext.ProjectHours.AnyAsync(p => p.ProjectId == command.ProjectId
             && p.PeriodId == command.PeriodId && p.DepartmentId == command.DepartmentId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Duplicate));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.Duplicate));
 
         if (command.ProjectId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdMissing));
         if (command.PeriodId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.CalculationPeriodId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.CalculationPeriodIdMissing));
         if (command.DepartmentId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdMissing));
         if (command.Hours < 0)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Hours.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.InvalidHours));
 
         if (!await _dbContext.Departments.AnyAsync(p => p.Id == command.DepartmentId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdInvalid));
         if (!await _dbContext.Projects.AnyAsync(p => p.Id == command.ProjectId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdInvalid));
         if (!await _dbContext.CalculationPeriods.AnyAsync(p => p.Id == command.PeriodId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.CalculationPeriodId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.CalculationPeriodIdInvalid));
 
         try
         {
@@ -75,33 +73,33 @@ public class ProjectHoursHandler : IProjectHoursHandler
     {
         if (await _dbContext.ProjectHours.AnyAsync(p => p.ProjectId == command.ProjectId
             && p.PeriodId == command.PeriodId && p.DepartmentId == command.DepartmentId && p.Id != command.Id))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Duplicate));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.Duplicate));
 
         if (command.ProjectId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdMissing));
         if (command.PeriodId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.CalculationPeriodId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.CalculationPeriodIdMissing));
         if (command.DepartmentId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdMissing));
         if (command.Hours < 0)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Hours.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.InvalidHours));
 
         if (!await _dbContext.Departments.AnyAsync(p => p.Id == command.DepartmentId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdInvalid));
         if (!await _dbContext.Projects.AnyAsync(p => p.Id == command.ProjectId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdInvalid));
         if (!await _dbContext.CalculationPeriods.AnyAsync(p => p.Id == command.PeriodId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.CalculationPeriodId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.CalculationPeriodIdInvalid));
 
         if (command.Id == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Id.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectHoursIdMissing));
 
         try
         {
             var item = await _dbContext.ProjectHours.FindAsync(command.Id);
 
             if (item is null)
-                return Result.Fail(ApplicationError.NotFound(key: KernelError.ProjectHours.NotFound));
+                return Result.Fail(ApplicationError.NotFound(detail: ProjectHoursErrors.NotFound));
 
             item.ProjectId = command.ProjectId;
             item.PeriodId = command.PeriodId;
@@ -123,7 +121,7 @@ public class ProjectHoursHandler : IProjectHoursHandler
     public async Task<Result<ProjectHoursDto>> GetAsync(Guid id)
     {
         if (id == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Id.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectHoursIdMissing));
 
         try
         {
@@ -134,7 +132,7 @@ public class ProjectHoursHandler : IProjectHoursHandler
                 .FirstOrDefaultAsync();
 
             if (item == null)
-                return Result.Fail(ApplicationError.NotFound(key: KernelError.ProjectHours.NotFound));
+                return Result.Fail(ApplicationError.NotFound(detail: ProjectHoursErrors.NotFound));
 
             return Result.Ok(item);
         }
@@ -148,14 +146,14 @@ public class ProjectHoursHandler : IProjectHoursHandler
     public async Task<Result<List<ProjectHoursDto>>> GetByDepartmentAndProjectAsync(GetProjectHoursCommand command)
     {
         if (command.DepartmentId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdMissing));
         if (command.ProjectId == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdMissing));
 
         if (!await _dbContext.Projects.AnyAsync(p => p.Id == command.ProjectId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.ProjectId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectIdInvalid));
         if (!await _dbContext.Departments.AnyAsync(p => p.Id == command.DepartmentId))
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.DepartmentId.Invalid));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.DepartmentIdInvalid));
 
         try
         {
@@ -176,14 +174,14 @@ public class ProjectHoursHandler : IProjectHoursHandler
     public async Task<Result> RemoveAsync(Guid id)
     {
         if (id == Guid.Empty)
-            return Result.Fail(ApplicationError.ValidationError(KernelError.ProjectHours.Id.Missing));
+            return Result.Fail(ApplicationError.ValidationError(ProjectHoursErrors.ProjectHoursIdMissing));
 
         try
         {
             var item = await _dbContext.ProjectHours.FindAsync(id);
 
             if (item == null)
-                return Result.Fail(ApplicationError.NotFound(key: KernelError.ProjectHours.NotFound));
+                return Result.Fail(ApplicationError.NotFound(detail: ProjectHoursErrors.NotFound));
 
             _dbContext.ProjectHours.Remove(item);
             await _dbContext.SaveChangesAsync();

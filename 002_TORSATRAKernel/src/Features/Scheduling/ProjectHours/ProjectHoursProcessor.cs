@@ -28,7 +28,7 @@ public class ProjectHoursProcessor : IProjectHoursProcessor
 
     public async Task<Result<ProjectHoursDto>> AddAsync(AddProjectHoursCommand command, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Add))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Create))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -47,7 +47,7 @@ public class ProjectHoursProcessor : IProjectHoursProcessor
 
     public async Task<Result<ProjectHoursDto>> EditAsync(EditProjectHoursCommand command, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Add))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Create))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -88,7 +88,7 @@ public class ProjectHoursProcessor : IProjectHoursProcessor
 
     public async Task<Result> RemoveAsync(Guid id, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Add))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Create))
         {
             return Result.Fail("Common.RightsConflict");
         }

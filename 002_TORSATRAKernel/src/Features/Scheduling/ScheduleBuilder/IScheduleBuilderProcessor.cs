@@ -1,5 +1,4 @@
 using TORSATRA.Kernel.Features.Scheduling.CalendarBuilder;
-using TORSATRA.Shared.Features.Basic.Employees;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Interfaces;
 using FluentResults;

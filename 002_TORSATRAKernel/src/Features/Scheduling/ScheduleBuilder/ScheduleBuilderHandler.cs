@@ -1,3 +1,22 @@
+using TORSATRA.Kernel.Common.Scheduling;
+using TORSATRA.Kernel.DataObjects;
+using TORSATRA.Kernel.Features.Basic.Departments;
+using TORSATRA.Kernel.Features.Basic.Employees;
+using TORSATRA.Kernel.Features.Basic.Projects;
+using TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
+using TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems;
+using TORSATRA.Kernel.Common.Scheduling.Builders;
+using TORSATRA.Kernel.Common.Scheduling.Readers;
+using TORSATRA.Kernel.Context;
+using TORSATRA.Kernel.Extensions;
+using TORSATRA.Shared.Features.Scheduling.Contracts;
+using TORSATRA.Shared.General.Constants;
+using TORSATRA.Shared.General.Enumerations;
+using TORSATRA.Shared.Helpers;
+using FluentResults;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Logging;
+
 namespace TORSATRA.Kernel.Features.Scheduling.ScheduleBuilder;
 
 public class ScheduleBuilderHandler : IScheduleBuilderHandler
@@ -96,13 +115,13 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             if (vacationContentsMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.RenderingFailure"));
 
-            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.EMPLOYEE, operationalItem);
+            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.Vacation, operationalItem);
             if (!scheduleItemsResult.IsSuccess)
                 return Result.Fail(scheduleItemsResult.Errors);
 
-            // The vacation document renders the calendar in MIXED mode, while both project
-            // documents use EMPLOYEE mode. The legend must use the same mode as its calendar.
-            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.MIXED, startDate, command.Weeks);
+            // The vacation document renders the calendar in Vacation mode, while both project
+            // documents use EmployeeProject mode.
+            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.Vacation, startDate, command.Weeks);
             if (calendarMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.Calendar.RenderingFailure"));
 
@@ -110,7 +129,7 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             // the content matrix after this step is whatever the builder returns. The legend is
             // added only to the content grid, never to the calendar grid.
             if (command.IncludeLegenda)
-                vacationContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref vacationContentsMatrix, ScheduleRenderMethod.MIXED, scheduleItemsResult.Value);
+                vacationContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref vacationContentsMatrix, 1, scheduleItemsResult.Value);
 
             // The title is a translation key, not display text; whoever renders the document
             // resolves it.
@@ -182,7 +201,7 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             // the operational item, so days marked not-available are included in the counts.
             Dictionary<DateOnly, int> dayOccupation = ScheduleDataParser.GetDayOccupation(scheduleDataResult.Value);
 
-            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.PROJECT_MIGRANTS, operationalItem);
+            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.EmployeeProject, operationalItem);
             if (!scheduleItemsResult.IsSuccess)
                 return Result.Fail(scheduleItemsResult.Errors);
 
@@ -192,12 +211,12 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             if (scheduleContentsMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.RenderingFailure"));
 
-            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.EMPLOYEE, startDate, command.Weeks);
+            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.EmployeeProject, startDate, command.Weeks);
             if (calendarMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.Calendar.RenderingFailure"));
 
             if (command.IncludeLegenda)
-                scheduleContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref scheduleContentsMatrix, ScheduleRenderMethod.EMPLOYEE, scheduleItemsResult.Value);
+                scheduleContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref scheduleContentsMatrix, 2, scheduleItemsResult.Value);
 
             string title = "TemplatePrint.EmployeeProjectGroup.Title";
             string companyName = _appContext.Settings.Company.Name;
@@ -245,7 +264,7 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
                     .ScheduleItemToDto()
                     .FirstOrDefaultAsync();
 
-            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.PROJECT_MIGRANTS, operationalItem);
+            Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.EmployeeProject, operationalItem);
             if (!scheduleItemsResult.IsSuccess)
                 return Result.Fail(scheduleItemsResult.Errors);
 
@@ -300,12 +319,12 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             if (scheduleContentsMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.RenderingFailure"));
 
-            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.EMPLOYEE, startDate, command.Weeks);
+            GridMatrix? calendarMatrix = _scheduleLogicMatrixBuilder.MakeCalendar(_appContext.Settings.Culture.WeekFormat, ScheduleRenderMethod.EmployeeProject, startDate, command.Weeks);
             if (calendarMatrix is null)
                 return Result.Fail(ApplicationError.ProcessFailure("ScheduleLogic.Calendar.RenderingFailure"));
 
             if (command.IncludeLegenda)
-                scheduleContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref scheduleContentsMatrix, ScheduleRenderMethod.EMPLOYEE, scheduleItemsResult.Value);
+                scheduleContentsMatrix = _legendaMatrixBuilder.AddLegenda(ref scheduleContentsMatrix, 2, scheduleItemsResult.Value);
 
             string title = "TemplatePrint.EmployeeProject.Title";
             string companyName = _appContext.Settings.Company.Name;

@@ -39,7 +39,7 @@ public class ScheduleBuilderProcessor : IScheduleBuilderProcessor
     public async Task<Result<GridDocumentDto>> CreateEmployeeProjectGroupSchedule(CreateEmployeeProjectGroupScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
         // 1. Authorization
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.CanChange))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit))
         {
             // The rights check comes before logging and the handler call, so a denied user never
             // reaches the handler and nothing is logged for the attempt.
@@ -64,7 +64,7 @@ public class ScheduleBuilderProcessor : IScheduleBuilderProcessor
     public async Task<Result<GridDocumentDto>> CreateEmployeeProjectSchedule(CreateEmployeeProjectScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
         // 1. Authorization
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.CanChange))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit))
         {
             // Project schedules need the same right and flag as project group schedules; changing
             // one constant affects both.
@@ -85,7 +85,7 @@ public class ScheduleBuilderProcessor : IScheduleBuilderProcessor
     public async Task<Result<GridDocumentDto>> CreateVacationSchedule(CreateVacationScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
         // 1. Authorization
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.CanChange))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationSchedule, UserRightFlags.Edit))
         {
             // Vacation schedules are checked against their own right, separate from the project
             // schedules.

@@ -34,7 +34,7 @@ public class ScheduleGroupEmployeeProcessor : IScheduleGroupEmployeeProcessor
     {
         // The rights check comes before any logging or handler call, so a refused request leaves
         // no trace in the debug log and never reaches storage.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.crud)) { return Result.Fail("Common.RightsConflict"); }
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit)) { return Result.Fail("Common.RightsConflict"); }
         _logger.LogDebug("Executing AddAsync({0})", command);
 
         var result = await _handler.AddAsync(command);
@@ -119,7 +119,7 @@ public class ScheduleGroupEmployeeProcessor : IScheduleGroupEmployeeProcessor
     public async Task<Result> RemoveAsync(RemoveScheduleGroupEmployeeCommand command, IUserContext userContext, CancellationToken ct)
     {
         // Removal needs the same crud right as adding, and is refused before the handler runs.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.crud)) { return Result.Fail("Common.RightsConflict"); }
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit)) { return Result.Fail("Common.RightsConflict"); }
         _logger.LogDebug("Executing RemoveAsync({0})", command);
 
         var result = await _handler.RemoveAsync(command);

@@ -10,7 +10,7 @@ public static class ScheduleGroupEmployeeProjections
     /// separately, so an unloaded Employee, Department or Branch gives a null nested DTO rather
     /// than an exception.
     /// </summary>
-    public static ScheduleGroupEmployeeDto ToDto(ScheduleGroupEmployeeRecord input)
+    public static ScheduleGroupEmployeeDto ToDto(this ScheduleGroupEmployeeRecord input)
     {
         return new ScheduleGroupEmployeeDto(
             input.Id,

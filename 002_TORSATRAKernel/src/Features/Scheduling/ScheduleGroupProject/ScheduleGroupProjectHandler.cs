@@ -57,7 +57,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroupProject
                 ScheduleGroupProjectRecord newRecord = new ScheduleGroupProjectRecord() { ScheduleGroupId = command.ScheduleGroupId, ProjectId = command.ProjectId };
                 await _dbContext.AddAsync(newRecord);
                 await _dbContext.SaveChangesAsync();
-                return Result.Ok(ToDto(newRecord));
+                return Result.Ok(newRecord.ToDto());
             }
             catch (Exception ex)
             {

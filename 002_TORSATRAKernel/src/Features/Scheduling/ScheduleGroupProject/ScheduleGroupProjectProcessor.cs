@@ -32,7 +32,7 @@ public class ScheduleGroupProjectProcessor : IScheduleGroupProjectProcessor
     {
         // Writes need the Write flag on the project-schedule right; without it the handler is
         // never called and nothing is logged or audited.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Write))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit))
             return Result.Fail("Common.RightsConflict");
 
         _logger.LogDebug("Executing AddAsync({0})", command);
@@ -124,7 +124,7 @@ public class ScheduleGroupProjectProcessor : IScheduleGroupProjectProcessor
     {
         // Removal uses the same right and flag as adding, so one Write right covers both
         // directions.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Write))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Edit))
             return Result.Fail("Common.RightsConflict");
 
         _logger.LogDebug("Executing RemoveAsync({0})", command);

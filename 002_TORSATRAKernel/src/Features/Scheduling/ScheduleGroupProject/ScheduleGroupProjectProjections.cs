@@ -1,6 +1,5 @@
 using TORSATRA.Kernel.Features.Basic.Branches;
 using TORSATRA.Kernel.Features.Basic.Projects;
-using TORSATRA.Kernel.Features.Basic.Websites;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroupProject;
 using System.Linq;
 
@@ -12,7 +11,7 @@ public static class ScheduleGroupProjectProjections
     /// Builds the DTO from an already loaded record. Project and Branch stay null in the DTO unless
     /// they were loaded with the record.
     /// </summary>
-    public static ScheduleGroupProjectDto ToDto(ScheduleGroupProjectRecord input)
+    public static ScheduleGroupProjectDto ToDto(this ScheduleGroupProjectRecord input)
     {
         return new ScheduleGroupProjectDto(
             input.Id,

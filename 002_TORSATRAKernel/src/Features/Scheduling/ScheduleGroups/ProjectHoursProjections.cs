@@ -1,6 +1,5 @@
 using TORSATRA.Kernel.Features.Basic.CalculationPeriods;
 using TORSATRA.Kernel.Features.Scheduling.ProjectHours;
-using TORSATRA.Shared.General.Bases;
 using TORSATRA.Shared.General.Enumerations;
 using System.Linq.Expressions;
 
@@ -8,7 +7,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
 {
     public static class ProjectHoursProjections
     {
-        public static ProjectHoursDto ToDto(ProjectHoursRecord input)
+        public static ProjectHoursDto ToDto(this ProjectHoursRecord input)
         {
             return new ProjectHoursDto(
                 input.Id,

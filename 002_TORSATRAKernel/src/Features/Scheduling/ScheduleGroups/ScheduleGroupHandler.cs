@@ -232,8 +232,8 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
                 // groups.
                 dbQuery = command.Filter switch
                 {
-                    Shared.General.Enumerations.DataFilter.Active => dbQuery.Where(e => e.IsActive == true),
-                    Shared.General.Enumerations.DataFilter.Passive => dbQuery.Where(e => e.IsActive == false),
+                    Shared.General.Enumerations.DataFilter.ActiveOnly => dbQuery.Where(e => e.IsActive == true),
+                    Shared.General.Enumerations.DataFilter.InactiveOnly => dbQuery.Where(e => e.IsActive == false),
                     Shared.General.Enumerations.DataFilter.All => dbQuery,
                     _ => dbQuery,
                 };

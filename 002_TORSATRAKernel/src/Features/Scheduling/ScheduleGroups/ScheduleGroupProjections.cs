@@ -9,7 +9,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
         /// Maps an in-memory record. Department and Branch become null when the navigation is not
         /// loaded, which is the case right after Add.
         /// </summary>
-        public static ScheduleGroupDto ToDto(ScheduleGroupRecord input)
+        public static ScheduleGroupDto ToDto(this ScheduleGroupRecord input)
         {
             return new ScheduleGroupDto(
                 input.Id, 

@@ -1,10 +1,3 @@
-using TORSATRA.Kernel.Features.Employees.Employees;
-using TORSATRA.Kernel.Features.Employees.ScheduleTypes;
-using TORSATRA.Kernel.Features.Employees.VacationSchedule;
-using TORSATRA.Kernel.Features.GeneralSettings.NonWorkingDays;
-using TORSATRA.Kernel.Features.Projects.ProjectSchedule;
-using TORSATRA.Shared.Features.Employees.VacationSchedule;
-using TORSATRA.Shared.Features.Projects.ProjectSchedule;
 using TORSATRA.Shared.General.Enumerations;
 using FluentResults;
 using Microsoft.EntityFrameworkCore;

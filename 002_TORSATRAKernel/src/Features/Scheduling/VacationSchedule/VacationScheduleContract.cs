@@ -1,8 +1,6 @@
 using TORSATRA.Kernel.Features.Basic.Departments;
 using TORSATRA.Kernel.Features.Basic.Employees;
 using TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems;
-using TORSATRA.Kernel.Infrastructures.FluentResult;
-using TORSATRA.Kernel.Infrastructures.Localizing;
 using Microsoft.EntityFrameworkCore;
 using System;
 

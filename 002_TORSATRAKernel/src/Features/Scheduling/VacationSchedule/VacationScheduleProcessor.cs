@@ -37,7 +37,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Add))
+                UserRightFlags.Create))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -68,7 +68,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Add))
+                UserRightFlags.Create))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -133,7 +133,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Add))
+                UserRightFlags.Create))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -164,7 +164,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Add))
+                UserRightFlags.Create))
             {
                 return Result.Fail("Common.RightsConflict");
             }

@@ -10,7 +10,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
     /// </summary>
     public static class VacationScheduleItemProjections
     {
-        public static ScheduleItemDto ToDto(VacationScheduleItemRecord input)
+        public static ScheduleItemDto ToDto(this VacationScheduleItemRecord input)
         {
             return new ScheduleItemDto(
                 input.Id,
@@ -18,7 +18,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
                 input.HtmlColor,
                 input.Description,
                 input.Hours,
-                input.IsSystem ? ScheduleItemType.System : ScheduleItemType.Vacation
+                input.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation
             );
         }
 
@@ -33,7 +33,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
                 s.HtmlColor,
                 s.Description,
                 s.Hours,
-                s.IsSystem ? ScheduleItemType.System : ScheduleItemType.Vacation
+                s.IsSystem ? ScheduleItemType.VacationSystem : ScheduleItemType.Vacation
             ));
         }
     }

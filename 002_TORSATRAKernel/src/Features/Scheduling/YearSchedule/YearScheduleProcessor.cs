@@ -36,7 +36,7 @@ public class YearScheduleProcessor : IYearScheduleProcessor
     {
         // The right check comes before any logging or handler call, so a user without Modify
         // rights causes no database work and no audit entry.
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Modify))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -61,7 +61,7 @@ public class YearScheduleProcessor : IYearScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result<List<YearScheduleDto>>> AddRangeAsync(AddRangeYearScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Modify))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -105,7 +105,7 @@ public class YearScheduleProcessor : IYearScheduleProcessor
     public async Task<Result> RemoveAsync(RemoveYearScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
 
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Modify))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -131,7 +131,7 @@ public class YearScheduleProcessor : IYearScheduleProcessor
     public async Task<Result> RemoveRangeAsync(RemoveRangeYearScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
 
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Modify))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.YearSchedule, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }

@@ -30,44 +30,44 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
         // the later length checks cannot see null.
         if (string.IsNullOrEmpty(command.Description))
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Name.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionMissing));
         }
 
         if (string.IsNullOrEmpty(command.HtmlColor))
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
         // Code is not null-checked here, so a null Code throws outside the try block; an empty
         // code passes.
         if (command.Code.Length > 2)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Code.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
 
         if (command.Description.Length > 60)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Name.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionTooLong));
         }
 
         // Redundant with the exact-length check below but kept as a separate error key, so a
         // too-long colour reports TooLong rather than Invalid.
         if (command.HtmlColor.Length > 7)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorTooLong));
         }
 
         // Hours must be within 1 to 24 inclusive; 0 and 25 both fail.
         if (command.Hours > 24 || command.Hours < 1)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Hours.Invalid"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HoursInvalid));
         }
 
         // Only the leading '#' and total length of 7 are checked, so "#GGGGGG" is accepted; the
         // hex digits are not validated.
         if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != 7)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.Invalid"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorInvalid));
         }
 
         #endregion
@@ -82,7 +82,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
         // nameUsed decides.
         if (!string.IsNullOrEmpty(command.Description) && nameUsed)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Duplicate"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DuplicateDescription));
         }
 
         try
@@ -124,42 +124,42 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
         if (command.Id == Guid.Empty)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Id.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.IdMissing));
         }
 
         if (string.IsNullOrEmpty(command.Description))
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Name.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionMissing));
         }
 
         if (string.IsNullOrEmpty(command.HtmlColor))
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
         if (command.Code.Length > 2)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Code.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
 
         if (command.Description.Length > 60)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Name.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionTooLong));
         }
 
         if (command.HtmlColor.Length > 7)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.TooLong"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorTooLong));
         }
 
         if (command.Hours > 24 || command.Hours < 1)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Hours.Invalid"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HoursInvalid));
         }
 
         if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != 7)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.HtmlColor.Invalid"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorInvalid));
         }
 
         #endregion
@@ -172,7 +172,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
         if (!string.IsNullOrEmpty(command.Description) && nameUsed)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Duplicate"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DuplicateDescription));
         }
 
         try
@@ -183,7 +183,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
             if (item == null)
             {
-                return Result.Fail(ApplicationError.NotFound($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.NotFound"));
+                return Result.Fail(ApplicationError.NotFound(YearScheduleItemErrors.NotFound));
             }
 
             item.Code = command.Code;
@@ -217,7 +217,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             
         if (id == Guid.Empty)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Id.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.IdMissing));
         }
             
         #endregion
@@ -235,7 +235,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
             if (result == null)
             {
-                return Result.Fail(ApplicationError.NotFound($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.NotFound"));
+                return Result.Fail(ApplicationError.NotFound(YearScheduleItemErrors.NotFound));
             }
             return Result.Ok(result);
         }
@@ -255,7 +255,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
         if (id == Guid.Empty)
         {
-            return Result.Fail(ApplicationError.ValidationError($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.Id.Missing"));
+            return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.IdMissing));
         }
 
         #endregion
@@ -270,7 +270,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
             if (itemRecord == null)
             {
-                return Result.Fail(ApplicationError.NotFound($"{nameof(KernelError)}.{nameof(YearScheduleItem)}.NotFound"));
+                return Result.Fail(ApplicationError.NotFound(YearScheduleItemErrors.NotFound));
             }
 
             _dbContext.YearScheduleItems.Remove(itemRecord);

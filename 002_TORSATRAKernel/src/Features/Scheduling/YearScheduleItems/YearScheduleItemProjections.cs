@@ -9,9 +9,9 @@ namespace TORSATRA.Kernel.Features.Scheduling.YearScheduleItems;
 /// </summary>
 public static class YearScheduleItemProjections
 {
-    public static ScheduleItemDto ToDto(YearScheduleItemRecord input)
+    public static ScheduleItemDto ToDto(this YearScheduleItemRecord input)
     {
-        return new ScheduleItemDto(input.Id, input.Code, input.HtmlColor, input.Description, input.Hours, ScheduleItemType.YearScheduleItem);
+        return new ScheduleItemDto(input.Id, input.Code, input.HtmlColor, input.Description, input.Hours, ScheduleItemType.Year);
     }
 
     /// <summary>
@@ -26,7 +26,7 @@ public static class YearScheduleItemProjections
             s.HtmlColor,
             s.Description,
             s.Hours,
-            ScheduleItemType.YearScheduleItem
+            ScheduleItemType.Year
         ));
     }
 }
