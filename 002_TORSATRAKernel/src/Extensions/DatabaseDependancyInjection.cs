@@ -85,6 +85,13 @@ public static class DatabaseDependancyInjection
         using var scope = app.Services.CreateScope();
         var dbContext = scope.ServiceProvider.GetRequiredService<ApplicationDbContext>();
 
+        // SQLite only reports a file that exists as reachable: opening the connection once makes
+        // the file on a first start.
+        if (dbContext.Database.IsSqlite())
+        {
+            await dbContext.Database.OpenConnectionAsync();
+            await dbContext.Database.CloseConnectionAsync();
+        }
         // A false result becomes an exception so startup cannot continue against an offline
         // database.
         if (await dbContext.Database.CanConnectAsync())

@@ -1,4 +1,6 @@
 using TORSATRA.Kernel.Context;
+using TORSATRA.Shared.General.Constants;
+using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Logging;
 using System.Net.Http.Json;
 
@@ -17,12 +19,13 @@ public class UpdateManager : IUpdateManager
     private readonly IApplicationSettingsContext _appContext;
 
     private static readonly HttpClient _httpClient = new HttpClient();
-    private const string VersionUrl = "https://updates.example/version-check/";
+    private readonly string VersionUrl;
     private bool _isUpdateAvailableCached = false;
     private DateOnly _lastCheck = DateOnly.MinValue;
 
-    public UpdateManager(IApplicationSettingsContext appContext, ILogger<UpdateManager> logger)
+    public UpdateManager(IApplicationSettingsContext appContext, IConfiguration configuration, ILogger<UpdateManager> logger)
     {
+        VersionUrl = configuration[ConfigConstants.UpdateCheckUrl] ?? "";
         _logger = logger;
         _appContext = appContext;
     }

@@ -8,6 +8,7 @@ public static class ConfigConstants
    public const string DatabaseType             = "Database:Type";
    public const string DatabaseConnectionString = "Database:ConnectionString";
    public const string KestrelHttpUrl           = "Kestrel:Endpoints:Http:Url";
+   public const string UpdateCheckUrl           = "UpdateCheck:Url";
 
    /// <summary>
    /// The built-in login of the desktop edition; it maps to an employee that is not stored in the

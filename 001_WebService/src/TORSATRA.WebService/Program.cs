@@ -1,0 +1,33 @@
+using TORSATRA.Kernel.Extensions;
+using TORSATRA.Kernel.Managers.License;
+using TORSATRA.Shared.General.Constants;
+
+namespace TORSATRA.WebService;
+
+/// <summary>
+/// The planner's web service (webservice.exe): hosts the kernel and serves the web client's files
+/// on the configured Kestrel URL.
+/// </summary>
+public static class Program
+{
+    public static async Task Main(string[] args)
+    {
+        var builder = WebApplication.CreateBuilder(args);
+        builder.Configuration.AddUserAppSettings();
+        builder.Host.AddTorsatraLogger();
+        builder.SetupTorsatraDatabase(isDesktopVersion: true);
+        builder.Services.AddTorsatraDataLayer();
+        builder.Services.AddTorsatraAuditLogger();
+
+        var app = builder.Build();
+        await app.TestTorsatraDatabaseConnectionAsync();
+        await DatabaseDependancyInjection.ExecuteDataLayerRequirements(app, app.Environment.IsDevelopment());
+
+        var licenseManager = app.Services.GetRequiredService<ILicenseManager>();
+        licenseManager.LoadLicense();
+        await licenseManager.CheckLicense();
+
+        app.UseStaticFiles();
+        await app.RunAsync(app.Configuration[ConfigConstants.KestrelHttpUrl]);
+    }
+}
