@@ -1,37 +1,38 @@
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
-using TORSATRA.Kernel.Extensions;
-using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Interfaces;
 
 namespace TORSATRA.Kernel.Tests;
 
 /// <summary>
-/// The kernel joined as its host joins it: the kernel's own registrations on a WebApplicationBuilder
-/// whose database is a temporary SQLite file, and the schema made by ExecuteDataLayerRequirements.
-/// The per-user folder (logs, settings, secrets) is a temporary folder too.
+/// The kernel joined as the web service joins it: the container that the web service's own
+/// BuildAsync makes (outside Development, so the schema comes from the migration), on a temporary
+/// SQLite file and a temporary per-user folder (logs, settings, secrets). The stand-ins run beside
+/// it on their own port for the update check.
 /// </summary>
 public sealed class KernelFixture : IAsyncLifetime
 {
-    public string DataFolder { get; } = Path.Combine(Path.GetTempPath(), "torsatra-tests-" + Guid.NewGuid().ToString("N"));
+    public const string StandInsUrl = "http://127.0.0.1:5091";
+    public string DataFolder { get; } = Directory.CreateTempSubdirectory("torsatra-tests-").FullName;
     public WebApplication App { get; private set; } = null!;
     public IUserContext User { get; } = new TestUser(Guid.NewGuid(), "Test user");
 
     public async Task InitializeAsync()
     {
-        Directory.CreateDirectory(DataFolder);
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
-        var builder = WebApplication.CreateBuilder(new WebApplicationOptions { EnvironmentName = "Production" });
-        builder.Configuration[ConfigConstants.DatabaseType] = "SQLITE";
-        builder.Configuration[ConfigConstants.DatabaseConnectionString] = "Data Source=" + Path.Combine(DataFolder, "kernel.db");
-        builder.SetupTorsatraDatabase(isDesktopVersion: true);
-        builder.Services.AddTorsatraDataLayer();
-        builder.Services.AddTorsatraAuditLogger();
-        App = builder.Build();
-        await DatabaseDependancyInjection.ExecuteDataLayerRequirements(App, isDevelopment: false);
+        new Thread(() => StandIns.Program.Main([$"--Kestrel:Endpoints:Http:Url={StandInsUrl}"])) { IsBackground = true }.Start();
+        App = await TORSATRA.WebService.Program.BuildAsync(
+        [
+            "--environment=Production",
+            "--Database:ConnectionString=Data Source=" + Path.Combine(DataFolder, "kernel.db"),
+            $"--UpdateCheck:Url={StandInsUrl}/version-check/",
+        ]);
     }
 
-    public T Get<T>(IServiceScope scope) where T : notnull => scope.ServiceProvider.GetRequiredService<T>();
+    /// <summary>
+    /// A processor (or other service) resolved from a new scope of the web service's container.
+    /// </summary>
+    public T Get<T>() where T : notnull => App.Services.CreateScope().ServiceProvider.GetRequiredService<T>();
 
     public async Task DisposeAsync()
     {
@@ -39,4 +40,9 @@ public sealed class KernelFixture : IAsyncLifetime
     }
 
     private sealed record TestUser(Guid EmployeeId, string EmployeeName) : IUserContext;
+}
+
+[CollectionDefinition("kernel")]
+public class KernelCollection : ICollectionFixture<KernelFixture>
+{
 }

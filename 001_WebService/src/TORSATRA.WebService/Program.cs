@@ -12,6 +12,16 @@ public static class Program
 {
     public static async Task Main(string[] args)
     {
+        var app = await BuildAsync(args);
+        app.UseStaticFiles();
+        await app.RunAsync(app.Configuration[ConfigConstants.KestrelHttpUrl]);
+    }
+
+    /// <summary>
+    /// Builds the host with the kernel's registrations, readies the database and loads the licence.
+    /// </summary>
+    public static async Task<WebApplication> BuildAsync(string[] args)
+    {
         var builder = WebApplication.CreateBuilder(args);
         builder.Configuration.AddUserAppSettings();
         builder.Host.AddTorsatraLogger();
@@ -26,8 +36,6 @@ public static class Program
         var licenseManager = app.Services.GetRequiredService<ILicenseManager>();
         licenseManager.LoadLicense();
         await licenseManager.CheckLicense();
-
-        app.UseStaticFiles();
-        await app.RunAsync(app.Configuration[ConfigConstants.KestrelHttpUrl]);
+        return app;
     }
 }
