@@ -20,7 +20,12 @@ public sealed class KernelFixture : IAsyncLifetime
     public async Task InitializeAsync()
     {
         Environment.SetEnvironmentVariable("XDG_DATA_HOME", DataFolder);
-        new Thread(() => StandIns.Program.Main([$"--Kestrel:Endpoints:Http:Url={StandInsUrl}"])) { IsBackground = true }.Start();
+        // The stand-ins' port may already be taken by another run of the same stand-ins.
+        new Thread(() =>
+        {
+            try { StandIns.Program.Main([$"--Kestrel:Endpoints:Http:Url={StandInsUrl}"]); }
+            catch (IOException) { }
+        }) { IsBackground = true }.Start();
         App = await TORSATRA.WebService.Program.BuildAsync(
         [
             "--environment=Production",
