@@ -98,7 +98,7 @@ namespace WebService.Controllers
             using (HttpClient httpClient = new HttpClient())
             {
                 // API endpoint
-                string apiUrl = string.Format("http://tinyurl.com/api-create.php?url={0}", Uri.EscapeDataString(longUrl));
+                string apiUrl = string.Format(System.Configuration.ConfigurationManager.AppSettings["TinyUrl"] + "api-create.php?url={0}", Uri.EscapeDataString(longUrl));
                 // Send a GET request to the API endpoint
                 HttpResponseMessage response = await httpClient.GetAsync(apiUrl);
                 // Check if the request was successful
@@ -122,7 +122,7 @@ namespace WebService.Controllers
             Uri tinyUri;
             if (!Uri.TryCreate(tinyUrl, UriKind.Absolute, out tinyUri)
                 || (tinyUri.Scheme != Uri.UriSchemeHttp && tinyUri.Scheme != Uri.UriSchemeHttps)
-                || !string.Equals(tinyUri.Host, "tinyurl.com", StringComparison.OrdinalIgnoreCase))
+                || !string.Equals(tinyUri.Host, new Uri(System.Configuration.ConfigurationManager.AppSettings["TinyUrl"]).Host, StringComparison.OrdinalIgnoreCase))
             {
                 return "2";
             }

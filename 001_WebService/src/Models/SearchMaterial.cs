@@ -1,0 +1,7 @@
+namespace Models
+{
+    public class SearchMaterial
+    {
+        public string Material { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+using System.Web;
+using System.Web.Http;
+using System.Web.Mvc;
+using System.Web.Routing;
+
+namespace WebService
+{
+    /// <summary>
+    /// The web app's start: Web API (attribute routes, then api/{language_id}/{controller}/{id} for the actions
+    /// without one, errors through CustomExceptionFilter), MVC's filters and its route to HomeController, and
+    /// log4net from Web.config.
+    /// </summary>
+    public class WebApiApplication : HttpApplication
+    {
+        protected void Application_Start()
+        {
+            log4net.Config.XmlConfigurator.Configure();
+            GlobalConfiguration.Configure(config =>
+            {
+                config.MapHttpAttributeRoutes();
+                config.Routes.MapHttpRoute("DefaultApi", "api/{language_id}/{controller}/{id}", new { id = RouteParameter.Optional });
+                config.Filters.Add(new CustomExceptionFilter());
+            });
+            FilterConfig.RegisterGlobalFilters(GlobalFilters.Filters);
+            RouteTable.Routes.MapRoute("Default", "{controller}/{action}/{id}", new { controller = "Home", action = "Index", id = UrlParameter.Optional });
+        }
+    }
+}
