@@ -12,7 +12,7 @@ namespace TORSATRA.Kernel.Tests;
 /// <summary>
 /// Result checks and master data that the data and schedule tests share.
 /// </summary>
-internal static class Data
+internal static class MasterDataKit
 {
     public static string NewCode(int length) => Guid.NewGuid().ToString("N")[..length].ToUpperInvariant();
 
@@ -48,99 +48,99 @@ public class MasterDataTests(KernelFixture kernel)
     public async Task BranchIsEditedFetchedAndRemovedAndItsCodeStaysUnique()
     {
         var processor = kernel.Get<IBranchProcessor>();
-        var branch = await Data.NewBranch(kernel);
+        var branch = await MasterDataKit.NewBranch(kernel);
 
-        Data.Ok(await processor.EditAsync(new EditBranchCommand(branch.Id, branch.Code, "South"), kernel.User, default));
-        Assert.Equal("South", Data.Ok(await processor.GetAsync(branch.Id, kernel.User, default)).Name);
-        Data.Fails(await processor.AddAsync(new AddBranchCommand(branch.Code, "Other"), kernel.User, default), BranchErrors.DuplicateCode);
+        MasterDataKit.Ok(await processor.EditAsync(new EditBranchCommand(branch.Id, branch.Code, "South"), kernel.User, default));
+        Assert.Equal("South", MasterDataKit.Ok(await processor.GetAsync(branch.Id, kernel.User, default)).Name);
+        MasterDataKit.Fails(await processor.AddAsync(new AddBranchCommand(branch.Code, "Other"), kernel.User, default), BranchErrors.DuplicateCode);
 
-        Data.Ok(await processor.RemoveAsync(branch.Id, kernel.User, default));
-        Data.Fails(await processor.GetAsync(branch.Id, kernel.User, default), BranchErrors.NotFound);
+        MasterDataKit.Ok(await processor.RemoveAsync(branch.Id, kernel.User, default));
+        MasterDataKit.Fails(await processor.GetAsync(branch.Id, kernel.User, default), BranchErrors.NotFound);
     }
 
     [Fact]
     public async Task CalculationPeriodRoundTripAndStartAfterEndIsRefused()
     {
         var processor = kernel.Get<ICalculationPeriodProcessor>();
-        var code = Data.NewCode(10);
-        var period = Data.Ok(await processor.AddAsync(new AddCalculationPeriodCommand(code, new(2025, 1, 1), new(2025, 3, 31)), kernel.User, default));
+        var code = MasterDataKit.NewCode(10);
+        var period = MasterDataKit.Ok(await processor.AddAsync(new AddCalculationPeriodCommand(code, new(2025, 1, 1), new(2025, 3, 31)), kernel.User, default));
 
-        Data.Ok(await processor.EditAsync(new EditCalculationPeriodCommand(period.Id, code, new(2025, 1, 1), new(2025, 6, 30)), kernel.User, default));
-        Assert.Equal(new DateOnly(2025, 6, 30), Data.Ok(await processor.GetAsync(period.Id, kernel.User, default)).PeriodEnd);
-        Assert.Contains(Data.Ok(await processor.GetAllAsync(kernel.User, default)), p => p.Id == period.Id);
-        Data.Fails(await processor.AddAsync(new AddCalculationPeriodCommand(Data.NewCode(10), new(2025, 2, 1), new(2025, 1, 1)), kernel.User, default),
+        MasterDataKit.Ok(await processor.EditAsync(new EditCalculationPeriodCommand(period.Id, code, new(2025, 1, 1), new(2025, 6, 30)), kernel.User, default));
+        Assert.Equal(new DateOnly(2025, 6, 30), MasterDataKit.Ok(await processor.GetAsync(period.Id, kernel.User, default)).PeriodEnd);
+        Assert.Contains(MasterDataKit.Ok(await processor.GetAllAsync(kernel.User, default)), p => p.Id == period.Id);
+        MasterDataKit.Fails(await processor.AddAsync(new AddCalculationPeriodCommand(MasterDataKit.NewCode(10), new(2025, 2, 1), new(2025, 1, 1)), kernel.User, default),
             "KernelError.CalculationPeriod.Dates.Invalid");
 
-        Data.Ok(await processor.RemoveAsync(period.Id, kernel.User, default));
-        Assert.DoesNotContain(Data.Ok(await processor.GetAllAsync(kernel.User, default)), p => p.Id == period.Id);
+        MasterDataKit.Ok(await processor.RemoveAsync(period.Id, kernel.User, default));
+        Assert.DoesNotContain(MasterDataKit.Ok(await processor.GetAllAsync(kernel.User, default)), p => p.Id == period.Id);
     }
 
     [Fact]
     public async Task DepartmentRoundTripAndEmptyNameIsRefused()
     {
         var processor = kernel.Get<IDepartmentProcessor>();
-        var department = await Data.NewDepartment(kernel);
+        var department = await MasterDataKit.NewDepartment(kernel);
 
-        Data.Ok(await processor.EditAsync(new EditDepartmentCommand(department.Id, "Sales", department.BranchId), kernel.User, default));
-        Assert.Equal("Sales", Data.Ok(await processor.GetAsync(department.Id, kernel.User, default)).Name);
-        Assert.Equal([department.Id], Data.Ok(await processor.GetAllAsync(new GetDepartmentRecordsCommand(department.BranchId), kernel.User, default)).Select(d => d.Id));
-        Data.Fails(await processor.AddAsync(new AddDepartmentCommand("", department.BranchId), kernel.User, default), "KernelError.Department.Name.Missing");
+        MasterDataKit.Ok(await processor.EditAsync(new EditDepartmentCommand(department.Id, "Sales", department.BranchId), kernel.User, default));
+        Assert.Equal("Sales", MasterDataKit.Ok(await processor.GetAsync(department.Id, kernel.User, default)).Name);
+        Assert.Equal([department.Id], MasterDataKit.Ok(await processor.GetAllAsync(new GetDepartmentRecordsCommand(department.BranchId), kernel.User, default)).Select(d => d.Id));
+        MasterDataKit.Fails(await processor.AddAsync(new AddDepartmentCommand("", department.BranchId), kernel.User, default), "KernelError.Department.Name.Missing");
 
-        Data.Ok(await processor.RemoveAsync(department.Id, kernel.User, default));
-        Assert.Empty(Data.Ok(await processor.GetAllAsync(new GetDepartmentRecordsCommand(department.BranchId), kernel.User, default)));
+        MasterDataKit.Ok(await processor.RemoveAsync(department.Id, kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await processor.GetAllAsync(new GetDepartmentRecordsCommand(department.BranchId), kernel.User, default)));
     }
 
     [Fact]
     public async Task EmployeeRoundTripFiltersOnActiveAndEmptyCodeIsRefused()
     {
         var processor = kernel.Get<IEmployeeProcessor>();
-        var employee = await Data.NewEmployee(kernel);
+        var employee = await MasterDataKit.NewEmployee(kernel);
         var byDepartment = (DataFilter filter) => processor.GetAllAsync(new GetEmployeeRecordsCommand(filter, employee.DepartmentId), kernel.User, default);
 
-        Data.Ok(await processor.EditAsync(new EditEmployeeCommand(employee.Id, employee.Code, "Ana", false, employee.DepartmentId), kernel.User, default));
-        var fetched = Data.Ok(await processor.GetAsync(employee.Id, kernel.User, default));
+        MasterDataKit.Ok(await processor.EditAsync(new EditEmployeeCommand(employee.Id, employee.Code, "Ana", false, employee.DepartmentId), kernel.User, default));
+        var fetched = MasterDataKit.Ok(await processor.GetAsync(employee.Id, kernel.User, default));
         Assert.Equal(("Ana", false, employee.DepartmentId), (fetched.Name, fetched.IsActive, fetched.Department.Id));
-        Assert.Empty(Data.Ok(await byDepartment(DataFilter.ActiveOnly)));
-        Assert.Equal([employee.Id], Data.Ok(await byDepartment(DataFilter.InactiveOnly)).Select(e => e.Id));
-        Data.Fails(await processor.AddAsync(new AddEmployeeCommand("", "Bob", employee.DepartmentId), kernel.User, default), "KernelError.Employee.Code.Missing");
+        Assert.Empty(MasterDataKit.Ok(await byDepartment(DataFilter.ActiveOnly)));
+        Assert.Equal([employee.Id], MasterDataKit.Ok(await byDepartment(DataFilter.InactiveOnly)).Select(e => e.Id));
+        MasterDataKit.Fails(await processor.AddAsync(new AddEmployeeCommand("", "Bob", employee.DepartmentId), kernel.User, default), "KernelError.Employee.Code.Missing");
 
-        Data.Ok(await processor.RemoveAsync(employee.Id, kernel.User, default));
-        Assert.Empty(Data.Ok(await byDepartment(DataFilter.All)));
+        MasterDataKit.Ok(await processor.RemoveAsync(employee.Id, kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await byDepartment(DataFilter.All)));
     }
 
     [Fact]
     public async Task ProjectRoundTripFiltersOnActiveAndDuplicateCodeIsRefused()
     {
         var processor = kernel.Get<IProjectProcessor>();
-        var project = await Data.NewProject(kernel);
+        var project = await MasterDataKit.NewProject(kernel);
         var byBranch = (DataFilter filter) => processor.GetAllAsync(new GetProjectRecordsCommand(filter, project.BranchId), kernel.User, default);
 
-        Data.Ok(await processor.EditAsync(new EditProjectCommand(project.Id, project.Code, "Bridge", false, project.BranchId), kernel.User, default));
-        var fetched = Data.Ok(await processor.GetAsync(project.Id, kernel.User, default));
+        MasterDataKit.Ok(await processor.EditAsync(new EditProjectCommand(project.Id, project.Code, "Bridge", false, project.BranchId), kernel.User, default));
+        var fetched = MasterDataKit.Ok(await processor.GetAsync(project.Id, kernel.User, default));
         Assert.Equal(("Bridge", false, project.BranchId), (fetched.Name, fetched.IsActive, fetched.Branch.Id));
-        Assert.Empty(Data.Ok(await byBranch(DataFilter.ActiveOnly)));
-        Assert.Equal([project.Id], Data.Ok(await byBranch(DataFilter.InactiveOnly)).Select(p => p.Id));
-        Data.Fails(await processor.AddAsync(new AddProjectCommand(project.Code, "Other", project.BranchId), kernel.User, default), "KernelError.Project.Code.Duplicate");
+        Assert.Empty(MasterDataKit.Ok(await byBranch(DataFilter.ActiveOnly)));
+        Assert.Equal([project.Id], MasterDataKit.Ok(await byBranch(DataFilter.InactiveOnly)).Select(p => p.Id));
+        MasterDataKit.Fails(await processor.AddAsync(new AddProjectCommand(project.Code, "Other", project.BranchId), kernel.User, default), "KernelError.Project.Code.Duplicate");
 
-        Data.Ok(await processor.RemoveAsync(project.Id, kernel.User, default));
-        Assert.Empty(Data.Ok(await byBranch(DataFilter.All)));
+        MasterDataKit.Ok(await processor.RemoveAsync(project.Id, kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await byBranch(DataFilter.All)));
     }
 
     [Fact]
     public async Task SupplierRoundTripFiltersOnActiveAndEmptyNameIsRefused()
     {
         var processor = kernel.Get<ISupplierProcessor>();
-        var code = Data.NewCode(10);
-        var supplier = Data.Ok(await processor.AddAsync(new AddSupplierCommand(code, "Acme"), kernel.User, default));
+        var code = MasterDataKit.NewCode(10);
+        var supplier = MasterDataKit.Ok(await processor.AddAsync(new AddSupplierCommand(code, "Acme"), kernel.User, default));
 
-        Data.Ok(await processor.EditAsync(new EditSupplierCommand(supplier.Id, code, "Acme Ltd", false), kernel.User, default));
-        var fetched = Data.Ok(await processor.GetAsync(supplier.Id, kernel.User, default));
+        MasterDataKit.Ok(await processor.EditAsync(new EditSupplierCommand(supplier.Id, code, "Acme Ltd", false), kernel.User, default));
+        var fetched = MasterDataKit.Ok(await processor.GetAsync(supplier.Id, kernel.User, default));
         Assert.Equal(("Acme Ltd", false), (fetched.Name, fetched.IsActive));
-        Assert.DoesNotContain(Data.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.ActiveOnly), kernel.User, default)), x => x.Id == supplier.Id);
-        Assert.Contains(Data.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.InactiveOnly), kernel.User, default)), x => x.Id == supplier.Id);
-        Data.Fails(await processor.AddAsync(new AddSupplierCommand(Data.NewCode(10), ""), kernel.User, default), "KernelError.Supplier.Name.Missing");
+        Assert.DoesNotContain(MasterDataKit.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.ActiveOnly), kernel.User, default)), x => x.Id == supplier.Id);
+        Assert.Contains(MasterDataKit.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.InactiveOnly), kernel.User, default)), x => x.Id == supplier.Id);
+        MasterDataKit.Fails(await processor.AddAsync(new AddSupplierCommand(MasterDataKit.NewCode(10), ""), kernel.User, default), "KernelError.Supplier.Name.Missing");
 
-        Data.Ok(await processor.RemoveAsync(supplier.Id, kernel.User, default));
-        Assert.DoesNotContain(Data.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.All), kernel.User, default)), x => x.Id == supplier.Id);
+        MasterDataKit.Ok(await processor.RemoveAsync(supplier.Id, kernel.User, default));
+        Assert.DoesNotContain(MasterDataKit.Ok(await processor.GetAllAsync(new GetSupplierRecordsCommand(DataFilter.All), kernel.User, default)), x => x.Id == supplier.Id);
     }
 }

@@ -21,17 +21,17 @@ public class ScheduleItemTests(KernelFixture kernel)
         Func<Task<Result<List<ScheduleItemDto>>>> getAll,
         Func<Guid, Task<Result>> remove)
     {
-        var description = "Item " + Data.NewCode(8);
-        var item = Data.Ok(await add(new AddScheduleItemCommand("W", "#00FF00", description, 8)));
+        var description = "Item " + MasterDataKit.NewCode(8);
+        var item = MasterDataKit.Ok(await add(new AddScheduleItemCommand("W", "#00FF00", description, 8)));
         Assert.Equal(type, item.ItemType);
 
-        Data.Ok(await edit(new EditScheduleItemCommand(item.Id, "H", "#0000FF", description + "!", 4)));
-        var fetched = Data.Ok(await get(item.Id));
+        MasterDataKit.Ok(await edit(new EditScheduleItemCommand(item.Id, "H", "#0000FF", description + "!", 4)));
+        var fetched = MasterDataKit.Ok(await get(item.Id));
         Assert.Equal(("H", "#0000FF", description + "!", 4, type), (fetched.Code, fetched.HtmlColor, fetched.Description, fetched.Hours, fetched.ItemType));
-        Assert.Contains(Data.Ok(await getAll()), i => i.Id == item.Id);
+        Assert.Contains(MasterDataKit.Ok(await getAll()), i => i.Id == item.Id);
 
-        Data.Ok(await remove(item.Id));
-        Assert.DoesNotContain(Data.Ok(await getAll()), i => i.Id == item.Id);
+        MasterDataKit.Ok(await remove(item.Id));
+        Assert.DoesNotContain(MasterDataKit.Ok(await getAll()), i => i.Id == item.Id);
         return description;
     }
 
@@ -42,10 +42,10 @@ public class ScheduleItemTests(KernelFixture kernel)
         await RoundTrip(ScheduleItemType.Project, c => processor.AddAsync(c, kernel.User, default), c => processor.EditAsync(c, kernel.User, default),
             id => processor.GetAsync(id, kernel.User, default), () => processor.GetAllAsync(kernel.User, default), id => processor.RemoveAsync(id, kernel.User, default));
 
-        Data.Fails(await processor.AddAsync(new AddScheduleItemCommand("R", "red", "Red " + Data.NewCode(8), 8), kernel.User, default),
+        MasterDataKit.Fails(await processor.AddAsync(new AddScheduleItemCommand("R", "red", "Red " + MasterDataKit.NewCode(8), 8), kernel.User, default),
             "KernelError.EmployeeScheduleItem.HtmlColor.Invalid");
-        Assert.Equal(ScheduleItemType.ProjectSystem, Data.Ok(await processor.GetAsync(GuidConstants.OccupiedGuid, kernel.User, default)).ItemType);
-        Data.Fails(await processor.RemoveAsync(GuidConstants.OccupiedGuid, kernel.User, default), "KernelError.EmployeeScheduleItem.Blocked");
+        Assert.Equal(ScheduleItemType.ProjectSystem, MasterDataKit.Ok(await processor.GetAsync(GuidConstants.OccupiedGuid, kernel.User, default)).ItemType);
+        MasterDataKit.Fails(await processor.RemoveAsync(GuidConstants.OccupiedGuid, kernel.User, default), "KernelError.EmployeeScheduleItem.Blocked");
     }
 
     [Fact]
@@ -55,10 +55,10 @@ public class ScheduleItemTests(KernelFixture kernel)
         var description = await RoundTrip(ScheduleItemType.Vacation, c => processor.AddAsync(c, kernel.User, default), c => processor.EditAsync(c, kernel.User, default),
             id => processor.GetAsync(id, kernel.User, default), () => processor.GetAllAsync(kernel.User, default), id => processor.RemoveAsync(id, kernel.User, default));
 
-        Data.Ok(await processor.AddAsync(new AddScheduleItemCommand("V", "#00FF00", description, 8), kernel.User, default));
-        Data.Fails(await processor.AddAsync(new AddScheduleItemCommand("X", "#FF00FF", description, 8), kernel.User, default),
+        MasterDataKit.Ok(await processor.AddAsync(new AddScheduleItemCommand("V", "#00FF00", description, 8), kernel.User, default));
+        MasterDataKit.Fails(await processor.AddAsync(new AddScheduleItemCommand("X", "#FF00FF", description, 8), kernel.User, default),
             "KernelError.VacationScheduleItem.Code.Duplicate");
-        Assert.Equal(ScheduleItemType.VacationSystem, Data.Ok(await processor.GetAsync(GuidConstants.NotAvailibleGuid, kernel.User, default)).ItemType);
+        Assert.Equal(ScheduleItemType.VacationSystem, MasterDataKit.Ok(await processor.GetAsync(GuidConstants.NotAvailibleGuid, kernel.User, default)).ItemType);
     }
 
     [Fact]
@@ -68,6 +68,6 @@ public class ScheduleItemTests(KernelFixture kernel)
         await RoundTrip(ScheduleItemType.Year, c => processor.AddAsync(c, kernel.User, default), c => processor.EditAsync(c, kernel.User, default),
             id => processor.GetAsync(id, kernel.User, default), () => processor.GetAllAsync(kernel.User, default), id => processor.RemoveAsync(id, kernel.User, default));
 
-        Data.Fails(await processor.AddAsync(new AddScheduleItemCommand("Y", "#00FF00", "", 8), kernel.User, default), YearScheduleItemErrors.DescriptionMissing);
+        MasterDataKit.Fails(await processor.AddAsync(new AddScheduleItemCommand("Y", "#00FF00", "", 8), kernel.User, default), YearScheduleItemErrors.DescriptionMissing);
     }
 }

@@ -18,53 +18,53 @@ namespace TORSATRA.Kernel.Tests;
 [Collection("kernel")]
 public class ScheduleTests(KernelFixture kernel)
 {
-    private static AddScheduleItemCommand NewItem() => new("S", "#00FF00", "Schedule " + Data.NewCode(8), 8);
+    private static AddScheduleItemCommand NewItem() => new("S", "#00FF00", "Schedule " + MasterDataKit.NewCode(8), 8);
 
     [Fact]
     public async Task EmployeeScheduleRoundTripAndSystemItemsAreRefused()
     {
         var processor = kernel.Get<IEmployeeScheduleProcessor>();
-        var department = await Data.NewDepartment(kernel);
-        var employee = await Data.NewEmployee(kernel, department.Id);
-        var group = Data.Ok(await kernel.Get<IScheduleGroupProcessor>().AddAsync(new AddScheduleGroupCommand("Crew", department.Id), kernel.User, default));
-        var item = Data.Ok(await kernel.Get<IEmployeeScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
+        var department = await MasterDataKit.NewDepartment(kernel);
+        var employee = await MasterDataKit.NewEmployee(kernel, department.Id);
+        var group = MasterDataKit.Ok(await kernel.Get<IScheduleGroupProcessor>().AddAsync(new AddScheduleGroupCommand("Crew", department.Id), kernel.User, default));
+        var item = MasterDataKit.Ok(await kernel.Get<IEmployeeScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
         var byGroup = () => processor.GetRangeByScheduleGroupAsync(new(new(2030, 1, 1), new(2030, 1, 31), group.Id), kernel.User, default);
 
-        var range = Data.Ok(await processor.AddRangeAsync(new(new(2030, 1, 4), new(2030, 1, 7), group.Id, employee.Id, item.Id), kernel.User, default));
+        var range = MasterDataKit.Ok(await processor.AddRangeAsync(new(new(2030, 1, 4), new(2030, 1, 7), group.Id, employee.Id, item.Id), kernel.User, default));
         Assert.Equal([new(2030, 1, 4), new(2030, 1, 7)], range.Select(s => s.Timestamp));
-        Data.Ok(await processor.AddAsync(new(new(2030, 1, 8), group.Id, employee.Id, item.Id), kernel.User, default));
-        Assert.Equal([new(2030, 1, 8), new(2030, 1, 7), new(2030, 1, 4)], Data.Ok(await byGroup()).Select(s => s.Timestamp));
-        Assert.Equal(3, Data.Ok(await processor.GetRangeByDepartmentAsync(new(new(2030, 1, 1), new(2030, 1, 31), department.Id), kernel.User, default)).Count);
-        Data.Fails(await processor.AddAsync(new(new(2030, 1, 9), group.Id, employee.Id, GuidConstants.OccupiedGuid), kernel.User, default),
+        MasterDataKit.Ok(await processor.AddAsync(new(new(2030, 1, 8), group.Id, employee.Id, item.Id), kernel.User, default));
+        Assert.Equal([new(2030, 1, 8), new(2030, 1, 7), new(2030, 1, 4)], MasterDataKit.Ok(await byGroup()).Select(s => s.Timestamp));
+        Assert.Equal(3, MasterDataKit.Ok(await processor.GetRangeByDepartmentAsync(new(new(2030, 1, 1), new(2030, 1, 31), department.Id), kernel.User, default)).Count);
+        MasterDataKit.Fails(await processor.AddAsync(new(new(2030, 1, 9), group.Id, employee.Id, GuidConstants.OccupiedGuid), kernel.User, default),
             EmployeeScheduleErrors.BlockedItem);
 
-        Data.Ok(await processor.RemoveAsync(new(new(2030, 1, 8), group.Id, employee.Id), kernel.User, default));
-        Assert.Equal(2, Data.Ok(await byGroup()).Count);
-        Data.Ok(await processor.RemoveRangeAsync(new(new(2030, 1, 1), new(2030, 1, 31), group.Id, employee.Id), kernel.User, default));
-        Assert.Empty(Data.Ok(await byGroup()));
+        MasterDataKit.Ok(await processor.RemoveAsync(new(new(2030, 1, 8), group.Id, employee.Id), kernel.User, default));
+        Assert.Equal(2, MasterDataKit.Ok(await byGroup()).Count);
+        MasterDataKit.Ok(await processor.RemoveRangeAsync(new(new(2030, 1, 1), new(2030, 1, 31), group.Id, employee.Id), kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await byGroup()));
     }
 
     [Fact]
     public async Task VacationScheduleRoundTripAndStartAfterEndIsRefused()
     {
         var processor = kernel.Get<IVacationScheduleProcessor>();
-        var department = await Data.NewDepartment(kernel);
-        var employee = await Data.NewEmployee(kernel, department.Id);
-        var item = Data.Ok(await kernel.Get<IVacationScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
+        var department = await MasterDataKit.NewDepartment(kernel);
+        var employee = await MasterDataKit.NewEmployee(kernel, department.Id);
+        var item = MasterDataKit.Ok(await kernel.Get<IVacationScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
         var byEmployee = () => processor.GetRangeByEmployeeAsync(new(new(2030, 1, 1), new(2030, 1, 31), employee.Id), kernel.User, default);
 
-        var range = Data.Ok(await processor.AddRangeAsync(new(new(2030, 1, 4), new(2030, 1, 7), employee.Id, item.Id), kernel.User, default));
+        var range = MasterDataKit.Ok(await processor.AddRangeAsync(new(new(2030, 1, 4), new(2030, 1, 7), employee.Id, item.Id), kernel.User, default));
         Assert.Equal([new(2030, 1, 4), new(2030, 1, 7)], range.Select(s => s.Timestamp));
-        Data.Ok(await processor.AddAsync(new(new(2030, 1, 8), employee.Id, item.Id), kernel.User, default));
-        Assert.Equal([new(2030, 1, 8), new(2030, 1, 7), new(2030, 1, 4)], Data.Ok(await byEmployee()).Select(s => s.Timestamp));
-        Assert.Equal(3, Data.Ok(await processor.GetRangeByDepartmentAsync(new(new(2030, 1, 1), new(2030, 1, 31), department.Id), kernel.User, default)).Count);
-        Data.Fails(await processor.AddRangeAsync(new(new(2030, 1, 10), new(2030, 1, 9), employee.Id, item.Id), kernel.User, default),
+        MasterDataKit.Ok(await processor.AddAsync(new(new(2030, 1, 8), employee.Id, item.Id), kernel.User, default));
+        Assert.Equal([new(2030, 1, 8), new(2030, 1, 7), new(2030, 1, 4)], MasterDataKit.Ok(await byEmployee()).Select(s => s.Timestamp));
+        Assert.Equal(3, MasterDataKit.Ok(await processor.GetRangeByDepartmentAsync(new(new(2030, 1, 1), new(2030, 1, 31), department.Id), kernel.User, default)).Count);
+        MasterDataKit.Fails(await processor.AddRangeAsync(new(new(2030, 1, 10), new(2030, 1, 9), employee.Id, item.Id), kernel.User, default),
             VacationScheduleErrors.InvalidDates);
 
-        Data.Ok(await processor.RemoveAsync(new(new(2030, 1, 8), employee.Id), kernel.User, default));
-        Assert.Equal(2, Data.Ok(await byEmployee()).Count);
-        Data.Ok(await processor.RemoveRangeAsync(new(new(2030, 1, 1), new(2030, 1, 31), employee.Id), kernel.User, default));
-        Assert.Empty(Data.Ok(await byEmployee()));
+        MasterDataKit.Ok(await processor.RemoveAsync(new(new(2030, 1, 8), employee.Id), kernel.User, default));
+        Assert.Equal(2, MasterDataKit.Ok(await byEmployee()).Count);
+        MasterDataKit.Ok(await processor.RemoveRangeAsync(new(new(2030, 1, 1), new(2030, 1, 31), employee.Id), kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await byEmployee()));
     }
 
     [Fact]
@@ -72,38 +72,38 @@ public class ScheduleTests(KernelFixture kernel)
     {
         // The year schedule is one calendar for everyone: these days (2039) are this test's own.
         var processor = kernel.Get<IYearScheduleProcessor>();
-        var item = Data.Ok(await kernel.Get<IYearScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
+        var item = MasterDataKit.Ok(await kernel.Get<IYearScheduleItemProcessor>().AddAsync(NewItem(), kernel.User, default));
         var january = () => processor.GetRangeAsync(new(new(2039, 1, 1), new(2039, 1, 31)), kernel.User, default);
 
-        var range = Data.Ok(await processor.AddRangeAsync(new(new(2039, 1, 7), new(2039, 1, 10), item.Id), kernel.User, default));
+        var range = MasterDataKit.Ok(await processor.AddRangeAsync(new(new(2039, 1, 7), new(2039, 1, 10), item.Id), kernel.User, default));
         Assert.Equal([new(2039, 1, 7), new(2039, 1, 10)], range.Select(s => s.Timestamp));
-        Data.Ok(await processor.AddAsync(new(new(2039, 1, 11), item.Id), kernel.User, default));
-        Assert.Equal([new(2039, 1, 11), new(2039, 1, 10), new(2039, 1, 7)], Data.Ok(await january()).Select(s => s.Timestamp));
-        Data.Fails(await processor.AddAsync(new(new(2039, 1, 8), item.Id), kernel.User, default), YearScheduleErrors.InvalidDate);
+        MasterDataKit.Ok(await processor.AddAsync(new(new(2039, 1, 11), item.Id), kernel.User, default));
+        Assert.Equal([new(2039, 1, 11), new(2039, 1, 10), new(2039, 1, 7)], MasterDataKit.Ok(await january()).Select(s => s.Timestamp));
+        MasterDataKit.Fails(await processor.AddAsync(new(new(2039, 1, 8), item.Id), kernel.User, default), YearScheduleErrors.InvalidDate);
 
-        Data.Ok(await processor.RemoveAsync(new(new(2039, 1, 11)), kernel.User, default));
-        Assert.Equal(2, Data.Ok(await january()).Count);
-        Data.Ok(await processor.RemoveRangeAsync(new(new(2039, 1, 1), new(2039, 1, 31)), kernel.User, default));
-        Assert.Empty(Data.Ok(await january()));
+        MasterDataKit.Ok(await processor.RemoveAsync(new(new(2039, 1, 11)), kernel.User, default));
+        Assert.Equal(2, MasterDataKit.Ok(await january()).Count);
+        MasterDataKit.Ok(await processor.RemoveRangeAsync(new(new(2039, 1, 1), new(2039, 1, 31)), kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await january()));
     }
 
     [Fact]
     public async Task ProjectHoursRoundTripAndNegativeHoursAreRefused()
     {
         var processor = kernel.Get<IProjectHoursProcessor>();
-        var department = await Data.NewDepartment(kernel);
-        var project = await Data.NewProject(kernel, department.BranchId);
-        var period = Data.Ok(await kernel.Get<ICalculationPeriodProcessor>().AddAsync(new(Data.NewCode(10), new(2030, 1, 1), new(2030, 12, 31)), kernel.User, default));
+        var department = await MasterDataKit.NewDepartment(kernel);
+        var project = await MasterDataKit.NewProject(kernel, department.BranchId);
+        var period = MasterDataKit.Ok(await kernel.Get<ICalculationPeriodProcessor>().AddAsync(new(MasterDataKit.NewCode(10), new(2030, 1, 1), new(2030, 12, 31)), kernel.User, default));
         var listed = () => processor.GetByDepartmentAndProjectAsync(new(project.Id, department.Id), kernel.User, default);
 
-        var hours = Data.Ok(await processor.AddAsync(new(department.Id, project.Id, period.Id, 120), kernel.User, default));
-        Data.Ok(await processor.EditAsync(new(hours.Id, department.Id, project.Id, period.Id, 80), kernel.User, default));
-        var fetched = Data.Ok(await processor.GetAsync(hours.Id, kernel.User, default));
+        var hours = MasterDataKit.Ok(await processor.AddAsync(new(department.Id, project.Id, period.Id, 120), kernel.User, default));
+        MasterDataKit.Ok(await processor.EditAsync(new(hours.Id, department.Id, project.Id, period.Id, 80), kernel.User, default));
+        var fetched = MasterDataKit.Ok(await processor.GetAsync(hours.Id, kernel.User, default));
         Assert.Equal((80, period.Code), (fetched.Hours, fetched.CalculationPeriod.Code));
-        Assert.Equal([hours.Id], Data.Ok(await listed()).Select(h => h.Id));
-        Data.Fails(await processor.AddAsync(new(department.Id, project.Id, Guid.NewGuid(), -1), kernel.User, default), ProjectHoursErrors.InvalidHours);
+        Assert.Equal([hours.Id], MasterDataKit.Ok(await listed()).Select(h => h.Id));
+        MasterDataKit.Fails(await processor.AddAsync(new(department.Id, project.Id, Guid.NewGuid(), -1), kernel.User, default), ProjectHoursErrors.InvalidHours);
 
-        Data.Ok(await processor.RemoveAsync(hours.Id, kernel.User, default));
-        Assert.Empty(Data.Ok(await listed()));
+        MasterDataKit.Ok(await processor.RemoveAsync(hours.Id, kernel.User, default));
+        Assert.Empty(MasterDataKit.Ok(await listed()));
     }
 }
