@@ -41,7 +41,9 @@ public static class DateOnlyHelper
       {
          return ISOWeek.GetWeekOfYear(date.ToDateTime(TimeOnly.MinValue));
       }
-      return CultureInfo.InvariantCulture.Calendar.GetWeekOfYear(date.ToDateTime(TimeOnly.MinValue), CalendarWeekRule.FirstDay, DayOfWeek.Monday);
+      // The days of late December in the week that holds the next 1 January are in its week 1.
+      var monday = EnsureMonday(date);
+      return monday.AddDays(6).Year > monday.Year ? 1 : (monday.DayNumber - WeekAndYearToDate(weekDefinition, 1, date.Year).DayNumber) / 7 + 1;
    }
 
    public static int GetWeekNumber(this DateOnly date, WeekDefinition weekDefinition)

@@ -48,14 +48,14 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
     /// Converts given start and end date to group with given timeline overview.
     /// </summary>
     /// <param name="startDate">First date of range.</param>
-    /// <param name="endDate">Last date of range.</param>
+    /// <param name="endDate">First date after the range.</param>
     /// <param name="timeScale">Timeline overview.</param>
     /// <returns>Collection of <see cref="DateOnly"/> grouped by given timeline overview.</returns>
     private Dictionary<string, List<DateOnly>> GetTimeScaleGroups(DateOnly startDate, DateOnly endDate, TimeLineOverview timeScale)
     {
         var groups = new Dictionary<string, List<DateOnly>>();
 
-        for (DateOnly d = startDate; d <= endDate; d = d.AddDays(1))
+        for (DateOnly d = startDate; d < endDate; d = d.AddDays(1))
         {
             if (d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday)
             {
@@ -290,7 +290,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }
 
-            var chartData = ConvertToData(groups, fullData, makeAverage: true);
+            var chartData = ConvertToData(groups, fullData, makeAverage: false);
             return new ChartSerieDto("Charting.Availible", htmlColor, chartData);
         }
         catch (Exception ex)
@@ -398,7 +398,7 @@ internal class ScheduleChartingBuilder(IApplicationSettingsContext appContext, I
                 groups = GetTimeScaleGroups(startDate, endDate, timeScale);
             }
 
-            var chartData = ConvertToData(groups, data, makeAverage: true);
+            var chartData = ConvertToData(groups, data, makeAverage: false);
             return new ChartSerieDto("Charting.Scheduled", htmlColor, chartData);
         }
         catch (Exception ex)

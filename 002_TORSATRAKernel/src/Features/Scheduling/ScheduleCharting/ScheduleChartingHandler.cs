@@ -1,6 +1,7 @@
 using TORSATRA.Kernel.Common.Scheduling.Builders;
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
+using TORSATRA.Kernel.Features.Basic.CalculationPeriods;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.Helpers;
 using FluentResults;
@@ -321,8 +322,8 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 		}
 
 		/// <summary>
-		/// Validates against ScheduleGroups. After validation every call still ends in a failed
-		/// result, so a valid request can only be told from an invalid one by the error it carries.
+		/// Validates against ScheduleGroups, then sums the estimated hours of the group's projects in
+		/// the group's department per calculation period.
 		/// </summary>
 		public async Task<Result<ChartDto>> GetScheduleGroupEstimatedHoursChart(GetScheduleGroupEstimatedHoursCommand command)
 		{
@@ -354,7 +355,19 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 				var startDate = DateOnlyHelper.WeekAndYearToDate(_appContext.Settings.Culture.WeekFormat, command.StartWeek, command.Year);
 				var endDate = DateOnlyHelper.AddWeeks(startDate, command.Weeks);
 
-				return Result.Fail("");
+				// The group's projects as estimated for the group's department, summed per period.
+				var departmentId = await _dbContext.ScheduleGroups.Where(c => c.Id == command.ScheduleGroupId).Select(c => c.DepartmentId).FirstAsync();
+				var projectIds = await _dbContext.ScheduleGroupProjectLinks.Where(c => c.ScheduleGroupId == command.ScheduleGroupId).Select(c => c.ProjectId).ToListAsync();
+				var hours = await _dbContext.ProjectHours.AsNoTracking().Where(c => c.DepartmentId == departmentId && projectIds.Contains(c.ProjectId)).ToListAsync();
+				var periods = await _dbContext.CalculationPeriods.AsNoTracking().Where(c => c.PeriodEnd > startDate && c.PeriodEnd < endDate).OrderBy(c => c.PeriodStart).CalculationPeriodToDto().ToListAsync();
+				Dictionary<string, decimal> data = [];
+				foreach (var period in periods)
+				{
+					data[period.DisplayText] = hours.Where(c => c.PeriodId == period.Id).Sum(c => c.Hours);
+				}
+
+				return Result.Ok(new ChartDto("Charting.ProjectEstimatedHours", "Charting.Time", "Charting.Hours",
+					new List<ChartSerieDto>() { new ChartSerieDto("Precalculated", "#0000FF", data) }));
 			}
 			catch (Exception ex)
 			{
