@@ -18,37 +18,32 @@ public class TdsReader(byte[] data, int at)
 
     public void SkipToEnd() => at = data.Length;
 
-    /// <summary>TYPE_INFO and the value of one parameter, for the types SqlClient sends for ints, floats, bits, strings and bytes.</summary>
+    /// <summary>TYPE_INFO and the value of one parameter, for the types SqlClient sends for ints, floats and strings.</summary>
     public object? Value()
     {
         var type = Byte();
         switch (type)
         {
-            case 0x26 or 0x68 or 0x6D: // INTN, BITN, FLTN
+            case 0x26 or 0x6D: // INTN, FLTN
                 Byte(); // maximal length
                 var length = Byte();
                 if (length == 0)
                     return null;
                 var bytes = Take(length);
-                return type switch
+                if (type == 0x6D)
+                    return length == 4 ? BinaryPrimitives.ReadSingleLittleEndian(bytes) : BinaryPrimitives.ReadDoubleLittleEndian(bytes);
+                return length switch
                 {
-                    0x68 => bytes[0] != 0,
-                    0x6D => length == 4 ? BinaryPrimitives.ReadSingleLittleEndian(bytes) : BinaryPrimitives.ReadDoubleLittleEndian(bytes),
-                    _ => length switch
-                    {
-                        1 => bytes[0],
-                        2 => BinaryPrimitives.ReadInt16LittleEndian(bytes),
-                        4 => BinaryPrimitives.ReadInt32LittleEndian(bytes),
-                        _ => BinaryPrimitives.ReadInt64LittleEndian(bytes),
-                    },
+                    1 => bytes[0],
+                    2 => BinaryPrimitives.ReadInt16LittleEndian(bytes),
+                    4 => BinaryPrimitives.ReadInt32LittleEndian(bytes),
+                    _ => BinaryPrimitives.ReadInt64LittleEndian(bytes),
                 };
-            case 0xE7 or 0xEF or 0xA7 or 0xAF: // NVARCHAR, NCHAR, VARCHAR, CHAR
+            case 0xE7 or 0xEF: // NVARCHAR, NCHAR
                 var longText = UInt16() == 0xFFFF;
                 Take(5); // collation
                 var text = longText ? Plp() : ShortBytes();
-                return text == null ? null : (type is 0xE7 or 0xEF ? Encoding.Unicode : Encoding.Latin1).GetString(text);
-            case 0xA5 or 0xAD: // VARBINARY, BINARY
-                return UInt16() == 0xFFFF ? Plp() : ShortBytes();
+                return text == null ? null : Encoding.Unicode.GetString(text);
             default:
                 throw new NotSupportedException($"The SQL Server stand-in does not take parameters of TDS type 0x{type:X2}.");
         }

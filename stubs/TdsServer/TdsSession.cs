@@ -8,7 +8,7 @@ namespace TdsServer;
 
 public class TdsSession(TcpClient client, string connectionString)
 {
-    private const byte SqlBatch = 0x01, Rpc = 0x03, Reply = 0x04, Attention = 0x06, Login7 = 0x10, PreLogin = 0x12;
+    private const byte SqlBatch = 0x01, Rpc = 0x03, Reply = 0x04, Login7 = 0x10, PreLogin = 0x12;
     private readonly NetworkStream _stream = client.GetStream();
     private int _packetSize = 4096;
     private byte _packetId;
@@ -36,9 +36,6 @@ public class TdsSession(TcpClient client, string connectionString)
                     break;
                 case Rpc:
                     RemoteProcedureCalls(db, data, w);
-                    break;
-                case Attention:
-                    w.WriteDone(TokenWriter.Done, TokenWriter.DoneAttention, 0, 0);
                     break;
                 default:
                     w.WriteError($"The SQL Server stand-in does not take TDS messages of type 0x{type:X2}.");

@@ -9,12 +9,12 @@ namespace TdsServer;
 public class TokenWriter
 {
     public const byte Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
-    public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttention = 0x20;
+    public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10;
     private static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34]; // Latin1_General_CI_AS
     private readonly MemoryStream _out = new();
     private readonly List<long> _doneStatus = [];
 
-    private enum Kind { Int, BigInt, Float, Bit, Text, Blob }
+    private enum Kind { Int, BigInt, Float, Text }
 
     /// <summary>The answer; every DONE but the last says that more follows.</summary>
     public byte[] ToArray()
@@ -98,9 +98,7 @@ public class TokenWriter
                 Kind.Int => [0x26, 4],
                 Kind.BigInt => [0x26, 8],
                 Kind.Float => [0x6D, 8],
-                Kind.Bit => [0x68, 1],
-                Kind.Text => [0xE7, 0xFF, 0xFF, .. Collation],
-                _ => [0xA5, 0xFF, 0xFF],
+                _ => [0xE7, 0xFF, 0xFF, .. Collation],
             });
             BVarChar(_out, reader.GetName(i));
         }
@@ -130,18 +128,16 @@ public class TokenWriter
         declared = declared.ToUpperInvariant();
         if (declared.Contains("BIGINT")) return Kind.BigInt;
         if (declared.Contains("INT")) return Kind.Int;
-        if (declared.Contains("BIT")) return Kind.Bit;
         if (declared.Contains("FLOA") || declared.Contains("REAL") || declared.Contains("DOUB")) return Kind.Float;
         if (declared.Contains("CHAR") || declared.Contains("TEXT")) return Kind.Text;
-        if (declared.Contains("BLOB") || declared.Contains("BINARY")) return Kind.Blob;
-        return sample switch { long => Kind.BigInt, double => Kind.Float, byte[] => Kind.Blob, _ => Kind.Text };
+        return sample switch { long => Kind.BigInt, double => Kind.Float, _ => Kind.Text };
     }
 
     private void WriteValue(Kind kind, object value)
     {
         if (value is DBNull)
         {
-            Bytes(kind is Kind.Text or Kind.Blob ? BitConverter.GetBytes(ulong.MaxValue) : [0]);
+            Bytes(kind == Kind.Text ? BitConverter.GetBytes(ulong.MaxValue) : [0]);
             return;
         }
         byte[] bytes = kind switch
@@ -149,11 +145,9 @@ public class TokenWriter
             Kind.Int => BitConverter.GetBytes(Convert.ToInt32(value, CultureInfo.InvariantCulture)),
             Kind.BigInt => BitConverter.GetBytes(Convert.ToInt64(value, CultureInfo.InvariantCulture)),
             Kind.Float => BitConverter.GetBytes(Convert.ToDouble(value, CultureInfo.InvariantCulture)),
-            Kind.Bit => [Convert.ToBoolean(value, CultureInfo.InvariantCulture) ? (byte)1 : (byte)0],
-            Kind.Text => Encoding.Unicode.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture)!),
-            _ => value as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture)!),
+            _ => Encoding.Unicode.GetBytes(Convert.ToString(value, CultureInfo.InvariantCulture)!),
         };
-        if (kind is Kind.Text or Kind.Blob)
+        if (kind == Kind.Text)
         {
             // PLP: total length, one chunk, the terminator
             Bytes(BitConverter.GetBytes((ulong)bytes.Length));

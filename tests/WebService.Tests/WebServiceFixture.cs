@@ -16,6 +16,7 @@ public sealed class WebServiceFixture : IDisposable
     private readonly Process _site;
     public HttpClient Http { get; } = new() { Timeout = TimeSpan.FromMinutes(2) };
     public string Tag { get; } = Guid.NewGuid().ToString("N")[..8];
+    public string Root { get; }
     public long CustomerID, ChildCustomerID, BrandID, ShirtID, ScarfID;
     public long CategoryA = Random.Shared.Next(1_000_000, 2_000_000), CategoryB;
 
@@ -24,6 +25,7 @@ public sealed class WebServiceFixture : IDisposable
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "TORSATRA.sln")))
             root = Path.GetDirectoryName(root)!;
+        Root = root;
         _site = Process.Start(new ProcessStartInfo("bash", ["001_WebService/start.sh", "--no-build"])
         {
             WorkingDirectory = root, RedirectStandardOutput = true, RedirectStandardError = true

@@ -6,9 +6,10 @@ using System.Web.Routing;
 namespace WebService
 {
     /// <summary>
-    /// The web app's start: Web API (attribute routes, then api/{language_id}/{controller}/{id} for the actions
-    /// without one, errors through CustomExceptionFilter), MVC's filters and its route to HomeController, and
-    /// log4net from Web.config.
+    /// The web app's start: Web API (attribute routes, then api/{language_id}/values/{action} for ValuesController,
+    /// whose actions are told apart by name, and api/{language_id}/{controller}/{id} for the other actions without
+    /// one, errors through CustomExceptionFilter), MVC's filters and its route to HomeController, and log4net from
+    /// Web.config.
     /// </summary>
     public class WebApiApplication : HttpApplication
     {
@@ -18,6 +19,7 @@ namespace WebService
             GlobalConfiguration.Configure(config =>
             {
                 config.MapHttpAttributeRoutes();
+                config.Routes.MapHttpRoute("ValuesApi", "api/{language_id}/values/{action}", new { controller = "Values" });
                 config.Routes.MapHttpRoute("DefaultApi", "api/{language_id}/{controller}/{id}", new { id = RouteParameter.Optional });
                 config.Filters.Add(new CustomExceptionFilter());
             });

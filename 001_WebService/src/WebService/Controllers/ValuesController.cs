@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -12,7 +13,7 @@ namespace WebService.Controllers
     {
         private RoadioDBEntities3 db = new RoadioDBEntities3();
 
-        private static string connString = "Data Source=sqlserver.example;Initial Catalog=<database>;User ID=<user>;Password=<password>";
+        private static string connString = ConfigurationManager.ConnectionStrings["RoadioDB"].ConnectionString;
 
         [HttpPost]
         public string validateAndRegUser(User userObj)
