@@ -15,6 +15,6 @@ trap 'exit 0' INT TERM
 if ! (exec 3<>/dev/tcp/127.0.0.1/5090) 2>/dev/null; then
     dotnet "$root/stubs/StandIns/bin/Debug/net10.0/StandIns.dll" &
 fi
-fastcgi-mono-server4 /applications=/:"$here/src/WebService/" /socket=tcp:127.0.0.1:9000 &
+(cd "$here/src/WebService/" && exec fastcgi-mono-server4 /applications=/:"$here/src/WebService/" /socket=tcp:127.0.0.1:9000) &
 nginx -p "$here/" -c nginx.conf &
 wait

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using Microsoft.Data.Sqlite;
@@ -93,6 +94,43 @@ namespace DataLayer
             {
                 return command.ExecuteNonQuery();
             }
+        }
+
+        /// <summary>
+        /// The rows as a table. Columns declared INTEGER hold int, DATETIME DateTime, NUMERIC decimal; the others
+        /// hold the values as SQLite gives them.
+        /// </summary>
+        public static DataTable Table(string sql, params (string Name, object Value)[] parameters)
+        {
+            var table = new DataTable();
+            using (var connection = Open())
+            using (var command = Command(connection, sql, parameters))
+            using (var reader = command.ExecuteReader())
+            {
+                for (int i = 0; i < reader.FieldCount; i++)
+                {
+                    switch (reader.GetDataTypeName(i).ToUpperInvariant())
+                    {
+                        case "INTEGER": table.Columns.Add(reader.GetName(i), typeof(int)); break;
+                        case "DATETIME": table.Columns.Add(reader.GetName(i), typeof(DateTime)); break;
+                        case "NUMERIC": table.Columns.Add(reader.GetName(i), typeof(decimal)); break;
+                        default: table.Columns.Add(reader.GetName(i), typeof(object)); break;
+                    }
+                }
+                while (reader.Read())
+                {
+                    DataRow row = table.NewRow();
+                    for (int i = 0; i < reader.FieldCount; i++)
+                    {
+                        Type type = table.Columns[i].DataType;
+                        row[i] = reader.IsDBNull(i) ? DBNull.Value
+                            : type == typeof(DateTime) ? reader.GetDateTime(i)
+                            : type == typeof(object) ? reader.GetValue(i) : Convert.ChangeType(reader.GetValue(i), type);
+                    }
+                    table.Rows.Add(row);
+                }
+            }
+            return table;
         }
 
         public static int? Int(SqliteDataReader reader, string column)

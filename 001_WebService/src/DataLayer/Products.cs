@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Data;
 using Models;
 
 namespace DataLayer
@@ -46,6 +47,36 @@ namespace DataLayer
                 alerts.Clear();
             }
             return alerts;
+        }
+
+        /// <summary>
+        /// The shop's product that stands for a voucher product, found by the product ID that both share: its
+        /// ProductIdManual, ProductID and ProductUpdate ('True' when a voucher product is mapped to it already).
+        /// </summary>
+        public DataTable GetProductIDManual(object productIdManual)
+        {
+            return Database.Table(
+                "SELECT p.ProductIdManual, CASE WHEN EXISTS (SELECT 1 FROM VoucherProducts v WHERE v.ProductID = p.ProductID) THEN 'True' ELSE 'False' END AS ProductUpdate, " +
+                "p.ProductID FROM Products p WHERE p.ProductIdManual = @id AND p.IsDeleted = 0", ("@id", productIdManual));
+        }
+
+        /// <summary>
+        /// The ID of a value named by its kind (Key): C a currency by its code, U a product unit by its name, CI a
+        /// category (shared or of the customer) by its English name; 0 when there is none.
+        /// </summary>
+        public int GetIdforValues(string name, string key, int customerId)
+        {
+            string sql;
+            switch (key)
+            {
+                case "C": sql = "SELECT CurrencyID FROM Currencies WHERE Code = @name"; break;
+                case "U": sql = "SELECT ProductUnitID FROM ProductUnits WHERE Name = @name"; break;
+                case "CI": sql = "SELECT c.CategoryID FROM Categories c JOIN Translations t ON t.ObjectType = 'Categories' AND t.ObjectID = c.CategoryID " +
+                    "AND t.PropertyName = 'CategoryName' AND t.LanguageCode = 'en' WHERE t.PropertyValue = @name AND c.IsDeleted = 0 " +
+                    "AND (c.CustomerID IS NULL OR c.CustomerID = @customer) ORDER BY c.CustomerID IS NULL"; break;
+                default: return 0;
+            }
+            return (int)Database.Scalar(sql, ("@name", name), ("@customer", customerId));
         }
     }
 }

@@ -62,3 +62,139 @@ CREATE TABLE CampaignProducts (
     CampaignID INTEGER NOT NULL,
     ProductID INTEGER NOT NULL REFERENCES Products (ProductID)
 );
+
+-- Categories: shared by all shops (CustomerID NULL) or created by one shop; a supplier's category is known by the
+-- supplier's own ID for it. A shop's web shop shows the categories listed for it in CustomerCategories, each under
+-- the parent given there (else its own parent).
+CREATE TABLE Categories (
+    CategoryID INTEGER PRIMARY KEY,
+    ParentCategoryID INTEGER REFERENCES Categories (CategoryID),
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    SupplierID INTEGER,
+    SupplierCategoryID TEXT,
+    SortOrder INTEGER NOT NULL DEFAULT 0,
+    IsDeleted INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE CustomerCategories (
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    CategoryID INTEGER NOT NULL REFERENCES Categories (CategoryID),
+    ParentCategoryID INTEGER REFERENCES Categories (CategoryID),
+    PRIMARY KEY (CustomerID, CategoryID)
+);
+
+CREATE TABLE Languages (
+    LanguageID INTEGER PRIMARY KEY,
+    LanguageCode TEXT NOT NULL UNIQUE
+);
+INSERT INTO Languages (LanguageID, LanguageCode) VALUES (1, 'en');
+
+-- The texts of items (ObjectType 'Categories': ObjectID is the CategoryID), one per language and property; the
+-- properties that a new item of a type gets are listed in TranslationProperties.
+CREATE TABLE Translations (
+    TranslationID INTEGER PRIMARY KEY,
+    ObjectType TEXT NOT NULL,
+    ObjectID INTEGER NOT NULL,
+    LanguageCode TEXT NOT NULL REFERENCES Languages (LanguageCode),
+    PropertyName TEXT NOT NULL,
+    PropertyValue TEXT,
+    UNIQUE (ObjectType, ObjectID, LanguageCode, PropertyName)
+);
+
+CREATE TABLE TranslationProperties (
+    ObjectType TEXT NOT NULL,
+    PropertyName TEXT NOT NULL
+);
+INSERT INTO TranslationProperties (ObjectType, PropertyName) VALUES ('Categories', 'CategoryName');
+
+CREATE TABLE ProductTags (
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    ProductTagID INTEGER NOT NULL
+);
+
+-- The functions that a chain portal user (UserID) may use, and how; users without rows here are not checked.
+CREATE TABLE RoleFunctions (
+    UserID INTEGER NOT NULL,
+    Function TEXT NOT NULL,
+    Permission TEXT NOT NULL
+);
+
+CREATE TABLE PackingTypes (
+    PackingTypeID INTEGER PRIMARY KEY,
+    PackingType TEXT NOT NULL
+);
+
+CREATE TABLE Countries (
+    CountryID INTEGER PRIMARY KEY,
+    CountryName TEXT NOT NULL,
+    CountryCode TEXT
+);
+
+CREATE TABLE Currencies (
+    CurrencyID INTEGER PRIMARY KEY,
+    Code TEXT NOT NULL
+);
+
+CREATE TABLE ProductUnits (
+    ProductUnitID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL
+);
+
+-- The voucher provider's catalogue as imported (ids are the provider's), and the shop's product that each of its
+-- products stands for (ProductID).
+CREATE TABLE VoucherCategories (
+    id INTEGER PRIMARY KEY, external_id INTEGER, parent_external_id INTEGER, name TEXT, url TEXT, description TEXT,
+    category_image TEXT, category_thumbnail TEXT, source TEXT
+);
+
+CREATE TABLE VoucherBrands (
+    id INTEGER PRIMARY KEY, brand_name TEXT, type TEXT, created TEXT, parent_id INTEGER, brand_image TEXT
+);
+
+CREATE TABLE VoucherBrandProducts (
+    id INTEGER PRIMARY KEY, brand_id TEXT, product_id TEXT, created TEXT
+);
+
+CREATE TABLE VoucherCategoryProducts (
+    id INTEGER PRIMARY KEY, category_id TEXT, product_id TEXT, created TEXT
+);
+
+CREATE TABLE VoucherProducts (
+    id INTEGER PRIMARY KEY, ProductID INTEGER REFERENCES Products (ProductID), external_product_id TEXT,
+    external_parent_product_id TEXT, category TEXT, sku TEXT, name TEXT, description TEXT, type TEXT, brandName TEXT,
+    currency_code TEXT, currency_numericCode TEXT, url TEXT, minPrice TEXT, maxPrice TEXT, thumbnail TEXT, mobile TEXT,
+    basee TEXT, small TEXT, expiry TEXT, price TEXT, discount TEXT, gst TEXT, parent_brandName TEXT, tnc TEXT,
+    usage_mode TEXT, item_type TEXT, status TEXT, rewardkart_product_mapped TEXT, createdAt TEXT, updatedAt TEXT,
+    created_date TEXT, cron_status TEXT, source TEXT, display_voucherkart TEXT, display_rewartkart TEXT
+);
+
+-- The voucher lines of an order, as they are pushed to the voucher provider, and its answers.
+CREATE TABLE VoucherOrderDetails (
+    OrderID INTEGER NOT NULL, brand_name TEXT, type TEXT, category TEXT, quantity INTEGER, payment_status TEXT,
+    created_by TEXT, STATUS TEXT, action TEXT, user_name TEXT, created_by_name TEXT, voucher_type TEXT,
+    payment_received TEXT, source TEXT, source_id TEXT, company_name TEXT, kart_type TEXT, discount TEXT,
+    issuance_fee TEXT, total TEXT, company_id TEXT, start_date DATETIME NOT NULL, validity TEXT,
+    issuance_date DATETIME NOT NULL, product_id TEXT, brandId TEXT, mobile_number TEXT, email TEXT, ItemName TEXT,
+    denomination TEXT, authentication_type TEXT, ShopName TEXT, ClientProgramName TEXT
+);
+
+CREATE TABLE VoucherOrderResponses (
+    OrderID INTEGER NOT NULL,
+    Request TEXT,
+    Response TEXT,
+    Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE Giftings (
+    GiftingID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    UserID INTEGER,
+    ProductID INTEGER REFERENCES Products (ProductID),
+    Quantity INTEGER NOT NULL,
+    Amount NUMERIC,
+    RecipientName TEXT,
+    RecipientEmail TEXT,
+    RecipientMobile TEXT,
+    Message TEXT,
+    Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);

@@ -19,6 +19,23 @@ namespace WebService
             return int.TryParse(context.Request.QueryString[name], out value) ? value : (int?)null;
         }
 
+        public static int? GetInt(HttpRequest request, string name)
+        {
+            int value;
+            return int.TryParse(request.QueryString[name], out value) ? value : (int?)null;
+        }
+
+        /// <summary>Whether the value is true (any case); false where it is missing or anything else.</summary>
+        public static bool GetBoolean(HttpRequest request, string name)
+        {
+            return string.Equals(request.QueryString[name], "true", System.StringComparison.OrdinalIgnoreCase);
+        }
+
+        public static string GetString(HttpContext context, string name)
+        {
+            return context.Request.QueryString[name];
+        }
+
         /// <summary>Whether deleted items are asked for too (includeDeleted=true).</summary>
         public static bool GetIncludeDeleted(HttpContext context)
         {

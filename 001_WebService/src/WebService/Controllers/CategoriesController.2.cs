@@ -17,7 +17,7 @@ namespace WebService.Controllers
         #region Action Methods
         [HttpGet]
         [Route("api/{language_id}/Categories/GetCategoryList")]
-        public async void GetCategoryList()
+        public async System.Threading.Tasks.Task GetCategoryList()
         {
             var client = new HttpClient();
             var request = new HttpRequestMessage(HttpMethod.Post, VocuherApiUrl + "get_token");

@@ -20,7 +20,7 @@ namespace WebService.Controllers
         /// </summary>
         [HttpGet]
         [Route("api/{language_id}/Categories/GetBrandList")]
-        public async void GetBrandList()
+        public async System.Threading.Tasks.Task GetBrandList()
         {
             HttpClient client = new HttpClient();
 

@@ -1,4 +1,3 @@
-using Common;
 using Models;
 using Newtonsoft.Json;
 using System;
@@ -16,7 +15,7 @@ namespace WebService.Controllers
         [HttpGet]
         [Route("api/{language_id}/Categories/GetBrandProductMapping")]
 
-        public async void GetBrandProductMapping()
+        public async System.Threading.Tasks.Task GetBrandProductMapping()
         {
 
             var client = new HttpClient();

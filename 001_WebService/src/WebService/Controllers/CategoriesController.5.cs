@@ -19,12 +19,12 @@ namespace WebService.Controllers
     {
         #region Save Data in Database
         /// <summary>
-        /// The method is async void, so the request returns before the download finishes and any
-        /// exception after the first await is not reported to the caller.
+        /// The request returns once the download is stored; an exception after the first await is
+        /// reported to the caller.
         /// </summary>
         [HttpGet]
         [Route("api/{language_id}/Categories/GetCategoryProductMapping")]
-        public async void GetCategoryProductMapping()
+        public async System.Threading.Tasks.Task GetCategoryProductMapping()
         {
             HttpClient client = new HttpClient();
             HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, VocuherApiUrl + "/get_token")

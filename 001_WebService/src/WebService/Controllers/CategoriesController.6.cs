@@ -15,7 +15,7 @@ namespace WebService.Controllers
         #region Order Details PUSH
         [HttpGet]
         [Route("api/{language_id}/Categories/PushOrderDetails")]
-        public async void PushOrderDetails(int OrderId)
+        public async System.Threading.Tasks.Task PushOrderDetails(int OrderId)
         {
             string result = string.Empty;
             DataTable ds = new DataTable();
@@ -112,7 +112,7 @@ namespace WebService.Controllers
 
         [HttpPost]
         [Route("api/{language_id}/Categories/InsertGiftingDetails")]
-        public string InsertGiftingDetails(Models.GiftingRequest ObjGiftingRequest)
+        public string InsertGiftingDetails(global::Models.GiftingRequest ObjGiftingRequest)
         {
             string result = string.Empty;
             DataTable ds = new DataTable();

@@ -6,13 +6,10 @@ using System.Web;
 using System.Web.Http;
 using DataLayer;
 using Models;
-using WebService.Entities;
 using System.Data;
 using System.Configuration;
 using Newtonsoft.Json;
-using WebService.Filters;
 using System.IO;
-using WebService.Entities.ErrorHandling;
 
 namespace WebService.Controllers
 {
@@ -20,7 +17,7 @@ namespace WebService.Controllers
     /// Imports the supplier's voucher catalogue into local voucher records and links each one to a
     /// shop product where such a product is already mapped.
     /// </summary>
-    public class CategoriesController : BaseController<Category>
+    public partial class CategoriesController : BaseController<Category>
     {
         /// <summary>
         /// Runs the whole import in one request: it gets a token, downloads the product list, then
@@ -29,7 +26,7 @@ namespace WebService.Controllers
         [HttpGet]
         [Route("api/{language_id}/Categories/GetProductList")]       
 
-        public async void GetProductList()
+        public async System.Threading.Tasks.Task GetProductList()
         {
             // Used both as the fallback MRP when an entry has no price and as the single list
             // price on every product, so every product is listed at 1.
@@ -68,9 +65,8 @@ namespace WebService.Controllers
             // through.
             var data = result.data;
 
-            // These variables are declared outside the loop, so they keep their values from one
-            // entry to the next. If the lookup for an entry returns no rows, that entry is handled
-            // with the values from the last entry that did match.
+            // These variables are declared outside the loop; ProductIDManual is cleared for each
+            // entry, so an entry whose lookup returns no rows is dropped.
             int? ProductID = null;
             int UpdateProductID=0;
             string ProductIDManual = string.Empty;
@@ -102,7 +98,7 @@ namespace WebService.Controllers
                     {
                         respObj.external_product_id = "";
                     }
-                    if (item.parent_external_id != null)
+                    if (item.external_parent_product_id != null)
                     {
 
                         respObj.external_parent_product_id = (string)item.external_parent_product_id;
@@ -159,6 +155,7 @@ namespace WebService.Controllers
 
                     // The lookup is keyed on external_product_id. An entry with no external id is
                     // therefore looked up with an empty string.
+                    ProductIDManual = string.Empty;
                     DataTable dt = new DataLayer.Products().GetProductIDManual(respObj.external_product_id);
                     if (dt.Rows.Count > 0)
                     {

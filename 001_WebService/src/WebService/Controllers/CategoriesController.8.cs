@@ -9,7 +9,6 @@ using System.Net;
 using System.Net.Http;
 using System.Web;
 using System.Web.Http;
-using WebService.Web;
 
 namespace WebService.Controllers
 {

@@ -1,9 +1,14 @@
+using System.Linq;
+using System.Web;
+using System.Web.Http.ModelBinding;
 using log4net;
+using log4net.Core;
 
 namespace WebService.Utils
 {
     /// <summary>
-    /// Writes the web app's logs through log4net (configured in Web.config), each kind under its own logger name.
+    /// Writes the web app's logs through log4net (configured in Web.config), each kind under its own logger name, and checks
+    /// the rights of chain portal users.
     /// </summary>
     public static class CommonUtils
     {
@@ -11,6 +16,33 @@ namespace WebService.Utils
         public static void Log4NetWriteErrorLog(string method, string url, string queryString, string requestBody, object errorMessage)
         {
             LogManager.GetLogger(typeof(CommonUtils).Assembly, "Log4NetWriteErrorLog").Error(method + " " + url + "?" + queryString + " " + requestBody + " : " + errorMessage);
+        }
+
+        /// <summary>Logs a request that was refused, at the given level: its method, path and URL, and the model errors.</summary>
+        public static void Log4NetWriteRequestLog(string method, string path, string url, ModelStateDictionary modelState, Level level)
+        {
+            string errors = string.Join("; ", modelState.Select(m => m.Key + ": " + string.Join(", ", m.Value.Errors.Select(e => e.ErrorMessage))));
+            LogManager.GetLogger(typeof(CommonUtils).Assembly, "Log4NetWriteRequestLog").Logger.Log(typeof(CommonUtils), level, method + " " + path + " (" + url + ") : " + errors, null);
+        }
+
+        /// <summary>
+        /// Whether the request's user (query string userID) must be checked for the function: a chain portal user,
+        /// whose rights are listed in RoleFunctions.
+        /// </summary>
+        public static bool isChainPortalAuthenticationNecessary(RoleFunction.Function function)
+        {
+            return ChainPortalUserID() != null && new DataLayer.RoleFunctions().HasRights(ChainPortalUserID().Value);
+        }
+
+        /// <summary>Whether the request's chain portal user may use the function so.</summary>
+        public static bool isChainPortalFunctionAllowed(RoleFunction.Function function, RoleFunction.Permission permission)
+        {
+            return ChainPortalUserID() != null && new DataLayer.RoleFunctions().IsAllowed(ChainPortalUserID().Value, function.ToString(), permission.ToString());
+        }
+
+        private static int? ChainPortalUserID()
+        {
+            return QueryStringHelper.GetInt(HttpContext.Current, "userID");
         }
     }
 }
