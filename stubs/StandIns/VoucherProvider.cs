@@ -75,7 +75,7 @@ public class VoucherProvider : IStandIn
                 return Results.Json(new { token = "{" + token + "}" });
             }
             var authorization = request.Headers.Authorization.ToString();
-            if (!_tokens.ContainsKey(authorization.StartsWith("Bearer ") ? authorization[7..] : authorization))
+            if (operation != "_catalogue" && !_tokens.ContainsKey(authorization.StartsWith("Bearer ") ? authorization[7..] : authorization))
                 return Results.Json(new { status = "failed", message = "invalid token" }, statusCode: 401);
             var body = HttpMethods.IsPost(request.Method) ? JsonNode.Parse(await new StreamReader(request.Body).ReadToEndAsync()) : null;
             lock (_lock)

@@ -14,6 +14,7 @@ public sealed class WebServiceFixture : IDisposable
 {
     public const string Api = "http://127.0.0.1:8080/api/en/";
     private readonly Process _site;
+    private readonly string _database;
     public HttpClient Http { get; } = new() { Timeout = TimeSpan.FromMinutes(2) };
     public string Tag { get; } = Guid.NewGuid().ToString("N")[..8];
     public long CustomerID, ChildCustomerID, BrandID, ShirtID, ScarfID;
@@ -45,7 +46,8 @@ public sealed class WebServiceFixture : IDisposable
         }
         Get("GetCompany").Wait(); // the first call to the data layer creates the database
         CategoryB = CategoryA + 1;
-        using var db = new SqliteConnection($"Data Source={root}/001_WebService/src/WebService/App_Data/webservice.db");
+        _database = $"Data Source={root}/001_WebService/src/WebService/App_Data/webservice.db";
+        using var db = new SqliteConnection(_database);
         db.Open();
         CustomerID = Insert(db, "INSERT INTO Customers (CompanyName) VALUES ($1)", $"Shop {Tag}");
         ChildCustomerID = Insert(db, "INSERT INTO Customers (CompanyName, ParentCustomerID) VALUES ($1, $2)", $"Kids {Tag}", CustomerID);
@@ -63,6 +65,18 @@ public sealed class WebServiceFixture : IDisposable
         for (var i = 0; i < values.Length; i++)
             command.Parameters.AddWithValue("$" + (i + 1), values[i]);
         return (long)command.ExecuteScalar()!;
+    }
+
+    /// <summary>Runs SQL on the web app's database, with the values as $1, $2, ...; gives the first value it answers.</summary>
+    public object? Sql(string sql, params object[] values)
+    {
+        using var db = new SqliteConnection(_database);
+        db.Open();
+        using var command = db.CreateCommand();
+        command.CommandText = sql;
+        for (var i = 0; i < values.Length; i++)
+            command.Parameters.AddWithValue("$" + (i + 1), values[i]);
+        return command.ExecuteScalar();
     }
 
     public async Task<JsonNode?> Get(string path) => await Read(await Http.GetAsync(Api + path));
