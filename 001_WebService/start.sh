@@ -22,6 +22,6 @@ if ! (exec 3<>/dev/tcp/127.0.0.1/1433) 2>/dev/null; then
     dotnet "$root/stubs/TdsServer/bin/Debug/net10.0/TdsServer.dll" --database "$here/.run/RoadioDB.db" \
         --schema "$here/src/WebService/Models/RoadioDB.sql" &
 fi
-fastcgi-mono-server4 /applications=/:"$here/src/WebService/" /socket=tcp:127.0.0.1:9000 &
+(cd "$here/src/WebService/" && exec fastcgi-mono-server4 /applications=/:"$here/src/WebService/" /socket=tcp:127.0.0.1:9000) &
 nginx -p "$here/" -c nginx.conf &
 wait
