@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the 001 web app on http://127.0.0.1:8080/: the stand-ins (stubs/StandIns on http://127.0.0.1:5090/,
-# unless they answer already), fastcgi-mono-server4 on 127.0.0.1:9000 with src/WebService as web root, and nginx
+# unless they answer already), the SMTP server on 127.0.0.1:3535 (aiosmtpd, keeping each message in the maildir .run/mail,
+# unless something answers there already), fastcgi-mono-server4 on 127.0.0.1:9000 with src/WebService as web root, and nginx
 # with nginx.conf. Builds both first unless --no-build is given. Runs until stopped, and stops what it started.
 set -euo pipefail
 here="$(cd "$(dirname "$0")" && pwd)"
@@ -14,6 +15,9 @@ trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT
 trap 'exit 0' INT TERM
 if ! (exec 3<>/dev/tcp/127.0.0.1/5090) 2>/dev/null; then
     dotnet "$root/stubs/StandIns/bin/Debug/net10.0/StandIns.dll" &
+fi
+if ! (exec 3<>/dev/tcp/127.0.0.1/3535) 2>/dev/null; then
+    aiosmtpd -n -l 127.0.0.1:3535 -c aiosmtpd.handlers.Mailbox "$here/.run/mail" &
 fi
 fastcgi-mono-server4 /applications=/:"$here/src/WebService/" /socket=tcp:127.0.0.1:9000 &
 nginx -p "$here/" -c nginx.conf &

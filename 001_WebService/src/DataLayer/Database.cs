@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Configuration;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using Microsoft.Data.Sqlite;
@@ -93,6 +94,18 @@ namespace DataLayer
             {
                 return command.ExecuteNonQuery();
             }
+        }
+
+        public static DataTable Table(string sql, params (string Name, object Value)[] parameters)
+        {
+            var table = new DataTable();
+            using (var connection = Open())
+            using (var command = Command(connection, sql, parameters))
+            using (var reader = command.ExecuteReader())
+            {
+                table.Load(reader);
+            }
+            return table;
         }
 
         public static int? Int(SqliteDataReader reader, string column)

@@ -14,6 +14,11 @@ namespace Models
         public int? AlertType { get; set; }
         public int? CustomerID { get; set; }
         public string CustomerName { get; set; }
+        public string CustomerImageName { get; set; }
+        public string CustomerTheme { get; set; }
+        public string CustomerContactEmail { get; set; }
+        public string CustomerSupportEmail { get; set; }
+        public int? SupplierID { get; set; }
         public int TotalItemsCount { get; set; }
         public int TotalItemsCountAllStatuses { get; set; }
         public int Status1Count { get; set; }

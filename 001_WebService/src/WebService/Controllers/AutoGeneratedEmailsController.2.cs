@@ -7,7 +7,6 @@ using DataLayer;
 using Models;
 using System.IO;
 using log4net;
-using File = Models.File;
 
 namespace WebService.Controllers
 {

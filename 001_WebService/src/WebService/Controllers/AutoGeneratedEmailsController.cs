@@ -12,9 +12,7 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Web.Hosting;
 using System.Web.Http;
-using WebService.Security;
 using WebService.Utils;
-using static WebService.Controllers.Controller;
 using log4net;
 
 namespace WebService.Controllers
@@ -534,6 +532,23 @@ namespace WebService.Controllers
                 body = body.Replace("{GenPasswordLabel}", MultiLingualResource.GetText("ET_GenPasswordLabel", languageCode));
             else
                 body = body.Replace("{GenPasswordLabel}", "");
+            return body;
+        }
+        /// <summary>
+        /// Fills the new-user notice for the shop's support with its labels, the shop's name and theme; the new
+        /// user's details ({Name}, {Address}, {Email}, {PhoneNumber}, {CompanyName}, {City}, {CountryName}) are left
+        /// for the caller.
+        /// </summary>
+        public string UserRegistrationBodyTemplate(string languageCode, Customer customer)
+        {
+            string body = string.Empty;
+            using (var client = new WebClient())
+            {
+                body = client.DownloadString(baseUrl + "/" + EmailTemplatePath + "/UserRegistrationTemplate.html");
+            }
+            body = body.Replace("{Hi}", MultiLingualResource.GetText("ET_Hi", languageCode));
+            body = body.Replace("{CustomerName}", WebUtility.HtmlEncode(customer.CompanyName));
+            body = body.Replace("{CustomerTheme}", customer.LayoutColor);
             return body;
         }
         /// <summary>

@@ -9,6 +9,9 @@ namespace WebService.Controllers
     /// </summary>
     public class BaseController<T> : ApiController
     {
+        /// <summary>Whether the shops' subscriptions may send SMS (setting IsSaasSMS).</summary>
+        protected bool IsSaasSMS => System.Configuration.ConfigurationManager.AppSettings["IsSaasSMS"] == "true";
+
         /// <summary>
         /// The page that the query string asks for (pageSize, pageIndex counted from 1) for the listing named key;
         /// where it names none, the given page, else the first page of 10 items.

@@ -12,7 +12,7 @@ namespace WebService.Utils
 
         public static string GetText(string key, string languageCode)
         {
-            return texts.GetString(key, CultureInfo.GetCultureInfo(languageCode));
+            return texts.GetString(key, CultureInfo.GetCultureInfo(languageCode == "dk" ? "da" : languageCode));
         }
     }
 }

@@ -1,0 +1,8 @@
+namespace Models
+{
+    public class ForgotPassword
+    {
+        public string UserName { get; set; }
+        public int CustomerID { get; set; }
+    }
+}

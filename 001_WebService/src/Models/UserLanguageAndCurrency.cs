@@ -1,0 +1,8 @@
+namespace Models
+{
+    public class UserLanguageAndCurrency
+    {
+        public int LanguageID { get; set; }
+        public int CurrencyID { get; set; }
+    }
+}
