@@ -17,6 +17,7 @@ public sealed class WebServiceFixture : IDisposable
     public HttpClient Http { get; } = new() { Timeout = TimeSpan.FromMinutes(2) };
     public string Tag { get; } = Guid.NewGuid().ToString("N")[..8];
     public long CustomerID, ChildCustomerID, BrandID, ShirtID, ScarfID;
+    public string Root { get; }
     public long CategoryA = Random.Shared.Next(1_000_000, 2_000_000), CategoryB;
 
     public WebServiceFixture()
@@ -24,6 +25,7 @@ public sealed class WebServiceFixture : IDisposable
         var root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "TORSATRA.sln")))
             root = Path.GetDirectoryName(root)!;
+        Root = root;
         _site = Process.Start(new ProcessStartInfo("bash", ["001_WebService/start.sh", "--no-build"])
         {
             WorkingDirectory = root, RedirectStandardOutput = true, RedirectStandardError = true
@@ -56,6 +58,18 @@ public sealed class WebServiceFixture : IDisposable
         Insert(db, "INSERT INTO Product_Categories (ProductID, CategoryID) VALUES ($1, $2), ($3, $4)", ShirtID, CategoryA, ScarfID, CategoryB);
     }
 
+    /// <summary>Runs SQL on the web app's database; the first value it gives.</summary>
+    public object? Sql(string sql, params object?[] values)
+    {
+        using var db = new SqliteConnection($"Data Source={Root}/001_WebService/src/WebService/App_Data/webservice.db");
+        db.Open();
+        using var command = db.CreateCommand();
+        command.CommandText = sql;
+        for (var i = 0; i < values.Length; i++)
+            command.Parameters.AddWithValue("$" + (i + 1), values[i] ?? DBNull.Value);
+        return command.ExecuteScalar();
+    }
+
     private static long Insert(SqliteConnection db, string sql, params object[] values)
     {
         using var command = db.CreateCommand();
@@ -74,7 +88,7 @@ public sealed class WebServiceFixture : IDisposable
     {
         var text = await response.Content.ReadAsStringAsync();
         Assert.True(response.IsSuccessStatusCode, $"{(int)response.StatusCode}: {text}");
-        return JsonNode.Parse(text);
+        return text.Length == 0 ? null : JsonNode.Parse(text);
     }
 
     public void Dispose()

@@ -77,6 +77,9 @@ ALTER TABLE Customers ADD COLUMN RequireUsersApproval INTEGER NOT NULL DEFAULT 0
 ALTER TABLE Customers ADD COLUMN SubscriptionID INTEGER;
 ALTER TABLE Customers ADD COLUMN SubscriptionEndDate TEXT;
 
+-- The shop of the smart-work portal's users (UsersController.GetRalvoVikToken).
+INSERT INTO Customers (CustomerID, CompanyName) VALUES (1120, 'Smart work');
+
 CREATE TABLE Languages (
     LanguageID INTEGER PRIMARY KEY,
     LanguageCode TEXT NOT NULL
@@ -181,4 +184,4 @@ CREATE TABLE SMSTemplates (
 INSERT INTO SMSTemplates VALUES
     ('en', 'OTPVerification', 'Your one-time password for {CompanyName} ({Domain}) is {OTP}.', 'OTP'),
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
-    ('en', 'WelcomeEmail', 'Welcome to {CompanyName} ({Domain}): your account is approved.', 'WELCOME');
+    ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');

@@ -4,7 +4,8 @@ using System.Resources;
 namespace WebService.Utils
 {
     /// <summary>
-    /// The web app's texts (e-mails and messages) in the caller's language, from MultiLingualResource.resx.
+    /// The web app's texts (e-mails and messages) in the caller's language (the neutral one when none is given; "dk" is
+    /// Danish), from MultiLingualResource.resx.
     /// </summary>
     public static class MultiLingualResource
     {
@@ -12,7 +13,7 @@ namespace WebService.Utils
 
         public static string GetText(string key, string languageCode)
         {
-            return texts.GetString(key, CultureInfo.GetCultureInfo(languageCode == "dk" ? "da" : languageCode));
+            return texts.GetString(key, languageCode == null ? CultureInfo.InvariantCulture : CultureInfo.GetCultureInfo(languageCode == "dk" ? "da" : languageCode));
         }
     }
 }
