@@ -36,7 +36,7 @@ namespace DataLayer
             "AND (@awaitingApproval = 0 OR u.IsRequireUsersApproved = 0) " +
             "AND (@distributor IS NULL OR u.DistributorUserID = @distributor) ";
 
-        public static string Hash(string password)
+        private static string Hash(string password)
         {
             return password == null ? null : BitConverter.ToString(SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(password))).Replace("-", "").ToLowerInvariant();
         }
