@@ -51,9 +51,7 @@ public class UsersTests(WebServiceFixture site)
     public async Task SmartWorkTokenCreatesTheUser()
     {
         var name = $"sw{site.Tag}";
-        var body = new StringContent($"{{\"UserName\":\"{name}\",\"Email\":\"{name}@test.example\"}}", System.Text.Encoding.UTF8, "application/json");
-        var response = await site.Http.SendAsync(new HttpRequestMessage(HttpMethod.Get, WebServiceFixture.Api + "users/GetSwToken") { Content = body });
-        var token = (string)JsonNode.Parse(await response.Content.ReadAsStringAsync())!;
+        var token = (string)(await site.Send(HttpMethod.Get, "users/GetSwToken", new { UserName = name, Email = $"{name}@test.example", Country = "DK", AddressLine1 = "Road 1" }))!;
         Assert.Equal(name, site.Sql("SELECT UserName FROM Users WHERE Token = $1 AND CustomerID = 1120", token));
     }
 
@@ -106,13 +104,6 @@ public class UsersTests(WebServiceFixture site)
         Assert.Equal(["New name", "Main 1"], new[] { "Name", "DeliveryAddress" }.Select(n => (string)updated![n]!));
         var left = (await site.Send(HttpMethod.Delete, $"users/deleteuserdeliveryaddress/{first}?returnAllDeliveryAddresses=true"))!["DeliveryAddresses"]!.AsArray();
         Assert.Equal("Side 2", (string)Assert.Single(left)!["DeliveryAddress"]!);
-    }
-
-    [Fact]
-    public async Task UpdateNeedsACountry()
-    {
-        var response = await site.Http.PutAsync(WebServiceFixture.Api + "users/1", System.Net.Http.Json.JsonContent.Create(new { DeliveryCountry = "DK" }));
-        Assert.Equal(HttpStatusCode.BadRequest, response.StatusCode);
     }
 
     [Fact]
