@@ -19,7 +19,6 @@ public sealed class WebServiceFixture : IDisposable
     public string Tag { get; } = Guid.NewGuid().ToString("N")[..8];
     public string Root { get; }
     public long CustomerID, ChildCustomerID, BrandID, ShirtID, ScarfID;
-    public string Root { get; }
     public long CategoryA = Random.Shared.Next(1_000_000, 2_000_000), CategoryB;
 
     public WebServiceFixture()
@@ -61,10 +60,10 @@ public sealed class WebServiceFixture : IDisposable
         Insert(db, "INSERT INTO Product_Categories (ProductID, CategoryID) VALUES ($1, $2), ($3, $4)", ShirtID, CategoryA, ScarfID, CategoryB);
     }
 
-    /// <summary>Runs SQL on the web app's database; the first value it gives.</summary>
+    /// <summary>Runs SQL on the web app's database, with the values as $1, $2, ...; gives the first value it answers.</summary>
     public object? Sql(string sql, params object?[] values)
     {
-        using var db = new SqliteConnection($"Data Source={Root}/001_WebService/src/WebService/App_Data/webservice.db");
+        using var db = new SqliteConnection(_database);
         db.Open();
         using var command = db.CreateCommand();
         command.CommandText = sql;
@@ -80,18 +79,6 @@ public sealed class WebServiceFixture : IDisposable
         for (var i = 0; i < values.Length; i++)
             command.Parameters.AddWithValue("$" + (i + 1), values[i]);
         return (long)command.ExecuteScalar()!;
-    }
-
-    /// <summary>Runs SQL on the web app's database, with the values as $1, $2, ...; gives the first value it answers.</summary>
-    public object? Sql(string sql, params object[] values)
-    {
-        using var db = new SqliteConnection(_database);
-        db.Open();
-        using var command = db.CreateCommand();
-        command.CommandText = sql;
-        for (var i = 0; i < values.Length; i++)
-            command.Parameters.AddWithValue("$" + (i + 1), values[i]);
-        return command.ExecuteScalar();
     }
 
     public async Task<JsonNode?> Get(string path) => await Read(await Http.GetAsync(Api + path));
