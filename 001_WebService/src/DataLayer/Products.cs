@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using Models;
 
 namespace DataLayer
@@ -62,7 +63,8 @@ namespace DataLayer
 
         /// <summary>
         /// The ID of a value named by its kind (Key): C a currency by its code, U a product unit by its name, CI a
-        /// category (shared or of the customer) by its English name; 0 when there is none.
+        /// category (shared or of the customer) by its English name, S a supplier by its name, UI the first
+        /// administrator of the customer whose id is given as the name; 0 when there is none.
         /// </summary>
         public int GetIdforValues(string name, string key, int customerId)
         {
@@ -74,9 +76,40 @@ namespace DataLayer
                 case "CI": sql = "SELECT c.CategoryID FROM Categories c JOIN Translations t ON t.ObjectType = 'Categories' AND t.ObjectID = c.CategoryID " +
                     "AND t.PropertyName = 'CategoryName' AND t.LanguageCode = 'en' WHERE t.PropertyValue = @name AND c.IsDeleted = 0 " +
                     "AND (c.CustomerID IS NULL OR c.CustomerID = @customer) ORDER BY c.CustomerID IS NULL"; break;
+                case "S": sql = "SELECT SupplierID FROM Suppliers WHERE Name = @name COLLATE NOCASE"; break;
+                case "UI": sql = "SELECT UserID FROM ShopAdmins WHERE CustomerID = CAST(@name AS INTEGER)"; break;
                 default: return 0;
             }
             return (int)Database.Scalar(sql, ("@name", name), ("@customer", customerId));
+        }
+
+        /// <summary>
+        /// Adds the product of a bulk upload: named by its English ProductName text, in the shop of its first
+        /// ProductCustomers entry, with its texts, price tiers and categories.
+        /// </summary>
+        public void createProduct(Product product)
+        {
+            string name = product.Translations?.FirstOrDefault(t => t.PropertyName == "ProductName" && t.LanguageCode == "en")?.PropertyValue ?? product.ProductIdManual;
+            string material = product.Translations?.FirstOrDefault(t => t.PropertyName == "Material" && t.LanguageCode == "en")?.PropertyValue;
+            int productID = (int)Database.Scalar("INSERT INTO Products (ProductIdManual, Name, CustomerID, SupplierID, Material, ImageName, Price, StockValue, StockBalanceAlert, " +
+                "IsDeleted, CreatedByCustomerID, CreatedByUserID, CurrencyID, ProductUnitID, HSCode, CountryOfOrigin, MRP, ShippingPrice) VALUES (@manual, @name, @customer, " +
+                "@supplier, @material, @image, @price, @stock, @alert, @deleted, @createdBy, @user, @currency, @unit, @hs, @origin, @mrp, @shipping); SELECT last_insert_rowid()",
+                ("@manual", product.ProductIdManual), ("@name", name), ("@customer", product.ProductCustomers?.FirstOrDefault()?.CustomerID ?? product.CreatedByCustomerID),
+                ("@supplier", product.SupplierID), ("@material", material), ("@image", product.ImageName), ("@price", product.ProductPrices?.FirstOrDefault()?.Price),
+                ("@stock", product.StockBalance), ("@alert", product.StockBalanceAlert), ("@deleted", product.isDeleted), ("@createdBy", product.CreatedByCustomerID),
+                ("@user", product.CreatedByUserID), ("@currency", product.CurrencyID), ("@unit", product.ProductUnitID), ("@hs", product.HSCode),
+                ("@origin", product.CountryOfOrigin), ("@mrp", product.MRP), ("@shipping", product.ShippingPrice));
+            Translations.Save("Products", productID, product.Translations);
+            foreach (ProductPrice price in product.ProductPrices ?? new List<ProductPrice>())
+            {
+                Database.Execute("INSERT INTO ProductPrices (ProductID, MinimumQuantity, MaximumQuantity, Price, IsFixedPrice) VALUES (@id, @min, @max, @price, @fixed)",
+                    ("@id", productID), ("@min", price.MinimumQuantity), ("@max", price.MaximumQuantity), ("@price", price.Price), ("@fixed", price.isFixedPrice));
+            }
+            foreach (Product_Category category in product.ProductCategories ?? new List<Product_Category>())
+            {
+                Database.Execute("INSERT INTO Product_Categories (ProductID, CategoryID, CustomerID) VALUES (@id, @category, @customer)",
+                    ("@id", productID), ("@category", category.CategoryID), ("@customer", category.CustomerID));
+            }
         }
     }
 }

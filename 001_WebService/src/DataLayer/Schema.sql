@@ -212,7 +212,7 @@ ALTER TABLE Customers ADD COLUMN RequireUsersApproval INTEGER NOT NULL DEFAULT 0
 ALTER TABLE Customers ADD COLUMN SubscriptionID INTEGER;
 ALTER TABLE Customers ADD COLUMN SubscriptionEndDate TEXT;
 
--- The shop of the smart-work portal's users (UsersController.GetRalvoVikToken).
+-- The shop of the smart-work portal's users (UsersController.GetRalvoVikToken, CustomersController.GetSmartWorkToken).
 INSERT INTO Customers (CustomerID, CompanyName) VALUES (1120, 'Smart work');
 
 INSERT INTO Languages (LanguageID, LanguageCode) VALUES (2, 'dk');
@@ -316,3 +316,114 @@ INSERT INTO SMSTemplates VALUES
     ('en', 'OTPVerification', 'Your one-time password for {CompanyName} ({Domain}) is {OTP}.', 'OTP'),
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
     ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');
+
+-- Customers and bulk creation: the shops' statuses and other details (Settings: what the columns do not hold, as
+-- JSON), their suppliers, campaigns and reward points, orders as the daily e-mails and the MIS report read them,
+-- people to greet, and the details of products uploaded in bulk.
+ALTER TABLE Customers ADD COLUMN Name TEXT;
+ALTER TABLE Customers ADD COLUMN DefaultLanguageID INTEGER;
+ALTER TABLE Customers ADD COLUMN SupplierID INTEGER;
+ALTER TABLE Customers ADD COLUMN IsOpenBook INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Customers ADD COLUMN isWebShopActive INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Customers ADD COLUMN IsWebshopDropdown INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Customers ADD COLUMN IsMaintenance INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Customers ADD COLUMN IsDeleted INTEGER NOT NULL DEFAULT 0;
+ALTER TABLE Customers ADD COLUMN Settings TEXT;
+ALTER TABLE Users ADD COLUMN LastActivityDate TEXT;
+ALTER TABLE Users ADD COLUMN InactiveMailDate TEXT;
+INSERT INTO Roles VALUES (5, 'Webshop_Admin', 'Web shop admin');
+
+-- The first administrator of each shop.
+CREATE VIEW ShopAdmins AS
+SELECT u.CustomerID, u.UserID, u.Name AS AdminName, u.Email AS AdminEmail FROM Users u
+WHERE u.UserID = (SELECT min(a.UserID) FROM Users a JOIN Roles r ON r.RoleID = a.RoleID
+                  WHERE a.CustomerID = u.CustomerID AND a.IsDeleted = 0 AND r.RoleCode IN ('admin', 'Webshop_Admin'));
+
+CREATE TABLE Suppliers (
+    SupplierID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL
+);
+
+CREATE TABLE CustomerSuppliers (
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    SupplierID INTEGER NOT NULL,
+    PRIMARY KEY (CustomerID, SupplierID)
+);
+
+CREATE TABLE Campaigns (
+    CampaignID INTEGER PRIMARY KEY,
+    CampaignName TEXT NOT NULL,
+    CustomerID INTEGER REFERENCES Customers (CustomerID)
+);
+
+-- Reward points credited to a user (Points > 0, for a campaign) or spent on an order (Points < 0).
+CREATE TABLE RewardPointsHistory (
+    RewardID INTEGER PRIMARY KEY,
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    CampaignID INTEGER,
+    OrderID INTEGER,
+    Points NUMERIC NOT NULL,
+    CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- Status: Placed, Shipped (all goods have a waybill), Delivered. StatusMailDate: when the user was told of the item.
+CREATE TABLE Orders (
+    OrderID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    UserID INTEGER REFERENCES Users (UserID),
+    Status TEXT NOT NULL DEFAULT 'Placed',
+    OrderDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    DeliveredDate DATETIME
+);
+
+CREATE TABLE OrderItems (
+    OrderItemID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    ItemName TEXT,
+    Quantity INTEGER NOT NULL DEFAULT 1,
+    Price NUMERIC,
+    IsPhysical INTEGER NOT NULL DEFAULT 1,
+    AwbNo TEXT,
+    StatusMailDate DATETIME
+);
+
+-- People to greet with reward points on one of their days (dates as yyyy-MM-dd).
+CREATE TABLE UserGreetings (
+    UserGreetingID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    CampaignId INTEGER,
+    FirstName TEXT,
+    LastName TEXT,
+    Email TEXT,
+    PhoneNumber TEXT,
+    UserMailCCList TEXT,
+    RewardPoints NUMERIC,
+    CompanyName TEXT,
+    UserDOB TEXT,
+    UserAnniversaryDate TEXT,
+    UserCompanyCreationDate TEXT,
+    UserCompanyJoiningDate TEXT,
+    UserGreetingType TEXT
+);
+
+ALTER TABLE Products ADD COLUMN CreatedByCustomerID INTEGER;
+ALTER TABLE Products ADD COLUMN CreatedByUserID INTEGER;
+ALTER TABLE Products ADD COLUMN CurrencyID INTEGER;
+ALTER TABLE Products ADD COLUMN ProductUnitID INTEGER;
+ALTER TABLE Products ADD COLUMN HSCode TEXT;
+ALTER TABLE Products ADD COLUMN CountryOfOrigin TEXT;
+ALTER TABLE Products ADD COLUMN MRP NUMERIC;
+ALTER TABLE Products ADD COLUMN ShippingPrice NUMERIC;
+
+CREATE TABLE ProductPrices (
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    MinimumQuantity INTEGER NOT NULL,
+    MaximumQuantity INTEGER NOT NULL,
+    Price NUMERIC NOT NULL,
+    IsFixedPrice INTEGER NOT NULL DEFAULT 0
+);
+
+INSERT INTO SMSTemplates VALUES
+    ('en', 'ChildShopRequest', 'Your shop request with {Clinic/Organization} has been received.', 'CHILDSHOP'),
+    ('en', 'WelcomeSMS', 'Welcome to {Clinic/Organization}.', 'WELCOMESMS'),
+    ('en', 'RewardPointsCredited', 'Reward points have been credited to your {Clinic/Organization} account.', 'REWARD');

@@ -132,6 +132,7 @@ namespace DataLayer
             {
                 Database.Execute("UPDATE Users SET OTP = NULL WHERE UserID = @id", ("@id", userID));
             }
+            Database.Execute("UPDATE Users SET LastActivityDate = datetime('now') WHERE UserID = @id", ("@id", userID));
             return userID;
         }
         #endregion
@@ -256,8 +257,8 @@ namespace DataLayer
         #endregion
 
         #region changing users
-        /// <summary>Adds the user (with its delivery address as its default one); its id, 0 when the shop has a user of
-        /// that name already.</summary>
+        /// <summary>Adds the user (in the role named by RoleCode, else as a user; with its delivery address as its default
+        /// one); its id, 0 when the shop has a user of that name already.</summary>
         public int? createUser(User user)
         {
             if (UsernameExist(user.UserName, user.CustomerID ?? 0, 0))
@@ -265,14 +266,14 @@ namespace DataLayer
                 return 0;
             }
             int id = (int)Database.Scalar("INSERT INTO Users (CustomerID, UserName, Name, FirstName, LastName, Email, PhoneNumber, CompanyName, Address, City, PostalCode, Country, " +
-                "CountryID, LanguageID, CurrencyID, UserType, PaymentByInvoice, PaymentByCard, RewardPoints, Token, IsRequireUsersApproved, IsDeleted, Password) " +
+                "CountryID, LanguageID, CurrencyID, UserType, PaymentByInvoice, PaymentByCard, RewardPoints, Token, IsRequireUsersApproved, IsDeleted, Password, RoleID) " +
                 "VALUES (@customer, @username, @name, @first, @last, @email, @phone, @company, @address, @city, @postal, @country, @countryID, @language, @currency, @type, " +
-                "@invoice, @card, @points, @token, @approved, @deleted, @hash); SELECT last_insert_rowid()",
+                "@invoice, @card, @points, @token, @approved, @deleted, @hash, coalesce((SELECT RoleID FROM Roles WHERE RoleCode = @role COLLATE NOCASE), 4)); SELECT last_insert_rowid()",
                 ("@customer", user.CustomerID), ("@username", user.UserName), ("@name", user.Name), ("@first", user.FirstName), ("@last", user.LastName), ("@email", user.Email),
                 ("@phone", user.PhoneNumber), ("@company", user.CompanyName), ("@address", user.Address), ("@city", user.City), ("@postal", user.PostalCode), ("@country", user.Country),
                 ("@countryID", user.CountryID), ("@language", user.LanguageID), ("@currency", user.CurrencyID), ("@type", user.UserType), ("@invoice", user.PaymentByInvoice),
                 ("@card", user.PaymentByCard), ("@points", user.RewardPoints), ("@token", user.Token), ("@approved", user.IsRequireUsersApproved == true),
-                ("@deleted", user.isDeleted == true), ("@hash", Hash(user.Password)));
+                ("@deleted", user.isDeleted == true), ("@hash", Hash(user.Password)), ("@role", user.RoleCode));
             SaveDeliveryAddress(id, user);
             return id;
         }
@@ -479,6 +480,126 @@ namespace DataLayer
         {
             Database.Execute("UPDATE Emails SET OpenedDate = datetime('now'), OpenedByRole = @role WHERE EmailID = @id", ("@role", roleName), ("@id", mailId));
             return Database.Query("SELECT ReceiverEmail FROM Emails WHERE EmailID = @id", r => Database.Text(r, "ReceiverEmail"), ("@id", mailId)).FirstOrDefault() ?? "";
+        }
+        #endregion
+
+        #region shops, smart-work users, greetings and the daily e-mails
+        /// <summary>Whether a shop has that domain.</summary>
+        public bool IsValidDomainName(string domainName)
+        {
+            return Database.Scalar("SELECT COUNT(*) FROM Customers WHERE DomainName = @name COLLATE NOCASE AND IsDeleted = 0", ("@name", domainName)) > 0;
+        }
+
+        /// <summary>Whether a shop has that company name.</summary>
+        public bool IsValidCompanyName(string companyName)
+        {
+            return Database.Scalar("SELECT COUNT(*) FROM Customers WHERE CompanyName = @name COLLATE NOCASE AND IsDeleted = 0", ("@name", companyName)) > 0;
+        }
+
+        /// <summary>Whether the shop has no user of that name yet.</summary>
+        public bool isUsernameCustomerPair(string userName, int? customerID)
+        {
+            return !UsernameExist(userName, customerID ?? 0, 0);
+        }
+
+        /// <summary>Gives the shop's user of that name the token; its id, 0 when there is none.</summary>
+        public int UpdateSmartWorkToken(string userName, int customerID, string token)
+        {
+            Database.Execute("UPDATE Users SET Token = @token WHERE UserName = @name COLLATE NOCASE AND CustomerID = @customer AND IsDeleted = 0",
+                ("@token", token), ("@name", userName), ("@customer", customerID));
+            return VerifySmartWorkToken(token);
+        }
+
+        /// <summary>The id of the user whose token it is (a newer token replaces it); 0 when there is none.</summary>
+        public int VerifySmartWorkToken(string token)
+        {
+            return (int)Database.Scalar("SELECT UserID FROM Users WHERE Token = @token AND IsDeleted = 0", ("@token", token));
+        }
+
+        /// <summary>The user of the shop; null when the shop has no such user.</summary>
+        public User getUserAfterTokenVerified(int userID, int customerID, bool returnAllDeliveryAddresses)
+        {
+            User user = getUser(userID, returnAllDeliveryAddresses, null);
+            return user != null && user.CustomerID == customerID ? user : null;
+        }
+
+        /// <summary>Adds a person to greet (on a birthday or another day of theirs) with reward points; its id.</summary>
+        public int createUserGreetings(User user)
+        {
+            return (int)Database.Scalar("INSERT INTO UserGreetings (CustomerID, CampaignId, FirstName, LastName, Email, PhoneNumber, UserMailCCList, RewardPoints, CompanyName, " +
+                "UserDOB, UserAnniversaryDate, UserCompanyCreationDate, UserCompanyJoiningDate, UserGreetingType) VALUES (@customer, @campaign, @first, @last, @email, @phone, @cc, " +
+                "@points, @company, @dob, @anniversary, @creation, @joining, @type); SELECT last_insert_rowid()",
+                ("@customer", user.CustomerID), ("@campaign", user.CampaignId), ("@first", user.FirstName), ("@last", user.LastName), ("@email", user.Email),
+                ("@phone", user.PhoneNumber), ("@cc", user.UserMailCCList), ("@points", user.RewardPoints), ("@company", user.CompanyName), ("@dob", Day(user.UserDOB)),
+                ("@anniversary", Day(user.UserAnniversaryDate)), ("@creation", Day(user.UserCompanyCreationDate)), ("@joining", Day(user.UserCompanyJoiningDate)),
+                ("@type", user.UserGreetingType));
+        }
+
+        /// <summary>The people to greet today: one of whose days falls on today's day and month.</summary>
+        public DataTable GetGreetingUserList()
+        {
+            return Database.Table("SELECT g.FirstName, g.LastName, g.Email, g.PhoneNumber, g.RewardPoints, g.CompanyName, g.CustomerID, g.CampaignId, c.DomainName, " +
+                "g.UserMailCCList FROM UserGreetings g JOIN Customers c ON c.CustomerID = g.CustomerID WHERE strftime('%m-%d', 'now') IN " +
+                "(substr(g.UserDOB, 6), substr(g.UserAnniversaryDate, 6), substr(g.UserCompanyCreationDate, 6), substr(g.UserCompanyJoiningDate, 6)) ORDER BY g.UserGreetingID");
+        }
+
+        /// <summary>
+        /// The users (with the administrator of their shop) who have not been active for 90 days and have not been told
+        /// so since; they are then marked told.
+        /// </summary>
+        public DataTable BulkEmailForNonActive()
+        {
+            DataTable users = Database.Table("SELECT u.UserName, u.Email, u.UserID AS UserId, coalesce(u.LastActivityDate, u.CreatedDate) AS LastActivityDate, u.CustomerID, " +
+                "coalesce(a.AdminEmail, c.ContactEmail) AS AdminEmail, coalesce(a.AdminName, c.CompanyName) AS AdminName " +
+                "FROM Users u JOIN Customers c ON c.CustomerID = u.CustomerID LEFT JOIN ShopAdmins a ON a.CustomerID = u.CustomerID " +
+                "WHERE u.IsDeleted = 0 AND u.Email IS NOT NULL AND coalesce(u.LastActivityDate, u.CreatedDate) < datetime('now', '-90 days') " +
+                "AND (u.InactiveMailDate IS NULL OR u.InactiveMailDate < coalesce(u.LastActivityDate, u.CreatedDate)) ORDER BY u.UserID");
+            foreach (DataRow user in users.Rows)
+            {
+                Database.Execute("UPDATE Users SET InactiveMailDate = datetime('now') WHERE UserID = @id", ("@id", user["UserId"]));
+            }
+            return users;
+        }
+
+        /// <summary>
+        /// Moves on the orders: a digital order whose vouchers the provider has answered for is delivered, an order whose
+        /// goods all have a waybill is shipped. The orders moved (OrderID, Status).
+        /// </summary>
+        public DataTable UpdateOrderStatus()
+        {
+            DataTable orders = Database.Table("UPDATE Orders SET Status = 'Delivered', DeliveredDate = datetime('now') WHERE Status NOT IN ('Delivered', 'Cancelled') " +
+                "AND NOT EXISTS (SELECT 1 FROM OrderItems i WHERE i.OrderID = Orders.OrderID AND i.IsPhysical = 1) " +
+                "AND EXISTS (SELECT 1 FROM VoucherOrderResponses v WHERE v.OrderID = Orders.OrderID) RETURNING OrderID, Status");
+            orders.Merge(Database.Table("UPDATE Orders SET Status = 'Shipped' WHERE Status = 'Placed' " +
+                "AND EXISTS (SELECT 1 FROM OrderItems i WHERE i.OrderID = Orders.OrderID AND i.IsPhysical = 1) " +
+                "AND NOT EXISTS (SELECT 1 FROM OrderItems i WHERE i.OrderID = Orders.OrderID AND (i.IsPhysical = 0 OR coalesce(i.AwbNo, '') = '')) RETURNING OrderID, Status"));
+            return orders;
+        }
+
+        /// <summary>
+        /// The items whose users have not been told of them yet: digital items of delivered orders (first table) and
+        /// goods with a waybill (second table); they are then marked told.
+        /// </summary>
+        public DataSet BulkEMailOrderStatus()
+        {
+            const string items = "SELECT i.OrderItemID, u.Name, u.Email, u.UserID AS UserId, i.ItemName, i.AwbNo, o.DeliveredDate FROM OrderItems i " +
+                "JOIN Orders o ON o.OrderID = i.OrderID JOIN Users u ON u.UserID = o.UserID WHERE i.StatusMailDate IS NULL AND ";
+            var result = new DataSet();
+            result.Tables.Add(Database.Table(items + "i.IsPhysical = 0 AND o.Status = 'Delivered' ORDER BY i.OrderItemID"));
+            result.Tables.Add(Database.Table(items + "i.IsPhysical = 1 AND coalesce(i.AwbNo, '') <> '' ORDER BY i.OrderItemID"));
+            foreach (DataTable table in result.Tables)
+            {
+                foreach (DataRow item in table.Rows)
+                {
+                    Database.Execute("UPDATE OrderItems SET StatusMailDate = datetime('now') WHERE OrderItemID = @id", ("@id", item["OrderItemID"]));
+                }
+            }
+            return result;
+        }
+
+        private static string Day(DateTime? date)
+        {
+            return date?.ToString("yyyy-MM-dd");
         }
         #endregion
 

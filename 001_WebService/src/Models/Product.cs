@@ -73,6 +73,7 @@ namespace Models
         public string CountryOfOrigin { get; set; }
         public decimal MRP { get; set; }
         public string ProductsCategoryID { get; set; }
+        public int ShippingPrice { get; set; }
         public int ProductBulkUploadID { get; set; }
         public string ImageName { get; set; }
         public bool voucherFlag { get; set; }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Models
@@ -53,5 +54,33 @@ namespace Models
         public string ContactEmail { get; set; }
         public string ContactNumber { get; set; }
         public int? TotalItemsCount { get; set; }
+        public string Address2 { get; set; }
+        public string Address3 { get; set; }
+        public string DeliveryAddress2 { get; set; }
+        public string DeliveryAddress3 { get; set; }
+        public string DeliveryPhoneNumber { get; set; }
+        public string DeliveryEmail { get; set; }
+        public string DeliveryContactPerson { get; set; }
+        public string DeliveryInstructions { get; set; }
+        public bool isSameAsInvoiceAddress { get; set; }
+        public string EmailForInvoices { get; set; }
+        public string Department { get; set; }
+        public string JobPosition { get; set; }
+        public string WorkSite { get; set; }
+        public string VAT { get; set; }
+        public string PanNumer { get; set; }
+        public string EANNumber { get; set; }
+        public string Comment { get; set; }
+        public double DiscountPercentage { get; set; }
+        public bool FirstLogin { get; set; }
+        public int? SupplierID { get; set; }
+        public int? UndersupplierID { get; set; }
+        public int CampaignId { get; set; }
+        public DateTime? UserDOB { get; set; }
+        public DateTime? UserAnniversaryDate { get; set; }
+        public DateTime? UserCompanyCreationDate { get; set; }
+        public DateTime? UserCompanyJoiningDate { get; set; }
+        public string UserGreetingType { get; set; }
+        public string UserMailCCList { get; set; }
     }
 }

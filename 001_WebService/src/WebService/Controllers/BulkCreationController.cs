@@ -705,11 +705,11 @@ namespace WebService.Controllers
                                     objCategory.Add(new Product_Category() { CustomerID = CreatedByCustomerId, CategoryID = GetIdforValues(dtStudentRecords.Rows[i][34].ToString().Trim(), "CI", customerId), Action = ActionOptions.Update });
                                     objProduct.ProductCategories = objCategory;
                                     objProduct.ImageName = dtStudentRecords.Rows[i][54].ToString().Trim();
-                                    var urlPathORG = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "ProductImages\\";
+                                    var urlPathORG = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "ProductImages/";
 
-                                    var urlPath = urlPathORG + objProduct.SupplierID + "\\" + objProduct.ProductIdManual + "\\";
+                                    var urlPath = urlPathORG + objProduct.SupplierID + "/" + objProduct.ProductIdManual + "/";
                                     string imagePath = string.Empty;
-                                    string imageSource = zippath + '\\' + objProduct.ImageName;
+                                    string imageSource = zippath + '/' + objProduct.ImageName;
                                     string imageTarget = urlPath + objProduct.ImageName;
                                     if (!IsInsideFolder(urlPathORG, urlPath) || !IsInsideFolder(zippath, imageSource) || !IsInsideFolder(urlPath, imageTarget))
                                     {
@@ -1148,6 +1148,37 @@ namespace WebService.Controllers
             return response;
         }
 
+        /// <summary>
+        /// Makes the user of one row of a bulk upload (or the first user of a new shop) in its shop and role; with a
+        /// campaign, its reward points are credited for that campaign. Messgae "Fail", and why in ObjCreationError,
+        /// when the shop has a user of that name already.
+        /// </summary>
+        public UserResponse PostUser(User user, out CreationError ObjCreationError)
+        {
+            UserResponse userResponse = new UserResponse();
+            ObjCreationError = new CreationError { UserName = user.UserName, CustomerID = user.CustomerID };
+            if (!new DataLayer.Users().isUsernameCustomerPair(user.UserName, user.CustomerID))
+            {
+                ObjCreationError.Error = "User with this username already exists on this web shop. Please enter different username.";
+                userResponse.Messgae = "Fail";
+                return userResponse;
+            }
+            decimal? rewardPoints = user.RewardPoints;
+            if (user.CampaignId > 0)
+            {
+                user.RewardPoints = 0;
+            }
+            userResponse.UserID = new DataLayer.Users().createUser(user);
+            user.RewardPoints = rewardPoints;
+            if (user.CampaignId > 0)
+            {
+                new Customers().CreditRewardPoints(new AddRewards { UserId = userResponse.UserID, CampaignId = user.CampaignId, RewardPoints = rewardPoints, Email = user.Email, PhoneNumber = user.PhoneNumber });
+            }
+            ObjCreationError.UserID = userResponse.UserID;
+            userResponse.Messgae = "Success";
+            return userResponse;
+        }
+
         public UserResponse PostUserGreetings(User user, out CreationError ObjCreationError)
         {
             UserResponse userResponse = new UserResponse();
@@ -1556,7 +1587,7 @@ namespace WebService.Controllers
 					dtMisReport = new DataLayer.Orders().MisReportMailToAdmin(dtDetailsMis.Rows[customer]["DomainName"].ToString());
 					if (dtMisReport.Rows.Count > 0)
 					{
-						var urlPathORG = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "MisReport\\";
+						var urlPathORG = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "MisReport/";
 						var FileName = dtDetailsMis.Rows[customer]["CustomerID"].ToString() + ".xlsx";
 						var FilePath = urlPathORG + FileName;
 						if (!Directory.Exists(urlPathORG))

@@ -11,11 +11,9 @@ using System.Text;
 using System.Web;
 using System.Web.Http;
 using System.Configuration;
-using System.Web.Http.Cors;
 using System.Web.Http.ModelBinding;
 using System.IO;
 using WebService.Utils;
-using DataLayer.Common;
 using System.Xml.Linq;
 using Newtonsoft.Json.Linq;
 
@@ -75,8 +73,8 @@ namespace WebService.Controllers
             int? pageIndex = null;
             if (HttpContext.Current.Request.QueryString["pageSize"] == null && HttpContext.Current.Request.QueryString["pageIndex"] == null)
             {
-                pageSize = 1;
-                pageIndex = 1000;
+                pageSize = 1000;
+                pageIndex = 1;
             }
             bool? isOrderbyname = QueryStringHelper.GetBool(HttpContext.Current, "isOrderbyname");
             BasePagingClass<Customer> page = ApplyPaging("Customers", pageSize, pageIndex);
@@ -1369,6 +1367,50 @@ namespace WebService.Controllers
                 CommonUtils.Log4NetWriteException(System.Reflection.MethodBase.GetCurrentMethod().Name, ex, "LinkNetworkAPIRequestProcess");
             }
             return usr;
+        }
+
+        /// <summary>
+        /// The smart-work portal's user, in the smart-work shop, with a new token to log in with (VerifySmartWorkToken).
+        /// A user new to the shop is made with a generated password, which is mailed to it.
+        /// </summary>
+        public User CreateSmartWorkUser(SwuserToken swuserToken)
+        {
+            const int SmartWorkCustomerID = 1120;
+            User user = new User
+            {
+                UserName = swuserToken.UserName,
+                Email = swuserToken.Email,
+                FirstName = swuserToken.FirstName,
+                LastName = swuserToken.LastName,
+                Name = (swuserToken.FirstName + " " + swuserToken.LastName).Trim(),
+                PhoneNumber = swuserToken.Mobile,
+                CompanyName = swuserToken.CompanyName,
+                Address = swuserToken.AddressLine1,
+                City = swuserToken.City,
+                Country = swuserToken.Country,
+                PostalCode = swuserToken.Pincode,
+                DeliveryAddress = swuserToken.AddressLine1,
+                DeliveryCity = swuserToken.City,
+                DeliveryCountry = swuserToken.Country,
+                DeliveryPostalCode = swuserToken.Pincode,
+                RewardPoints = swuserToken.RewardPoints,
+                RoleCode = "User",
+                UserType = "U",
+                CustomerID = SmartWorkCustomerID,
+                CurrencyID = 20,
+                LanguageID = 1,
+                IsRequireUsersApproved = true,
+                isDeleted = false,
+                Token = DataLayer.Security.EncryptForAngular(DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss") + "-" + swuserToken.UserName + "-" + SmartWorkCustomerID)
+            };
+            int userID = new Users().UpdateSmartWorkToken(user.UserName, SmartWorkCustomerID, user.Token);
+            if (userID == 0)
+            {
+                user.Password = GenerateRandomPassword(10);
+                userID = new BulkCreationController().PostUser(user, out CreationError creationError).UserID ?? 0;
+                var mail = new UsersController().SendMailToUserSW(user.Name, user.UserName, user.Password, user.Email, user.CompanyName, "en", SmartWorkCustomerID, null, null, "N", true);
+            }
+            return new Users().getUser(userID, false, null);
         }
 
         /// <summary>
