@@ -28,15 +28,16 @@ public static class UsersKit
         await site.Send(HttpMethod.Post, "users/login", new { user.UserName, Password = password, RoleCode = "user", user.CustomerID });
 
     /// <summary>The message that the SMTP sink got for the address (in its "To:" header, or the one named) since the
-    /// given time; it is waited for.</summary>
-    public static async Task<string> Mail(this WebServiceFixture site, string to, DateTime? since = null, string header = "To")
+    /// given time, holding the given text when one is given; it is waited for.</summary>
+    public static async Task<string> Mail(this WebServiceFixture site, string to, DateTime? since = null, string header = "To", string? containing = null)
     {
         var folder = Path.Combine(site.Root, "001_WebService/.run/mail/new");
         for (var until = DateTime.UtcNow.AddSeconds(30); DateTime.UtcNow < until; await Task.Delay(300))
         {
             var found = Directory.Exists(folder)
                 ? Directory.GetFiles(folder).Where(f => File.GetLastWriteTimeUtc(f) >= (since ?? DateTime.MinValue)).Select(File.ReadAllText)
-                    .FirstOrDefault(m => m.Split('\n').Any(l => l.StartsWith(header + ":", StringComparison.OrdinalIgnoreCase) && l.Contains(to, StringComparison.OrdinalIgnoreCase)))
+                    .FirstOrDefault(m => m.Split('\n').Any(l => l.StartsWith(header + ":", StringComparison.OrdinalIgnoreCase) && l.Contains(to, StringComparison.OrdinalIgnoreCase))
+                        && (containing == null || m.Contains(containing)))
                 : null;
             if (found != null) return found;
         }
