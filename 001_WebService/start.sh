@@ -13,7 +13,7 @@ if [ "${1:-}" != "--no-build" ]; then
     dotnet build "$root/stubs/StandIns/StandIns.csproj"
     dotnet build "$root/stubs/TdsServer/TdsServer.csproj"
 fi
-mkdir -p "$here/.run"
+mkdir -p "$here/.run" "$here/src/WebService/App_Data/Files/BlueDartBill"
 trap 'kill $(jobs -p) 2>/dev/null; wait' EXIT
 trap 'exit 0' INT TERM
 if ! (exec 3<>/dev/tcp/127.0.0.1/5090) 2>/dev/null; then

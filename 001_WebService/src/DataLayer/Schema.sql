@@ -316,3 +316,128 @@ INSERT INTO SMSTemplates VALUES
     ('en', 'OTPVerification', 'Your one-time password for {CompanyName} ({Domain}) is {OTP}.', 'OTP'),
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
     ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');
+
+-- Reward campaigns of the shops (CreatedBy: the shop's CustomerID): their users, with the reward points each has there,
+-- and their products (mapped by UserID; an excluded product stays mapped but is left out).
+CREATE TABLE Campaigns (
+    CampaignID INTEGER PRIMARY KEY,
+    CampaignName TEXT NOT NULL,
+    StartDate DATETIME,
+    EndDate DATETIME,
+    CreatedBy INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
+CREATE TABLE CampaignUsers (
+    CampaignID INTEGER NOT NULL REFERENCES Campaigns (CampaignID),
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    RewardPoints NUMERIC NOT NULL DEFAULT 0,
+    PRIMARY KEY (CampaignID, UserID)
+);
+
+ALTER TABLE CampaignProducts ADD COLUMN UserID INTEGER REFERENCES Users (UserID);
+ALTER TABLE CampaignProducts ADD COLUMN IsExcluded INTEGER NOT NULL DEFAULT 0;
+
+-- How many campaigns ("Create Campaign") and billboard ads ("Billboard") a plan allows; no row: any number.
+CREATE TABLE SubscriptionLimits (
+    SubscriptionID INTEGER NOT NULL REFERENCES Subscriptions (SubscriptionID),
+    Feature TEXT NOT NULL,
+    MaxCount INTEGER NOT NULL,
+    PRIMARY KEY (SubscriptionID, Feature)
+);
+INSERT INTO SubscriptionLimits VALUES (1, 'Create Campaign', 1), (1, 'Billboard', 3);
+
+CREATE TABLE PriceRanges (
+    PriceRangeID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL,
+    MinPrice NUMERIC NOT NULL,
+    MaxPrice NUMERIC
+);
+INSERT INTO PriceRanges VALUES (1, 'Up to 500', 0, 500), (2, '500 to 1000', 500, 1000), (3, '1000 to 5000', 1000, 5000), (4, 'Above 5000', 5000, NULL);
+
+CREATE TABLE LogoPrintTypes (
+    LogoId INTEGER PRIMARY KEY,
+    Type TEXT NOT NULL
+);
+INSERT INTO LogoPrintTypes VALUES (1, 'Print'), (2, 'Embroidery'), (3, 'Engraving');
+
+CREATE TABLE TargetAudiences (
+    Id INTEGER PRIMARY KEY,
+    CustomerType TEXT NOT NULL
+);
+INSERT INTO TargetAudiences VALUES (1, 'All customers'), (2, 'New customers'), (3, 'Returning customers');
+
+CREATE TABLE Banners (
+    BannerID INTEGER PRIMARY KEY,
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    BannerName TEXT,
+    ProductID INTEGER REFERENCES Products (ProductID),
+    LogoPrintTypeID INTEGER REFERENCES LogoPrintTypes (LogoId),
+    TargetAudienceID INTEGER REFERENCES TargetAudiences (Id),
+    ImageName TEXT,
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
+-- A shop's billboard ads (of a campaign of its child shop when CampaignID is set), shown in Position order (1, 2, ...).
+CREATE TABLE BillboardAds (
+    BillboardAdID INTEGER PRIMARY KEY,
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    CampaignID INTEGER REFERENCES Campaigns (CampaignID),
+    Title TEXT,
+    ImageName TEXT,
+    LinkURL TEXT,
+    Position INTEGER NOT NULL
+);
+
+INSERT INTO SMSTemplates VALUES
+    ('en', 'WelcomeSMS', 'Welcome to {Clinic/Organization}: your reward campaign is ready.', 'WELCOMESMS'),
+    ('en', 'RewardPointsCredited', 'Reward points have been credited to you by {Clinic/Organization}.', 'REWARD');
+
+-- The courier (Blue Dart) shipment of an order, as its waybill request needs it: consignee, return address, shipper
+-- (the shop's courier account) and services, and one row per item.
+CREATE TABLE BlueDartShipments (
+    OrderID INTEGER PRIMARY KEY,
+    ConsigneeName TEXT, ConsigneeAddress1 TEXT, ConsigneeAddress2 TEXT, ConsigneeAddress3 TEXT, ConsigneePincode TEXT,
+    ConsigneeMobile TEXT, ConsigneeEmailID TEXT,
+    ReturnContact TEXT, ReturnAddress1 TEXT, ReturnAddress2 TEXT, ReturnAddress3 TEXT, ReturnPincode TEXT, ReturnMobile TEXT,
+    ReturnEmailID TEXT,
+    CustomerCode TEXT, CustomerName TEXT, CustomerAddress1 TEXT, CustomerAddress2 TEXT, CustomerAddress3 TEXT,
+    CustomerPincode TEXT, CustomerMobile TEXT, CustomerEmailID TEXT, OriginArea TEXT, Sender TEXT, VendorCode TEXT,
+    IsToPayCustomer INTEGER NOT NULL DEFAULT 0,
+    ProductCode TEXT NOT NULL DEFAULT 'A', SubProductCode TEXT, ProductType INTEGER NOT NULL DEFAULT 1,
+    SubProduct3 TEXT, SubProduct4 TEXT, CreditReferenceNo TEXT,
+    CommodityDetail1 TEXT, CommodityDetail2 TEXT, CommodityDetail3 TEXT,
+    PickupDate TEXT, PickupTime TEXT,
+    ActualWeight REAL NOT NULL DEFAULT 0, Weight REAL NOT NULL DEFAULT 0, Breadth REAL NOT NULL DEFAULT 0,
+    Length INTEGER NOT NULL DEFAULT 0, Height INTEGER NOT NULL DEFAULT 0, Count INTEGER NOT NULL DEFAULT 1,
+    PieceCount INTEGER NOT NULL DEFAULT 1, ItemCount INTEGER NOT NULL DEFAULT 1, noOfDCGiven REAL NOT NULL DEFAULT 0,
+    CollectableAmount REAL NOT NULL DEFAULT 0, CessCharge REAL NOT NULL DEFAULT 0, FreightCharge REAL NOT NULL DEFAULT 0,
+    InsuranceAmount REAL NOT NULL DEFAULT 0, InsurenceCharge REAL NOT NULL DEFAULT 0, ReverseCharge REAL NOT NULL DEFAULT 0,
+    TotalCashPaytoCustomer REAL NOT NULL DEFAULT 0, Total_IGST_Paid REAL NOT NULL DEFAULT 0, Discount REAL NOT NULL DEFAULT 0,
+    IGSTRate REAL NOT NULL DEFAULT 0, PerUnitRate REAL NOT NULL DEFAULT 0, PieceIGSTPercentage REAL NOT NULL DEFAULT 0,
+    IsCargoShipment INTEGER NOT NULL DEFAULT 0, IsCommercialShipment INTEGER NOT NULL DEFAULT 0,
+    IsDedicatedDeliveryNetwork INTEGER NOT NULL DEFAULT 0, IsDutyTaxPaidByShipper INTEGER NOT NULL DEFAULT 0,
+    IsEcomUser INTEGER NOT NULL DEFAULT 0, IsForcePickup INTEGER NOT NULL DEFAULT 0, IsIntlEcomCSBUser INTEGER NOT NULL DEFAULT 0,
+    IsPartialPickup INTEGER NOT NULL DEFAULT 0, IsReversePickup INTEGER NOT NULL DEFAULT 0, NFEIFlag INTEGER NOT NULL DEFAULT 0,
+    PDFOutputNotRequired INTEGER NOT NULL DEFAULT 0, RegisterPickup INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE BlueDartShipmentItems (
+    OrderID INTEGER NOT NULL REFERENCES BlueDartShipments (OrderID),
+    ItemID TEXT, ItemName TEXT, SKUNumber TEXT, HSCode TEXT, InvoiceNumber TEXT, ProductDesc1 TEXT, ProductDesc2 TEXT,
+    SubProduct1 TEXT, SubProduct2 TEXT, SellerName TEXT, SellerGSTNNumber TEXT, PlaceofSupply TEXT, ReturnReason TEXT,
+    countryOfOrigin TEXT, docType TEXT, supplyType TEXT, subSupplyType INTEGER NOT NULL DEFAULT 1,
+    Itemquantity INTEGER NOT NULL DEFAULT 1, ItemValue REAL NOT NULL DEFAULT 0, TaxableAmount REAL NOT NULL DEFAULT 0,
+    TotalValue REAL NOT NULL DEFAULT 0, DeclaredValue REAL NOT NULL DEFAULT 0, CGSTAmount REAL NOT NULL DEFAULT 0,
+    SGSTAmount REAL NOT NULL DEFAULT 0, IGSTAmount REAL NOT NULL DEFAULT 0, cessAmount REAL NOT NULL DEFAULT 0
+);
+
+-- The waybills that the courier generated: its AWB number, its whole answer and where its printable bill was kept.
+CREATE TABLE BlueDartWayBills (
+    WayBillID INTEGER PRIMARY KEY,
+    AWBNo TEXT,
+    IsError INTEGER NOT NULL DEFAULT 0,
+    Response TEXT,
+    BillPath TEXT,
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);

@@ -421,6 +421,27 @@ namespace DataLayer
                 "WHERE u.UserID = @id AND (c.SubscriptionEndDate IS NULL OR c.SubscriptionEndDate >= date('now'))", ("@id", userid)) > 0;
         }
 
+        /// <summary>
+        /// Whether the shop's plan allows it one more of the feature: "Create Campaign" (the campaigns it created) or
+        /// "Billboard" (its billboard ads); a plan with no limit for it allows any number. isError tells that the check failed.
+        /// </summary>
+        public bool CustomerPlanValidation(int customerID, string feature, out bool isError)
+        {
+            isError = false;
+            try
+            {
+                long limit = Database.Scalar("SELECT coalesce((SELECT l.MaxCount FROM Customers c JOIN SubscriptionLimits l ON l.SubscriptionID = c.SubscriptionID " +
+                    "WHERE c.CustomerID = @customer AND l.Feature = @feature), -1)", ("@customer", customerID), ("@feature", feature));
+                return limit < 0 || Database.Scalar(feature == "Billboard" ? "SELECT COUNT(*) FROM BillboardAds WHERE CustomerID = @customer"
+                    : "SELECT COUNT(*) FROM Campaigns WHERE CreatedBy = @customer", ("@customer", customerID)) < limit;
+            }
+            catch (SqliteException)
+            {
+                isError = true;
+                return true;
+            }
+        }
+
         /// <summary>The subscription of the shop, given by its id or by one of its users.</summary>
         public SubScriptionDetails GetSubScriptionDetails(int? userID, int? customerID)
         {
@@ -453,12 +474,13 @@ namespace DataLayer
             return Database.Table("SELECT KYCStatus, Email, PhoneNumber AS Mobile FROM Users WHERE UserID = @id", ("@id", userID));
         }
 
-        /// <summary>What the reward e-mails say of the user: its name, its shop's name and its reward balance.</summary>
+        /// <summary>What the reward e-mails say of the user: its name, its shop's name, the campaign's name and its reward balance.</summary>
         public GetUserRewards GetChildRewardDetails(int userId, int? campaignId, string templateName)
         {
-            return Database.Query("SELECT u.Name, c.CompanyName, u.RewardPoints FROM Users u LEFT JOIN Customers c ON c.CustomerID = u.CustomerID WHERE u.UserID = @id",
-                r => new GetUserRewards { Name = Database.Text(r, "Name"), CompanyName = Database.Text(r, "CompanyName"), BalanceRewards = Convert.ToDecimal(r["RewardPoints"] is DBNull ? 0 : r["RewardPoints"]) },
-                ("@id", userId)).FirstOrDefault() ?? new GetUserRewards();
+            return Database.Query("SELECT u.Name, c.CompanyName, u.RewardPoints, (SELECT CampaignName FROM Campaigns WHERE CampaignID = @campaign) AS CampaignName " +
+                "FROM Users u LEFT JOIN Customers c ON c.CustomerID = u.CustomerID WHERE u.UserID = @id",
+                r => new GetUserRewards { Name = Database.Text(r, "Name"), CompanyName = Database.Text(r, "CompanyName"), CampaignName = Database.Text(r, "CampaignName"), BalanceRewards = Convert.ToDecimal(r["RewardPoints"] is DBNull ? 0 : r["RewardPoints"]) },
+                ("@id", userId), ("@campaign", campaignId)).FirstOrDefault() ?? new GetUserRewards();
         }
 
         public async Task<string> ReadSMSTemplate(string languageCode, string templateName)

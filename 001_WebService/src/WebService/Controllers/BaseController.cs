@@ -9,6 +9,9 @@ namespace WebService.Controllers
     /// </summary>
     public class BaseController<T> : ApiController
     {
+        /// <summary>Whether the shops' plans limit what they may create (setting IsSaas).</summary>
+        protected bool IsSaas => System.Configuration.ConfigurationManager.AppSettings["IsSaas"] == "true";
+
         /// <summary>Whether the shops' subscriptions may send SMS (setting IsSaasSMS).</summary>
         protected bool IsSaasSMS => System.Configuration.ConfigurationManager.AppSettings["IsSaasSMS"] == "true";
 

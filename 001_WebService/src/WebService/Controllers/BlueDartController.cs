@@ -398,7 +398,7 @@ namespace WebService.Controllers
                                 try
                                 {
                                     string currentdate = DateTime.Now.ToFileTimeUtc() + ".pdf";
-                                    url = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + @"BlueDartBill\" + OrderId.ToString() + "_" + currentdate;
+                                    url = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "BlueDartBill/" + OrderId.ToString() + "_" + currentdate;
                                     using (var stream = new FileStream(url, FileMode.CreateNew))
                                     {
                                         using (var writer = new BinaryWriter(stream))

@@ -63,10 +63,13 @@ namespace WebService.Utils
             return LogManager.GetLogger(typeof(CommonUtils).Assembly, name);
         }
 
-        /// <summary>Logs a request that was refused, at the given level: its method, path and URL, and the model errors.</summary>
-        public static void Log4NetWriteRequestLog(string method, string path, string url, ModelStateDictionary modelState, Level level)
+        /// <summary>Logs a request at the given level: its method, path and URL, and the model errors (a ModelStateDictionary) or
+        /// the details given.</summary>
+        public static void Log4NetWriteRequestLog(string method, string path, string url, object details, Level level)
         {
-            string errors = string.Join("; ", modelState.Select(m => m.Key + ": " + string.Join(", ", m.Value.Errors.Select(e => e.ErrorMessage))));
+            var modelState = details as ModelStateDictionary;
+            string errors = modelState == null ? Convert.ToString(details)
+                : string.Join("; ", modelState.Select(m => m.Key + ": " + string.Join(", ", m.Value.Errors.Select(e => e.ErrorMessage))));
             LogManager.GetLogger(typeof(CommonUtils).Assembly, "Log4NetWriteRequestLog").Logger.Log(typeof(CommonUtils), level, method + " " + path + " (" + url + ") : " + errors, null);
         }
 
