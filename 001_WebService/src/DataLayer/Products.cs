@@ -50,6 +50,35 @@ namespace DataLayer
         }
 
         /// <summary>
+        /// The stock alerts of the order's products: those at or below their alert level (AlertType 1) or sold out
+        /// (AlertType 2), with the shop to tell.
+        /// </summary>
+        public List<StockAlert> GetStockAlertsByOrderID(int orderID)
+        {
+            return Database.Query(
+                "SELECT p.*, CASE WHEN p.StockValue <= 0 THEN 2 ELSE 1 END AS AlertType, c.CompanyName, c.ImageName AS CustomerImageName, " +
+                "IFNULL(c.LayoutColor, '') AS CustomerTheme, c.ContactEmail, c.SupportEmail FROM Products p LEFT JOIN Customers c ON c.CustomerID = p.CustomerID " +
+                "WHERE p.ProductID IN (SELECT ProductID FROM OrderItems WHERE OrderID = @order) AND p.IsDeleted = 0 AND p.StockValue <= p.StockBalanceAlert ORDER BY p.ProductID",
+                r => new StockAlert
+                {
+                    ProductID = Database.Int(r, "ProductID"),
+                    ProductIdManual = Database.Text(r, "ProductIdManual"),
+                    ProductName = Database.Text(r, "Name"),
+                    ImageName = Database.Text(r, "ImageName"),
+                    StockValue = Database.Int(r, "StockValue"),
+                    StockBalanceAlert = Database.Int(r, "StockBalanceAlert"),
+                    AlertType = Database.Int(r, "AlertType"),
+                    SupplierID = Database.Int(r, "SupplierID"),
+                    CustomerID = Database.Int(r, "CustomerID"),
+                    CustomerName = Database.Text(r, "CompanyName"),
+                    CustomerImageName = Database.Text(r, "CustomerImageName"),
+                    CustomerTheme = Database.Text(r, "CustomerTheme"),
+                    CustomerContactEmail = Database.Text(r, "ContactEmail"),
+                    CustomerSupportEmail = Database.Text(r, "SupportEmail")
+                }, ("@order", orderID));
+        }
+
+        /// <summary>
         /// The shop's product that stands for a voucher product, found by the product ID that both share: its
         /// ProductIdManual, ProductID and ProductUpdate ('True' when a voucher product is mapped to it already).
         /// </summary>

@@ -316,3 +316,120 @@ INSERT INTO SMSTemplates VALUES
     ('en', 'OTPVerification', 'Your one-time password for {CompanyName} ({Domain}) is {OTP}.', 'OTP'),
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
     ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');
+
+-- Orders and their reports. A product's cost price (for the profit), VAT and minimum production quantity (MPQ); a
+-- currency's rate to EUR.
+ALTER TABLE Products ADD COLUMN CostPrice NUMERIC;
+ALTER TABLE Products ADD COLUMN VATPercentage NUMERIC NOT NULL DEFAULT 0;
+ALTER TABLE Products ADD COLUMN MinimumProductionOrder INTEGER;
+ALTER TABLE Currencies ADD COLUMN EURRate NUMERIC;
+
+CREATE TABLE Campaigns (
+    CampaignID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    CampaignName TEXT NOT NULL,
+    StartDate DATETIME,
+    EndDate DATETIME
+);
+
+-- What a user may spend in a campaign (Budget) and what is left of it (Balance).
+CREATE TABLE UserBudgets (
+    UserBudgetID INTEGER PRIMARY KEY,
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    CampaignID INTEGER REFERENCES Campaigns (CampaignID),
+    Budget NUMERIC NOT NULL,
+    Balance NUMERIC NOT NULL,
+    IsActive INTEGER NOT NULL DEFAULT 1,
+    CreatedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+CREATE TABLE PaymentTypes (
+    PaymentTypeID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL
+);
+INSERT INTO PaymentTypes VALUES (1, 'Card'), (2, 'Invoice'), (3, 'Budget'), (4, 'Payment in advance');
+
+-- A user's shopping cart; UnitPrice, when set, replaces the product's price.
+CREATE TABLE ShoppingCartItems (
+    ShoppingCartItemID INTEGER PRIMARY KEY,
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    Quantity INTEGER NOT NULL,
+    UnitPrice NUMERIC,
+    Comment TEXT,
+    DeliveryDate DATETIME,
+    isSampleOrderItem INTEGER NOT NULL DEFAULT 0,
+    DisablePriceDropNotification INTEGER NOT NULL DEFAULT 0
+);
+
+-- OrderStatusID: 1 placed, 2 cancelled, 3 authorized. The order item keeps the product's price (BasePrice), cost price
+-- and VAT as they were when the order was placed, and the price paid (UnitPrice).
+CREATE TABLE Orders (
+    OrderID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    UserID INTEGER REFERENCES Users (UserID),
+    OrderStatusID INTEGER NOT NULL DEFAULT 1,
+    PaymentTypeID INTEGER NOT NULL REFERENCES PaymentTypes (PaymentTypeID),
+    UserActiveBudgetID INTEGER REFERENCES UserBudgets (UserBudgetID),
+    CurrencyID INTEGER REFERENCES Currencies (CurrencyID),
+    Email TEXT,
+    DeliveryCompanyName TEXT,
+    DeliveryAddress TEXT,
+    DeliveryCity TEXT,
+    DeliveryPostalCode TEXT,
+    DeliveryCountry TEXT,
+    Comment TEXT,
+    isInternalOrder INTEGER NOT NULL DEFAULT 0,
+    DeliveryStatus TEXT NOT NULL DEFAULT 'Pending',
+    OrderDate DATETIME NOT NULL DEFAULT (datetime('now')),
+    AuthorizedDate DATETIME
+);
+
+CREATE TABLE OrderItems (
+    OrderItemID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    ShoppingCartItemID INTEGER,
+    Quantity INTEGER NOT NULL,
+    UnitPrice NUMERIC NOT NULL,
+    BasePrice NUMERIC,
+    CostPrice NUMERIC,
+    VATPercentage NUMERIC NOT NULL DEFAULT 0,
+    Comment TEXT,
+    DeliveryDate DATETIME,
+    isSampleOrderItem INTEGER NOT NULL DEFAULT 0,
+    DisablePriceDropNotification INTEGER NOT NULL DEFAULT 0,
+    MPQReached INTEGER NOT NULL DEFAULT 0,
+    PriceDropNotified INTEGER NOT NULL DEFAULT 0
+);
+
+-- The payments of orders (an e-payment's transaction, or the budget, invoice or advance payment of an authorized order).
+CREATE TABLE OrderPayments (
+    OrderPaymentID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    PaymentTypeID INTEGER NOT NULL REFERENCES PaymentTypes (PaymentTypeID),
+    TransactionID TEXT,
+    Amount NUMERIC NOT NULL,
+    PaymentDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+-- The documents of orders (InvoiceType e.g. ORDER_CONFIRMATION, PROFORMA_INVOICE), kept as files under Invoices/.
+CREATE TABLE Invoices (
+    InvoiceID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    InvoiceType TEXT NOT NULL,
+    FileName TEXT NOT NULL,
+    AmountWithVAT NUMERIC NOT NULL,
+    CreatedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+-- The order files sent to fulfilment.
+CREATE TABLE FulfilmentUploads (
+    FulfilmentUploadID INTEGER PRIMARY KEY,
+    CompanyName TEXT,
+    UserName TEXT,
+    UserID INTEGER,
+    FileName TEXT NOT NULL,
+    FilePath TEXT NOT NULL,
+    UploadedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);

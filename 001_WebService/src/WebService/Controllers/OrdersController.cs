@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Web.Http;
 using Models;
-using WebService.App_Code;
 using WebService.Utils;
 
 namespace WebService.Controllers
@@ -26,7 +25,7 @@ namespace WebService.Controllers
         /// </summary>
         [HttpGet]
         [Route("api/{language_id}/ordersprofit")]
-        public Models.OrdersProfit GetOrdersProfit()
+        public global::Models.OrdersProfit GetOrdersProfit()
         {
             OrdersProfit ordersProfit = new OrdersProfit();
 
@@ -93,7 +92,7 @@ namespace WebService.Controllers
         /// </summary>
         [HttpGet]
         [Route("api/{language_id}/wsaordersextraprofit_temp")]
-        public Models.OrdersProfit GetWSAOrdersExtraProfit_TEMP()
+        public global::Models.OrdersProfit GetWSAOrdersExtraProfit_TEMP()
         {
             OrdersProfit ordersProfit = new OrdersProfit();
 
@@ -365,7 +364,6 @@ namespace WebService.Controllers
                 File.WriteAllText(LogFilePath, sb.ToString());
                 HttpContext.Current.ApplicationInstance.CompleteRequest();
                 HttpContext.Current.Response.Flush();
-                HttpContext.Current.Response.End();
 
                 TrackUploadRequest objTrackUploadRequest = new TrackUploadRequest();
 

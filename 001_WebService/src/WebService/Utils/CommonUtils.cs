@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Web;
@@ -58,6 +59,13 @@ namespace WebService.Utils
             return 100000 + (int)(BitConverter.ToUInt32(bytes, 0) % 900000);
         }
 
+        /// <summary>The date (day first, e.g. 31-12-2025 or 31/12/2025, or year first) written year first (yyyy-MM-dd); null when it is no date.</summary>
+        public static string ConvertToDateTimeYYMM(string date)
+        {
+            return DateTime.TryParseExact(date, new[] { "dd-MM-yyyy", "dd/MM/yyyy", "d-M-yyyy", "d/M/yyyy", "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime day)
+                ? day.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : null;
+        }
+
         private static ILog Logger(string name)
         {
             return LogManager.GetLogger(typeof(CommonUtils).Assembly, name);
@@ -66,7 +74,7 @@ namespace WebService.Utils
         /// <summary>Logs a request that was refused, at the given level: its method, path and URL, and the model errors.</summary>
         public static void Log4NetWriteRequestLog(string method, string path, string url, ModelStateDictionary modelState, Level level)
         {
-            string errors = string.Join("; ", modelState.Select(m => m.Key + ": " + string.Join(", ", m.Value.Errors.Select(e => e.ErrorMessage))));
+            string errors = modelState == null ? "" : string.Join("; ", modelState.Select(m => m.Key + ": " + string.Join(", ", m.Value.Errors.Select(e => e.ErrorMessage))));
             LogManager.GetLogger(typeof(CommonUtils).Assembly, "Log4NetWriteRequestLog").Logger.Log(typeof(CommonUtils), level, method + " " + path + " (" + url + ") : " + errors, null);
         }
 
