@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Web;
@@ -56,6 +57,13 @@ namespace WebService.Utils
                 generator.GetBytes(bytes);
             }
             return 100000 + (int)(BitConverter.ToUInt32(bytes, 0) % 900000);
+        }
+
+        /// <summary>The date (day first, e.g. 31-12-2025 or 31/12/2025, or year first) written year first (yyyy-MM-dd); null when it is no date.</summary>
+        public static string ConvertToDateTimeYYMM(string date)
+        {
+            return DateTime.TryParseExact(date, new[] { "dd-MM-yyyy", "dd/MM/yyyy", "d-M-yyyy", "d/M/yyyy", "yyyy-MM-dd" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime day)
+                ? day.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture) : null;
         }
 
         private static ILog Logger(string name)
