@@ -14,7 +14,7 @@ public sealed class WebServiceFixture : IDisposable
 {
     public const string Api = "http://127.0.0.1:8080/api/en/";
     private readonly Process _site;
-    private readonly string _database;
+    private string _database = "";
     public HttpClient Http { get; } = new() { Timeout = TimeSpan.FromMinutes(2) };
     public string Tag { get; } = Guid.NewGuid().ToString("N")[..8];
     public string Root { get; }
@@ -35,6 +35,19 @@ public sealed class WebServiceFixture : IDisposable
         _site.ErrorDataReceived += (_, _) => { };
         _site.BeginOutputReadLine();
         _site.BeginErrorReadLine();
+        try
+        {
+            Seed(root);
+        }
+        catch
+        {
+            Dispose(); // a site that started but can't be used is stopped again
+            throw;
+        }
+    }
+
+    private void Seed(string root)
+    {
         var until = DateTime.UtcNow.AddMinutes(3);
         while (true)
         {

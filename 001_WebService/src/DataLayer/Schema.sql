@@ -440,13 +440,14 @@ CREATE TABLE BlueDartWayBills (
     Response TEXT,
     BillPath TEXT,
     CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
 -- Orders and their reports. A product's cost price (for the profit), VAT and minimum production quantity (MPQ); a
 -- currency's rate to EUR.
 ALTER TABLE Products ADD COLUMN CostPrice NUMERIC;
 ALTER TABLE Products ADD COLUMN VATPercentage NUMERIC NOT NULL DEFAULT 0;
 ALTER TABLE Products ADD COLUMN MinimumProductionOrder INTEGER;
 ALTER TABLE Currencies ADD COLUMN EURRate NUMERIC;
-
 
 -- What a user may spend in a campaign (Budget) and what is left of it (Balance).
 CREATE TABLE UserBudgets (
