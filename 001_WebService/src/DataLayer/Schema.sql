@@ -316,3 +316,38 @@ INSERT INTO SMSTemplates VALUES
     ('en', 'OTPVerification', 'Your one-time password for {CompanyName} ({Domain}) is {OTP}.', 'OTP'),
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
     ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');
+
+-- Payments: what the shops' orders cost, by the reference that the payment pages and PaymentExt carry
+-- (OrderIdBralaLin or OrderIdRewardKart), with the discount of the order's promo code; each step of their payments
+-- (F_Code i in transit, t paid, f failed); the wallet top-up plans. Amounts in whole rupees.
+CREATE TABLE PaymentOrders (
+    OrderReference TEXT PRIMARY KEY,
+    Amount INTEGER NOT NULL,
+    PromoDiscount INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE PaymentInfo (
+    PaymentInfoID INTEGER PRIMARY KEY,
+    OrderReference TEXT,
+    Amt NUMERIC,
+    Surcharge NUMERIC,
+    Ttype TEXT,
+    Clientcode TEXT,
+    mmp_Transaction TEXT,
+    F_Code TEXT,
+    BankName TEXT,
+    BankTxnId TEXT,
+    Txnid TEXT,
+    AtomTxnId TEXT,
+    AuthStatus TEXT,
+    TransactionStatus TEXT,
+    TransactionMode TEXT,
+    TransactionMessage TEXT,
+    Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE WalletTopUps (
+    WalletID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL,
+    Price INTEGER NOT NULL
+);

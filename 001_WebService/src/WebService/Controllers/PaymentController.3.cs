@@ -1,5 +1,4 @@
 using DataLayer;
-using DataLayer.IxvimexConnectDBTableAdapters;
 using Models;
 using Newtonsoft.Json;
 using System;
@@ -86,7 +85,7 @@ namespace WebService.Controllers
         public string VerifyPaymentStatus(string ReferenceNumber)
         {
             string failure = string.Empty;
-            failure = VerifyPaymentStatus(ReferenceNumber);
+            failure = new Razorpay().VerifyPaymentStatus(ReferenceNumber);
             return failure;
         }
 

@@ -14,16 +14,16 @@ using Newtonsoft.Json;
 
 namespace WebService.Controllers
 {
-    public partial class PaymentController : BaseController<Models.Order>
+    public partial class PaymentController : BaseController<global::Models.Order>
     {
         [HttpPost]
         [Route("api/{language_id}/Payment/RazorpayPostPayment")]
-        public Models.PaymentResponse RazorpayPostPayment(string razorpay_paymentId,string OrderId)
+        public global::Models.PaymentResponse RazorpayPostPayment(string razorpay_paymentId,string OrderId)
         {
-            Models.PaymentResponse objResult = new Models.PaymentResponse();
+            global::Models.PaymentResponse objResult = new global::Models.PaymentResponse();
             try
             {
-                Models.PaymentExt objPaymentExt = new PaymentExt();
+                global::Models.PaymentExt objPaymentExt = new PaymentExt();
                 Payment captureresult = null;
                 RazorpayClient razorpay = new RazorpayClient(RazorPayKey, RazorPaySecret);
                 Payment payment = razorpay.Payment.Fetch(razorpay_paymentId);

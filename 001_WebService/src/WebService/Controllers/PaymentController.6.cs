@@ -11,7 +11,7 @@ using System.Web;
 using System.Web.Http;
 using System.Web.Http.Description;
 using System.Web.UI;
-using Evsabex.Razorpay;
+using Digifin.Razorpay;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -20,13 +20,13 @@ using WebService.Utils;
 
 namespace WebService.Controllers
 {
-    public partial class PaymentController : BaseController<Models.Order>
+    public partial class PaymentController : BaseController<global::Models.Order>
     {
         [HttpPost]
         [Route("api/{language_id}/Payment/RazorpayFailedPaymentByOrderId")]
         public PaymentResponse RazorpayFailedPaymentByOrderId(string razorpay_OrderId, string OrderId)
         {
-            Models.PaymentResponse objpaymentResponse = new Models.PaymentResponse();
+            global::Models.PaymentResponse objpaymentResponse = new global::Models.PaymentResponse();
             try
             {
                 using (HttpClient httpClient = new HttpClient())
@@ -62,7 +62,7 @@ namespace WebService.Controllers
 
         [HttpPost]
         [Route("api/{language_id}/Payment/RazorpayWebHookEvent")]
-        public void RazorpayWebHookEvent(Models.WebhookRequest request)
+        public void RazorpayWebHookEvent(global::Models.WebhookRequest request)
         {
             try
             {

@@ -3,16 +3,14 @@ using System.Net.Http;
 using System.Web.Http;
 using Models;
 using static System.Net.WebRequestMethods;
-using Razorpay.Api;
+using Digifin.Razorpay;
 using System.Web.UI;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
-using Utility;
 using log4net;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
 using System.Configuration;
-using Razorpay;
 
 namespace WebService.Controllers
 {

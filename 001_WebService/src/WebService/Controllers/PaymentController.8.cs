@@ -1,7 +1,5 @@
-using AltaPayApi;
 using DataLayer;
 using Digifin.Razorpay;
-using evohtmltopdf;
 using Microsoft.SqlServer.Server;
 using Models;
 using Newtonsoft.Json;

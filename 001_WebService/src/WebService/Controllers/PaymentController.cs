@@ -62,7 +62,7 @@ namespace WebService.Controllers
             string amount = string.Empty;
             try { 
                
-                    amount = GetFeeAfterPromoCode(req);
+                    amount = new Razorpay().GetFeeAfterPromoCode(req);
                 
             }
             catch (Exception ex)

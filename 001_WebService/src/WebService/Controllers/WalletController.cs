@@ -74,7 +74,7 @@ namespace WebService.Controllers
                 RazorpayClient client = new RazorpayClient(apiKey, secretKey);
 
                 // Request the order creation from Razorpay SDK
-                Order orderResponse = client.Order.Create(options);
+                var orderResponse = client.Order.Create(options);
 
                 var data = new
                 {

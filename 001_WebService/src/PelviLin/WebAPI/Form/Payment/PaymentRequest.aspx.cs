@@ -140,7 +140,7 @@ namespace PelviLin.WebAPI.Form.Payment
          RazorpayClient client = new RazorpayClient(RazorpayKey, RazorPaySecret);
          try
          {
-            Order order = client.Order.Create(input);
+            var order = client.Order.Create(input);
             orderId = order["id"].ToString();
          }
          catch (Exception ex)

@@ -77,9 +77,9 @@ namespace PelviLin.WebAPI.Form.Payment
                         string json = response.Content.ReadAsStringAsync().Result;
                         dynamic logs = JsonConvert.DeserializeObject(json);
 
-                        orderId = logs.OrderID;
-                        Amount = logs.Amount;
-                        domainName = logs.DomainName;
+                        orderId = logs.id;
+                        Amount = logs.amount;
+                        domainName = logs.domainName;
                         string ReturnWalletRZURL = ConfigurationManager.AppSettings["ReturnWalletURL"].ToString();
                         ReturnWalletRZURL = ReturnWalletRZURL.Replace("domain", domainName);
                         ReturnWalletURL = ReturnWalletRZURL.ToString();
