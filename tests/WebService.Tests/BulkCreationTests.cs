@@ -56,7 +56,7 @@ public class BulkCreationTests(WebServiceFixture site)
     private static string[] Errors(JsonNode? result) => result!["creationError"]!.AsArray().Select(e => (string)e!["Error"]!).ToArray();
 
     private long NewCampaign(long customerID) =>
-        (long)site.Sql("INSERT INTO Campaigns (CampaignName, CustomerID) VALUES ($1, $2); SELECT last_insert_rowid()", "Campaign " + site.Tag, customerID)!;
+        (long)site.Sql("INSERT INTO Campaigns (CampaignName, CreatedBy) VALUES ($1, $2); SELECT last_insert_rowid()", "Campaign " + site.Tag, customerID)!;
 
     [Fact]
     public async Task UsersAreMadeFromASheetWithTheirCampaignPoints()
@@ -125,7 +125,7 @@ public class BulkCreationTests(WebServiceFixture site)
     public async Task VoucherCodesOfAnOrderAreMailedToItsUser()
     {
         var user = site.NewMember();
-        var order = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID) VALUES ($1, $2); SELECT last_insert_rowid()", user.CustomerID, user.UserID)!;
+        var order = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID, PaymentTypeID) VALUES ($1, $2, 1); SELECT last_insert_rowid()", user.CustomerID, user.UserID)!;
         var code = Row(7, (0, "Gift card"), (1, 500), (2, "GC-" + site.Tag), (3, "2030-12-31"), (4, "9876"), (5, "http://terms.test.example/"), (6, "INR"));
         Assert.Empty(Errors(await Upload("BulkCreation/BulkVoucherOrderProcess", "codes.xlsx", Sheet(Row(7), code), ("OrderID", order))));
         Assert.Contains($"card number GC-{site.Tag}, PIN 9876", await site.Mail(user.Email));
@@ -150,15 +150,16 @@ public class BulkCreationTests(WebServiceFixture site)
         var user = site.NewMember();
         long Order(string item, int physical, string? awb)
         {
-            var id = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID) VALUES ($1, $2); SELECT last_insert_rowid()", user.CustomerID, user.UserID)!;
-            site.Sql("INSERT INTO OrderItems (OrderID, ItemName, IsPhysical, AwbNo) VALUES ($1, $2, $3, $4)", id, item, physical, awb);
+            var id = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID, PaymentTypeID) VALUES ($1, $2, 1); SELECT last_insert_rowid()", user.CustomerID, user.UserID)!;
+            var product = site.Sql("INSERT INTO Products (Name, CustomerID) VALUES ($1, $2) RETURNING ProductID", item, user.CustomerID);
+            site.Sql("INSERT INTO OrderItems (OrderID, ProductID, Quantity, UnitPrice, IsPhysical, AwbNo) VALUES ($1, $2, 1, 10, $3, $4)", id, product, physical, awb);
             return id;
         }
         var digital = Order("Gift card " + site.Tag, 0, null);
         site.Sql("INSERT INTO VoucherOrderResponses (OrderID, Response) VALUES ($1, 'issued')", digital);
         var goods = Order("Mug " + site.Tag, 1, "AWB" + site.Tag);
         Assert.Equal("Order Updated successfully", (string)(await site.Get("BulkCreation/UpdateOrderStatus"))!);
-        Assert.Equal(["Delivered", "Shipped"], new[] { digital, goods }.Select(o => (string)site.Sql("SELECT Status FROM Orders WHERE OrderID = $1", o)!));
+        Assert.Equal(["Delivered", "Shipped"], new[] { digital, goods }.Select(o => (string)site.Sql("SELECT DeliveryStatus FROM Orders WHERE OrderID = $1", o)!));
         await site.Get("BulkCreation/BulkEMailOrderStatus");
         await site.Mail(user.Email, containing: $"Your order of Gift card {site.Tag} was delivered");
         await site.Mail(user.Email, containing: $"shipped with waybill AWB{site.Tag}");
@@ -168,8 +169,8 @@ public class BulkCreationTests(WebServiceFixture site)
     public async Task MisReportIsMailedToTheShopAdminAsASheet()
     {
         var admin = site.NewMember(roleID: 2);
-        var order = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID) VALUES ($1, $2); SELECT last_insert_rowid()", admin.CustomerID, admin.UserID)!;
-        site.Sql("INSERT INTO OrderItems (OrderID, ItemName, Quantity, Price) VALUES ($1, 'Mug', 2, 250)", order);
+        var order = (long)site.Sql("INSERT INTO Orders (CustomerID, UserID, PaymentTypeID) VALUES ($1, $2, 1); SELECT last_insert_rowid()", admin.CustomerID, admin.UserID)!;
+        site.Sql("INSERT INTO OrderItems (OrderID, ProductID, Quantity, UnitPrice) VALUES ($1, $2, 2, 250)", order, site.ShirtID);
         Assert.Equal("Success", (string)(await site.Get("BulkCreation/MisReportMailToAdmin"))!);
         Assert.Contains($"{admin.CustomerID}.xlsx", await site.Mail(admin.Email, containing: "Subject: Consolidated Report"));
     }

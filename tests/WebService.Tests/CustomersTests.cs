@@ -95,7 +95,7 @@ public class CustomersTests(WebServiceFixture site)
         var supplier = Random.Shared.Next(1_000_000, 2_000_000);
         Assert.True((bool)(await site.Send(HttpMethod.Put, "customer_supplier", new { CustomerID = child, SupplierID = supplier }))!);
         Assert.Equal([name + "k"], Names(await site.Get($"customers/list?userSupplierID={supplier}")));
-        site.Sql("INSERT INTO Orders (CustomerID, OrderDate) VALUES ($1, '2024-05-02 10:00:00')", child);
+        site.Sql("INSERT INTO Orders (CustomerID, PaymentTypeID, OrderDate) VALUES ($1, 1, '2024-05-02 10:00:00')", child);
         Assert.Equal([name + "h", name + "k"], Names(await site.Get($"customer/childshops?parentCustomerID={parent}")));
         Assert.Equal([name + "k"], Names(await site.Get($"customer/childshops?parentCustomerID={parent}&orderPlacedFromDate=2024-05-01&orderPlacedToDate=2024-05-02")));
         Assert.Equal("Bank " + name, (string)(await site.Get($"customers/GetParentBankDetails/{parent}"))!["BankName"]!);
@@ -115,7 +115,7 @@ public class CustomersTests(WebServiceFixture site)
     public async Task RewardPointsAreCreditedOncePerCampaignAndAccounted()
     {
         var user = site.NewMember();
-        var campaign = (long)site.Sql("INSERT INTO Campaigns (CampaignName, CustomerID) VALUES ($1, $2); SELECT last_insert_rowid()", "Diwali " + site.Tag, user.CustomerID)!;
+        var campaign = (long)site.Sql("INSERT INTO Campaigns (CampaignName, CreatedBy) VALUES ($1, $2); SELECT last_insert_rowid()", "Diwali " + site.Tag, user.CustomerID)!;
         var reward = new { UserId = user.UserID, CampaignId = campaign, RewardPoints = 100, user.Email, PhoneNumber = user.Phone };
         Assert.Equal(2, (int)(await site.Send(HttpMethod.Post, "customer/AddReward", reward))!);
         await site.Mail(user.Email, containing: "Subject: Reward points credited");

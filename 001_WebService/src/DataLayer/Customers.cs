@@ -255,12 +255,13 @@ namespace DataLayer
             {
                 return 0;
             }
-            if (rewards.CampaignId != null && Database.Scalar("SELECT COUNT(*) FROM RewardPointsHistory WHERE UserID = @user AND CampaignID = @campaign AND Points > 0",
+            if (rewards.CampaignId != null && Database.Scalar("SELECT COUNT(*) FROM CampaignUsers WHERE UserID = @user AND CampaignID = @campaign",
                 ("@user", rewards.UserId), ("@campaign", rewards.CampaignId)) > 0)
             {
                 return 1;
             }
-            Database.Execute("INSERT INTO RewardPointsHistory (UserID, CampaignID, Points) VALUES (@user, @campaign, @points)",
+            Database.Execute("INSERT INTO RewardPointsHistory (UserID, CampaignID, Points) VALUES (@user, @campaign, @points); " +
+                "INSERT INTO CampaignUsers (CampaignID, UserID, RewardPoints) SELECT @campaign, @user, @points WHERE @campaign IS NOT NULL",
                 ("@user", rewards.UserId), ("@campaign", rewards.CampaignId), ("@points", rewards.RewardPoints ?? 0));
             Database.Execute("UPDATE Users SET RewardPoints = coalesce(RewardPoints, 0) + @points WHERE UserID = @user", ("@points", rewards.RewardPoints ?? 0), ("@user", rewards.UserId));
             return 2;
@@ -318,7 +319,7 @@ namespace DataLayer
 
         public DataTable GetCampaignMaster()
         {
-            return Database.Table("SELECT CampaignID, CampaignName, CustomerID FROM Campaigns ORDER BY CampaignID");
+            return Database.Table("SELECT CampaignID, CampaignName, CreatedBy FROM Campaigns ORDER BY CampaignID");
         }
         #endregion
 

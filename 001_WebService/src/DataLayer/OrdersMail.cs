@@ -23,8 +23,9 @@ namespace DataLayer
         /// <summary>The order lines of the last 30 days of the shop with that domain.</summary>
         public DataTable MisReportMailToAdmin(string domainName)
         {
-            return Database.Table("SELECT o.OrderID, o.OrderDate, o.Status, u.UserName, u.Name, i.ItemName, i.Quantity, i.Price FROM Orders o " +
+            return Database.Table("SELECT o.OrderID, o.OrderDate, o.DeliveryStatus, u.UserName, u.Name, p.Name AS ItemName, i.Quantity, i.UnitPrice FROM Orders o " +
                 "JOIN Customers c ON c.CustomerID = o.CustomerID LEFT JOIN Users u ON u.UserID = o.UserID JOIN OrderItems i ON i.OrderID = o.OrderID " +
+                "JOIN Products p ON p.ProductID = i.ProductID " +
                 "WHERE c.DomainName = @domain COLLATE NOCASE AND o.OrderDate >= datetime('now', '-30 days') ORDER BY o.OrderID, i.OrderItemID", ("@domain", domainName));
         }
     }

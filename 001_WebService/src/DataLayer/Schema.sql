@@ -317,8 +317,277 @@ INSERT INTO SMSTemplates VALUES
     ('en', 'KYCverification', 'Please complete your KYC verification with {Clinic/Organization}.', 'KYC'),
     ('en', 'WelcomeEmail', 'Welcome to {Clinic/Organization}: your account is approved.', 'WELCOME');
 
+-- Reward campaigns of the shops (CreatedBy: the shop's CustomerID): their users, with the reward points each has there,
+-- and their products (mapped by UserID; an excluded product stays mapped but is left out).
+CREATE TABLE Campaigns (
+    CampaignID INTEGER PRIMARY KEY,
+    CampaignName TEXT NOT NULL,
+    StartDate DATETIME,
+    EndDate DATETIME,
+    CreatedBy INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
+CREATE TABLE CampaignUsers (
+    CampaignID INTEGER NOT NULL REFERENCES Campaigns (CampaignID),
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    RewardPoints NUMERIC NOT NULL DEFAULT 0,
+    PRIMARY KEY (CampaignID, UserID)
+);
+
+ALTER TABLE CampaignProducts ADD COLUMN UserID INTEGER REFERENCES Users (UserID);
+ALTER TABLE CampaignProducts ADD COLUMN IsExcluded INTEGER NOT NULL DEFAULT 0;
+
+-- How many campaigns ("Create Campaign") and billboard ads ("Billboard") a plan allows; no row: any number.
+CREATE TABLE SubscriptionLimits (
+    SubscriptionID INTEGER NOT NULL REFERENCES Subscriptions (SubscriptionID),
+    Feature TEXT NOT NULL,
+    MaxCount INTEGER NOT NULL,
+    PRIMARY KEY (SubscriptionID, Feature)
+);
+INSERT INTO SubscriptionLimits VALUES (1, 'Create Campaign', 1), (1, 'Billboard', 3);
+
+CREATE TABLE PriceRanges (
+    PriceRangeID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL,
+    MinPrice NUMERIC NOT NULL,
+    MaxPrice NUMERIC
+);
+INSERT INTO PriceRanges VALUES (1, 'Up to 500', 0, 500), (2, '500 to 1000', 500, 1000), (3, '1000 to 5000', 1000, 5000), (4, 'Above 5000', 5000, NULL);
+
+CREATE TABLE LogoPrintTypes (
+    LogoId INTEGER PRIMARY KEY,
+    Type TEXT NOT NULL
+);
+INSERT INTO LogoPrintTypes VALUES (1, 'Print'), (2, 'Embroidery'), (3, 'Engraving');
+
+CREATE TABLE TargetAudiences (
+    Id INTEGER PRIMARY KEY,
+    CustomerType TEXT NOT NULL
+);
+INSERT INTO TargetAudiences VALUES (1, 'All customers'), (2, 'New customers'), (3, 'Returning customers');
+
+CREATE TABLE Banners (
+    BannerID INTEGER PRIMARY KEY,
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    BannerName TEXT,
+    ProductID INTEGER REFERENCES Products (ProductID),
+    LogoPrintTypeID INTEGER REFERENCES LogoPrintTypes (LogoId),
+    TargetAudienceID INTEGER REFERENCES TargetAudiences (Id),
+    ImageName TEXT,
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
+-- A shop's billboard ads (of a campaign of its child shop when CampaignID is set), shown in Position order (1, 2, ...).
+CREATE TABLE BillboardAds (
+    BillboardAdID INTEGER PRIMARY KEY,
+    CustomerID INTEGER NOT NULL REFERENCES Customers (CustomerID),
+    CampaignID INTEGER REFERENCES Campaigns (CampaignID),
+    Title TEXT,
+    ImageName TEXT,
+    LinkURL TEXT,
+    Position INTEGER NOT NULL
+);
+
+INSERT INTO SMSTemplates VALUES
+    ('en', 'WelcomeSMS', 'Welcome to {Clinic/Organization}: your reward campaign is ready.', 'WELCOMESMS'),
+    ('en', 'RewardPointsCredited', 'Reward points have been credited to you by {Clinic/Organization}.', 'REWARD');
+
+-- The courier (Blue Dart) shipment of an order, as its waybill request needs it: consignee, return address, shipper
+-- (the shop's courier account) and services, and one row per item.
+CREATE TABLE BlueDartShipments (
+    OrderID INTEGER PRIMARY KEY,
+    ConsigneeName TEXT, ConsigneeAddress1 TEXT, ConsigneeAddress2 TEXT, ConsigneeAddress3 TEXT, ConsigneePincode TEXT,
+    ConsigneeMobile TEXT, ConsigneeEmailID TEXT,
+    ReturnContact TEXT, ReturnAddress1 TEXT, ReturnAddress2 TEXT, ReturnAddress3 TEXT, ReturnPincode TEXT, ReturnMobile TEXT,
+    ReturnEmailID TEXT,
+    CustomerCode TEXT, CustomerName TEXT, CustomerAddress1 TEXT, CustomerAddress2 TEXT, CustomerAddress3 TEXT,
+    CustomerPincode TEXT, CustomerMobile TEXT, CustomerEmailID TEXT, OriginArea TEXT, Sender TEXT, VendorCode TEXT,
+    IsToPayCustomer INTEGER NOT NULL DEFAULT 0,
+    ProductCode TEXT NOT NULL DEFAULT 'A', SubProductCode TEXT, ProductType INTEGER NOT NULL DEFAULT 1,
+    SubProduct3 TEXT, SubProduct4 TEXT, CreditReferenceNo TEXT,
+    CommodityDetail1 TEXT, CommodityDetail2 TEXT, CommodityDetail3 TEXT,
+    PickupDate TEXT, PickupTime TEXT,
+    ActualWeight REAL NOT NULL DEFAULT 0, Weight REAL NOT NULL DEFAULT 0, Breadth REAL NOT NULL DEFAULT 0,
+    Length INTEGER NOT NULL DEFAULT 0, Height INTEGER NOT NULL DEFAULT 0, Count INTEGER NOT NULL DEFAULT 1,
+    PieceCount INTEGER NOT NULL DEFAULT 1, ItemCount INTEGER NOT NULL DEFAULT 1, noOfDCGiven REAL NOT NULL DEFAULT 0,
+    CollectableAmount REAL NOT NULL DEFAULT 0, CessCharge REAL NOT NULL DEFAULT 0, FreightCharge REAL NOT NULL DEFAULT 0,
+    InsuranceAmount REAL NOT NULL DEFAULT 0, InsurenceCharge REAL NOT NULL DEFAULT 0, ReverseCharge REAL NOT NULL DEFAULT 0,
+    TotalCashPaytoCustomer REAL NOT NULL DEFAULT 0, Total_IGST_Paid REAL NOT NULL DEFAULT 0, Discount REAL NOT NULL DEFAULT 0,
+    IGSTRate REAL NOT NULL DEFAULT 0, PerUnitRate REAL NOT NULL DEFAULT 0, PieceIGSTPercentage REAL NOT NULL DEFAULT 0,
+    IsCargoShipment INTEGER NOT NULL DEFAULT 0, IsCommercialShipment INTEGER NOT NULL DEFAULT 0,
+    IsDedicatedDeliveryNetwork INTEGER NOT NULL DEFAULT 0, IsDutyTaxPaidByShipper INTEGER NOT NULL DEFAULT 0,
+    IsEcomUser INTEGER NOT NULL DEFAULT 0, IsForcePickup INTEGER NOT NULL DEFAULT 0, IsIntlEcomCSBUser INTEGER NOT NULL DEFAULT 0,
+    IsPartialPickup INTEGER NOT NULL DEFAULT 0, IsReversePickup INTEGER NOT NULL DEFAULT 0, NFEIFlag INTEGER NOT NULL DEFAULT 0,
+    PDFOutputNotRequired INTEGER NOT NULL DEFAULT 0, RegisterPickup INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE BlueDartShipmentItems (
+    OrderID INTEGER NOT NULL REFERENCES BlueDartShipments (OrderID),
+    ItemID TEXT, ItemName TEXT, SKUNumber TEXT, HSCode TEXT, InvoiceNumber TEXT, ProductDesc1 TEXT, ProductDesc2 TEXT,
+    SubProduct1 TEXT, SubProduct2 TEXT, SellerName TEXT, SellerGSTNNumber TEXT, PlaceofSupply TEXT, ReturnReason TEXT,
+    countryOfOrigin TEXT, docType TEXT, supplyType TEXT, subSupplyType INTEGER NOT NULL DEFAULT 1,
+    Itemquantity INTEGER NOT NULL DEFAULT 1, ItemValue REAL NOT NULL DEFAULT 0, TaxableAmount REAL NOT NULL DEFAULT 0,
+    TotalValue REAL NOT NULL DEFAULT 0, DeclaredValue REAL NOT NULL DEFAULT 0, CGSTAmount REAL NOT NULL DEFAULT 0,
+    SGSTAmount REAL NOT NULL DEFAULT 0, IGSTAmount REAL NOT NULL DEFAULT 0, cessAmount REAL NOT NULL DEFAULT 0
+);
+
+-- The waybills that the courier generated: its AWB number, its whole answer and where its printable bill was kept.
+CREATE TABLE BlueDartWayBills (
+    WayBillID INTEGER PRIMARY KEY,
+    AWBNo TEXT,
+    IsError INTEGER NOT NULL DEFAULT 0,
+    Response TEXT,
+    BillPath TEXT,
+    CreatedDate TEXT NOT NULL DEFAULT (datetime('now'))
+);
+
+-- Orders and their reports. A product's cost price (for the profit), VAT and minimum production quantity (MPQ); a
+-- currency's rate to EUR.
+ALTER TABLE Products ADD COLUMN CostPrice NUMERIC;
+ALTER TABLE Products ADD COLUMN VATPercentage NUMERIC NOT NULL DEFAULT 0;
+ALTER TABLE Products ADD COLUMN MinimumProductionOrder INTEGER;
+ALTER TABLE Currencies ADD COLUMN EURRate NUMERIC;
+
+-- What a user may spend in a campaign (Budget) and what is left of it (Balance).
+CREATE TABLE UserBudgets (
+    UserBudgetID INTEGER PRIMARY KEY,
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    CampaignID INTEGER REFERENCES Campaigns (CampaignID),
+    Budget NUMERIC NOT NULL,
+    Balance NUMERIC NOT NULL,
+    IsActive INTEGER NOT NULL DEFAULT 1,
+    CreatedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+CREATE TABLE PaymentTypes (
+    PaymentTypeID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL
+);
+INSERT INTO PaymentTypes VALUES (1, 'Card'), (2, 'Invoice'), (3, 'Budget'), (4, 'Payment in advance');
+
+-- A user's shopping cart; UnitPrice, when set, replaces the product's price.
+CREATE TABLE ShoppingCartItems (
+    ShoppingCartItemID INTEGER PRIMARY KEY,
+    UserID INTEGER NOT NULL REFERENCES Users (UserID),
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    Quantity INTEGER NOT NULL,
+    UnitPrice NUMERIC,
+    Comment TEXT,
+    DeliveryDate DATETIME,
+    isSampleOrderItem INTEGER NOT NULL DEFAULT 0,
+    DisablePriceDropNotification INTEGER NOT NULL DEFAULT 0
+);
+
+-- OrderStatusID: 1 placed, 2 cancelled, 3 authorized. The order item keeps the product's price (BasePrice), cost price
+-- and VAT as they were when the order was placed, and the price paid (UnitPrice).
+CREATE TABLE Orders (
+    OrderID INTEGER PRIMARY KEY,
+    CustomerID INTEGER REFERENCES Customers (CustomerID),
+    UserID INTEGER REFERENCES Users (UserID),
+    OrderStatusID INTEGER NOT NULL DEFAULT 1,
+    PaymentTypeID INTEGER NOT NULL REFERENCES PaymentTypes (PaymentTypeID),
+    UserActiveBudgetID INTEGER REFERENCES UserBudgets (UserBudgetID),
+    CurrencyID INTEGER REFERENCES Currencies (CurrencyID),
+    Email TEXT,
+    DeliveryCompanyName TEXT,
+    DeliveryAddress TEXT,
+    DeliveryCity TEXT,
+    DeliveryPostalCode TEXT,
+    DeliveryCountry TEXT,
+    Comment TEXT,
+    isInternalOrder INTEGER NOT NULL DEFAULT 0,
+    DeliveryStatus TEXT NOT NULL DEFAULT 'Pending',
+    OrderDate DATETIME NOT NULL DEFAULT (datetime('now')),
+    AuthorizedDate DATETIME
+);
+
+CREATE TABLE OrderItems (
+    OrderItemID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    ProductID INTEGER NOT NULL REFERENCES Products (ProductID),
+    ShoppingCartItemID INTEGER,
+    Quantity INTEGER NOT NULL,
+    UnitPrice NUMERIC NOT NULL,
+    BasePrice NUMERIC,
+    CostPrice NUMERIC,
+    VATPercentage NUMERIC NOT NULL DEFAULT 0,
+    Comment TEXT,
+    DeliveryDate DATETIME,
+    isSampleOrderItem INTEGER NOT NULL DEFAULT 0,
+    DisablePriceDropNotification INTEGER NOT NULL DEFAULT 0,
+    MPQReached INTEGER NOT NULL DEFAULT 0,
+    PriceDropNotified INTEGER NOT NULL DEFAULT 0
+);
+
+-- The payments of orders (an e-payment's transaction, or the budget, invoice or advance payment of an authorized order).
+CREATE TABLE OrderPayments (
+    OrderPaymentID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    PaymentTypeID INTEGER NOT NULL REFERENCES PaymentTypes (PaymentTypeID),
+    TransactionID TEXT,
+    Amount NUMERIC NOT NULL,
+    PaymentDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+-- The documents of orders (InvoiceType e.g. ORDER_CONFIRMATION, PROFORMA_INVOICE), kept as files under Invoices/.
+CREATE TABLE Invoices (
+    InvoiceID INTEGER PRIMARY KEY,
+    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
+    InvoiceType TEXT NOT NULL,
+    FileName TEXT NOT NULL,
+    AmountWithVAT NUMERIC NOT NULL,
+    CreatedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+-- The order files sent to fulfilment.
+CREATE TABLE FulfilmentUploads (
+    FulfilmentUploadID INTEGER PRIMARY KEY,
+    CompanyName TEXT,
+    UserName TEXT,
+    UserID INTEGER,
+    FileName TEXT NOT NULL,
+    FilePath TEXT NOT NULL,
+    UploadedDate DATETIME NOT NULL DEFAULT (datetime('now'))
+);
+
+-- Payments: what the shops' orders cost, by the reference that the payment pages and PaymentExt carry
+-- (OrderIdBralaLin or OrderIdRewardKart), with the discount of the order's promo code; each step of their payments
+-- (F_Code i in transit, t paid, f failed); the wallet top-up plans. Amounts in whole rupees.
+CREATE TABLE PaymentOrders (
+    OrderReference TEXT PRIMARY KEY,
+    Amount INTEGER NOT NULL,
+    PromoDiscount INTEGER NOT NULL DEFAULT 0
+);
+
+CREATE TABLE PaymentInfo (
+    PaymentInfoID INTEGER PRIMARY KEY,
+    OrderReference TEXT,
+    Amt NUMERIC,
+    Surcharge NUMERIC,
+    Ttype TEXT,
+    Clientcode TEXT,
+    mmp_Transaction TEXT,
+    F_Code TEXT,
+    BankName TEXT,
+    BankTxnId TEXT,
+    Txnid TEXT,
+    AtomTxnId TEXT,
+    AuthStatus TEXT,
+    TransactionStatus TEXT,
+    TransactionMode TEXT,
+    TransactionMessage TEXT,
+    Created DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+CREATE TABLE WalletTopUps (
+    WalletID INTEGER PRIMARY KEY,
+    Name TEXT NOT NULL,
+    Price INTEGER NOT NULL
+);
+
 -- Customers and bulk creation: the shops' statuses and other details (Settings: what the columns do not hold, as
--- JSON), their suppliers, campaigns and reward points, orders as the daily e-mails and the MIS report read them,
+-- JSON), their suppliers, reward points, orders as the daily e-mails and the MIS report read them,
 -- people to greet, and the details of products uploaded in bulk.
 ALTER TABLE Customers ADD COLUMN Name TEXT;
 ALTER TABLE Customers ADD COLUMN DefaultLanguageID INTEGER;
@@ -350,12 +619,6 @@ CREATE TABLE CustomerSuppliers (
     PRIMARY KEY (CustomerID, SupplierID)
 );
 
-CREATE TABLE Campaigns (
-    CampaignID INTEGER PRIMARY KEY,
-    CampaignName TEXT NOT NULL,
-    CustomerID INTEGER REFERENCES Customers (CustomerID)
-);
-
 -- Reward points credited to a user (Points > 0, for a campaign) or spent on an order (Points < 0).
 CREATE TABLE RewardPointsHistory (
     RewardID INTEGER PRIMARY KEY,
@@ -366,26 +629,12 @@ CREATE TABLE RewardPointsHistory (
     CreatedDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
 
--- Status: Placed, Shipped (all goods have a waybill), Delivered. StatusMailDate: when the user was told of the item.
-CREATE TABLE Orders (
-    OrderID INTEGER PRIMARY KEY,
-    CustomerID INTEGER REFERENCES Customers (CustomerID),
-    UserID INTEGER REFERENCES Users (UserID),
-    Status TEXT NOT NULL DEFAULT 'Placed',
-    OrderDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-    DeliveredDate DATETIME
-);
-
-CREATE TABLE OrderItems (
-    OrderItemID INTEGER PRIMARY KEY,
-    OrderID INTEGER NOT NULL REFERENCES Orders (OrderID),
-    ItemName TEXT,
-    Quantity INTEGER NOT NULL DEFAULT 1,
-    Price NUMERIC,
-    IsPhysical INTEGER NOT NULL DEFAULT 1,
-    AwbNo TEXT,
-    StatusMailDate DATETIME
-);
+-- The orders' delivery (DeliveryStatus Pending, Shipped once all goods have a waybill, Delivered): when it was
+-- delivered, and of each item whether it is goods, its waybill and when the user was told of it.
+ALTER TABLE Orders ADD COLUMN DeliveredDate DATETIME;
+ALTER TABLE OrderItems ADD COLUMN IsPhysical INTEGER NOT NULL DEFAULT 1;
+ALTER TABLE OrderItems ADD COLUMN AwbNo TEXT;
+ALTER TABLE OrderItems ADD COLUMN StatusMailDate DATETIME;
 
 -- People to greet with reward points on one of their days (dates as yyyy-MM-dd).
 CREATE TABLE UserGreetings (
@@ -424,6 +673,4 @@ CREATE TABLE ProductPrices (
 );
 
 INSERT INTO SMSTemplates VALUES
-    ('en', 'ChildShopRequest', 'Your shop request with {Clinic/Organization} has been received.', 'CHILDSHOP'),
-    ('en', 'WelcomeSMS', 'Welcome to {Clinic/Organization}.', 'WELCOMESMS'),
-    ('en', 'RewardPointsCredited', 'Reward points have been credited to your {Clinic/Organization} account.', 'REWARD');
+    ('en', 'ChildShopRequest', 'Your shop request with {Clinic/Organization} has been received.', 'CHILDSHOP');
