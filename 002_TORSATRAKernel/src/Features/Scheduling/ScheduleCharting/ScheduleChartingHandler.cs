@@ -1,7 +1,7 @@
 using TORSATRA.Kernel.Common.Scheduling.Builders;
+using TORSATRA.Kernel.Common.Scheduling.Readers;
 using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Extensions;
-using TORSATRA.Kernel.Features.Basic.CalculationPeriods;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.Helpers;
 using FluentResults;
@@ -22,6 +22,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 		private readonly IApplicationSettingsContext _appContext;
 		private readonly IScheduleChartingBuilder _scheduleChartingBuilder;
 		private readonly IProjectChartingBuilder _projectChartingBuilder;
+		private readonly IBaseScheduleReader _baseScheduleReader;
 		private readonly ILogger<IScheduleChartingHandler> _logger;
 
 		public ScheduleChartingHandler(
@@ -29,12 +30,14 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 			IApplicationSettingsContext appContext,
 			IScheduleChartingBuilder scheduleChartingBuilder,
 			IProjectChartingBuilder projectChartingBuilder,
+			IBaseScheduleReader baseScheduleReader,
 			ILogger<IScheduleChartingHandler> logger)
 		{
 			this._dbContext = dbContext;
 			this._appContext = appContext;
 			this._scheduleChartingBuilder = scheduleChartingBuilder;
 			this._projectChartingBuilder = projectChartingBuilder;
+			this._baseScheduleReader = baseScheduleReader;
 			this._logger = logger;
 		}
 
@@ -359,9 +362,13 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 				var departmentId = await _dbContext.ScheduleGroups.Where(c => c.Id == command.ScheduleGroupId).Select(c => c.DepartmentId).FirstAsync();
 				var projectIds = await _dbContext.ScheduleGroupProjectLinks.Where(c => c.ScheduleGroupId == command.ScheduleGroupId).Select(c => c.ProjectId).ToListAsync();
 				var hours = await _dbContext.ProjectHours.AsNoTracking().Where(c => c.DepartmentId == departmentId && projectIds.Contains(c.ProjectId)).ToListAsync();
-				var periods = await _dbContext.CalculationPeriods.AsNoTracking().Where(c => c.PeriodEnd > startDate && c.PeriodEnd < endDate).OrderBy(c => c.PeriodStart).CalculationPeriodToDto().ToListAsync();
+				var periods = await _baseScheduleReader.GetCalculationPeriods(startDate, endDate);
+				if (periods.IsFailed)
+				{
+					return Result.Fail(periods.Errors);
+				}
 				Dictionary<string, decimal> data = [];
-				foreach (var period in periods)
+				foreach (var period in periods.Value)
 				{
 					data[period.DisplayText] = hours.Where(c => c.PeriodId == period.Id).Sum(c => c.Hours);
 				}
