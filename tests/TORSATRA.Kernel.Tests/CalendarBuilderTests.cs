@@ -5,6 +5,7 @@ using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.Helpers;
 using static TORSATRA.Kernel.Tests.OutputTestData;
+using static TORSATRA.Kernel.Tests.MasterDataKit;
 
 namespace TORSATRA.Kernel.Tests;
 

@@ -3,6 +3,7 @@ using TORSATRA.Kernel.Features.Scheduling.ScheduleCharting;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Enumerations;
 using static TORSATRA.Kernel.Tests.OutputTestData;
+using static TORSATRA.Kernel.Tests.MasterDataKit;
 
 namespace TORSATRA.Kernel.Tests;
 

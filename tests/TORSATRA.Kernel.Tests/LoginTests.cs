@@ -1,26 +1,14 @@
 using TORSATRA.Kernel.Features.Application.ApplicationLogin;
-using TORSATRA.Kernel.Features.Basic.Branches;
-using TORSATRA.Kernel.Features.Basic.Departments;
-using TORSATRA.Kernel.Features.Basic.Employees;
 using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Interfaces;
 
 namespace TORSATRA.Kernel.Tests;
 
 /// <summary>
-/// An employee of its own (with its own branch and department) for the application tests.
+/// A user context of its own for the application tests.
 /// </summary>
 internal static class ApplicationTestData
 {
-    public static async Task<Guid> NewEmployeeAsync(KernelFixture kernel)
-    {
-        var code = Guid.NewGuid().ToString("N")[..5];
-        var branch = await kernel.Get<IBranchProcessor>().AddAsync(new AddBranchCommand(code, "Branch " + code), kernel.User, default);
-        var department = await kernel.Get<IDepartmentProcessor>().AddAsync(new AddDepartmentCommand("Department " + code, branch.Value.Id), kernel.User, default);
-        var employee = await kernel.Get<IEmployeeProcessor>().AddAsync(new AddEmployeeCommand(code, "Employee " + code, department.Value.Id), kernel.User, default);
-        return employee.Value.Id;
-    }
-
     public sealed record User(Guid EmployeeId, string EmployeeName = "Employee") : IUserContext;
 }
 
@@ -30,7 +18,7 @@ public class LoginTests(KernelFixture kernel)
     [Fact]
     public async Task LoginIsSetUpByMagicGuidUsedAndRemoved()
     {
-        var employeeId = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
         var login = kernel.Get<IApplicationLoginProcessor>();
         var loginname = "u" + employeeId.ToString("N")[..8];
 
@@ -54,7 +42,7 @@ public class LoginTests(KernelFixture kernel)
     [Fact]
     public async Task TooShortPasswordIsRefused()
     {
-        var employeeId = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
         var login = kernel.Get<IApplicationLoginProcessor>();
         var magicGuid = await login.CreateMagicGuidAsync(new CreateMagicGuidCommand(employeeId), kernel.User, default);
 

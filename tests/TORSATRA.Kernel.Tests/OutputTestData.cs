@@ -12,7 +12,7 @@ using TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
 using TORSATRA.Kernel.Features.Scheduling.VacationSchedule;
 using TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
-using FluentResults;
+using static TORSATRA.Kernel.Tests.MasterDataKit;
 
 namespace TORSATRA.Kernel.Tests;
 
@@ -52,11 +52,5 @@ public sealed record OutputTestData(
         Ok(await schedule.AddAsync(new AddEmployeeScheduleCommand(Monday, group.Id, bob.Id, work.Id), user, default));
         Ok(await kernel.Get<IVacationScheduleProcessor>().AddAsync(new AddVacationScheduleCommand(Monday.AddDays(1), alice.Id, vacation.Id), user, default));
         return new OutputTestData(department with { Branch = branch }, alice, bob, project, group, work, vacation, period);
-    }
-
-    public static T Ok<T>(Result<T> result)
-    {
-        Assert.True(result.IsSuccess, string.Join(", ", result.Errors.Select(e => e.Message)));
-        return result.Value;
     }
 }

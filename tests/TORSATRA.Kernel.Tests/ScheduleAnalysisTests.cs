@@ -1,5 +1,6 @@
 using TORSATRA.Kernel.Features.Scheduling.ScheduleAnalysis;
 using static TORSATRA.Kernel.Tests.OutputTestData;
+using static TORSATRA.Kernel.Tests.MasterDataKit;
 
 namespace TORSATRA.Kernel.Tests;
 

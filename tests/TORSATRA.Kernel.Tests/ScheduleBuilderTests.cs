@@ -3,6 +3,7 @@ using TORSATRA.Kernel.Features.Scheduling.ScheduleBuilder;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Constants;
 using static TORSATRA.Kernel.Tests.OutputTestData;
+using static TORSATRA.Kernel.Tests.MasterDataKit;
 
 namespace TORSATRA.Kernel.Tests;
 

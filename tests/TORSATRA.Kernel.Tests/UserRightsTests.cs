@@ -11,8 +11,8 @@ public class UserRightsTests(KernelFixture kernel)
     [Fact]
     public async Task RightsAreSetReadAndCleared()
     {
-        var first = await ApplicationTestData.NewEmployeeAsync(kernel);
-        var second = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var first = (await MasterDataKit.NewEmployee(kernel)).Id;
+        var second = (await MasterDataKit.NewEmployee(kernel)).Id;
         var rights = kernel.Get<IUserRightsProcessor>();
 
         var set = await rights.SetAsync(new SetUserRightsCommand(first, UserRightsConstants.ApplicationSettings, UserRightFlags.SystemAdmin | UserRightFlags.View), kernel.User, default);
@@ -31,7 +31,7 @@ public class UserRightsTests(KernelFixture kernel)
     [Fact]
     public async Task CommunityLicenceGrantsEveryRightEvenWithRightsRows()
     {
-        var employeeId = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
         var user = new ApplicationTestData.User(employeeId);
         var rights = kernel.Get<IUserRightsProcessor>();
         Assert.True(kernel.Get<IUserRightChecker>().HasRight(user, UserRightsConstants.Projects, UserRightFlags.Delete));

@@ -8,7 +8,7 @@ public class UserSettingsTests(KernelFixture kernel)
     [Fact]
     public async Task SettingsStartAtDefaultsAndKeepWhatIsSet()
     {
-        var employeeId = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
         var user = new ApplicationTestData.User(employeeId);
         var settings = kernel.Get<IUserSettingsProcessor>();
 
@@ -21,7 +21,7 @@ public class UserSettingsTests(KernelFixture kernel)
     [Fact]
     public async Task AnotherEmployeesSettingsAreRefused()
     {
-        var employeeId = await ApplicationTestData.NewEmployeeAsync(kernel);
+        var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
         var read = await kernel.Get<IUserSettingsProcessor>().GetAsync(new GetUserSettingsCommand(employeeId), kernel.User, default);
         Assert.Equal("Common.RightsConflict", Assert.Single(read.Errors).Message);
     }
