@@ -44,7 +44,8 @@ public sealed class KernelFixture : IAsyncLifetime
         await App.DisposeAsync();
     }
 
-    private sealed record TestUser(Guid EmployeeId, string EmployeeName) : IUserContext;
+    /// <summary>A user context as the kernel's caller hands it in.</summary>
+    public sealed record TestUser(Guid EmployeeId, string EmployeeName = "Employee") : IUserContext;
 }
 
 [CollectionDefinition("kernel")]

@@ -1,16 +1,7 @@
 using TORSATRA.Kernel.Features.Application.ApplicationLogin;
 using TORSATRA.Shared.General.Constants;
-using TORSATRA.Shared.General.Interfaces;
 
 namespace TORSATRA.Kernel.Tests;
-
-/// <summary>
-/// A user context of its own for the application tests.
-/// </summary>
-internal static class ApplicationTestData
-{
-    public sealed record User(Guid EmployeeId, string EmployeeName = "Employee") : IUserContext;
-}
 
 [Collection("kernel")]
 public class LoginTests(KernelFixture kernel)

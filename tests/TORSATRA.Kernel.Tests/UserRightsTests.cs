@@ -32,7 +32,7 @@ public class UserRightsTests(KernelFixture kernel)
     public async Task CommunityLicenceGrantsEveryRightEvenWithRightsRows()
     {
         var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
-        var user = new ApplicationTestData.User(employeeId);
+        var user = new KernelFixture.TestUser(employeeId);
         var rights = kernel.Get<IUserRightsProcessor>();
         Assert.True(kernel.Get<IUserRightChecker>().HasRight(user, UserRightsConstants.Projects, UserRightFlags.Delete));
 

@@ -9,7 +9,7 @@ public class UserSettingsTests(KernelFixture kernel)
     public async Task SettingsStartAtDefaultsAndKeepWhatIsSet()
     {
         var employeeId = (await MasterDataKit.NewEmployee(kernel)).Id;
-        var user = new ApplicationTestData.User(employeeId);
+        var user = new KernelFixture.TestUser(employeeId);
         var settings = kernel.Get<IUserSettingsProcessor>();
 
         Assert.Equal(new UserSettingsDto("material-base", 9, 8), (await settings.GetAsync(new GetUserSettingsCommand(employeeId), user, default)).Value);
