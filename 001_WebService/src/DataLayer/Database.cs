@@ -48,6 +48,12 @@ namespace DataLayer
             }
             var opened = new SqliteConnection(connectionString);
             opened.Open();
+            using (var busyTimeout = opened.CreateCommand())
+            {
+                // SQLite itself waits for another connection's write instead of failing with 'database is locked'.
+                busyTimeout.CommandText = "PRAGMA busy_timeout = 30000";
+                busyTimeout.ExecuteNonQuery();
+            }
             return opened;
         }
 
