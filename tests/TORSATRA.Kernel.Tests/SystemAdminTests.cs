@@ -24,4 +24,17 @@ public class SystemAdminTests(KernelFixture kernel)
         Assert.Contains(all, b => b.Id == before.Value.Id);
         Assert.DoesNotContain(all, b => b.Id == after.Value.Id);
     }
+
+    [Fact]
+    public async Task EachImportReadsItsOwnUploadAndAFileOfAnotherKindFails()
+    {
+        var exportA = MasterDataKit.Ok(await kernel.Get<ISystemAdminProcessor>().ExportDatabaseAsync(kernel.User, default));
+        var branch = await MasterDataKit.NewBranch(kernel);
+        var exportB = MasterDataKit.Ok(await kernel.Get<ISystemAdminProcessor>().ExportDatabaseAsync(kernel.User, default));
+
+        MasterDataKit.Ok(await kernel.Get<ISystemAdminProcessor>().ImportDatabaseAsync(new MemoryStream(exportA), kernel.User, default));
+        MasterDataKit.Ok(await kernel.Get<ISystemAdminProcessor>().ImportDatabaseAsync(new MemoryStream(exportB), kernel.User, default));
+        Assert.Contains(MasterDataKit.Ok(await kernel.Get<IBranchProcessor>().GetAllAsync(kernel.User, default)), b => b.Id == branch.Id);
+        Assert.False((await kernel.Get<ISystemAdminProcessor>().ImportDatabaseAsync(new MemoryStream("not a database"u8.ToArray()), kernel.User, default)).IsSuccess);
+    }
 }

@@ -156,7 +156,7 @@ public class SystemAdminHandler : ISystemAdminHandler
             }
 
             var sourceOptions = new DbContextOptionsBuilder<ApplicationDbContext>()
-                .UseSqlite($"Data Source={importFile}")
+                .UseSqlite($"Data Source={importFile};Pooling=False")
                 .Options;
 
             using var bronDb = new ApplicationDbContext(sourceOptions);
