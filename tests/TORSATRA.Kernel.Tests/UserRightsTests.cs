@@ -12,19 +12,16 @@ public class UserRightsTests(KernelFixture kernel)
     public async Task RightsAreSetReadAndCleared()
     {
         var first = (await MasterDataKit.NewEmployee(kernel)).Id;
-        var second = (await MasterDataKit.NewEmployee(kernel)).Id;
         var rights = kernel.Get<IUserRightsProcessor>();
 
         var set = await rights.SetAsync(new SetUserRightsCommand(first, UserRightsConstants.ApplicationSettings, UserRightFlags.SystemAdmin | UserRightFlags.View), kernel.User, default);
         Assert.True(set.IsSuccess, string.Join(", ", set.Errors.Select(e => e.Message)));
-        await rights.SetAsync(new SetUserRightsCommand(second, UserRightsConstants.ApplicationSettings, UserRightFlags.SystemAdmin), kernel.User, default);
 
         var read = await rights.GetAsync(new GetUserRightsCommand(first), kernel.User, default);
         Assert.Equal([new UserRightDto(UserRightsConstants.ApplicationSettings, UserRightFlags.SystemAdmin | UserRightFlags.View)], read.Value.UserRights);
         Assert.True((await rights.IsAdministratorRegistered(default)).Value);
 
         Assert.True((await rights.ClearUserRightsAsync(new ClearUserRightsCommand(first), kernel.User, default)).Value);
-        await rights.ClearUserRightsAsync(new ClearUserRightsCommand(second), kernel.User, default);
         Assert.Empty((await rights.GetAsync(new GetUserRightsCommand(first), kernel.User, default)).Value.UserRights);
     }
 

@@ -111,7 +111,7 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
             var groupIds = scheduleGroups.Select(c => c.Id).ToList();
 
             var projectSchedule = await _dbContext.EmployeeSchedule.AsNoTracking()
-              .Where(c => c.Timestamp >= startDate && c.Timestamp <= endDate && groupIds.Contains(c.ScheduleGroupId))
+              .Where(c => c.Timestamp >= startDate && c.Timestamp < endDate && groupIds.Contains(c.ScheduleGroupId))
               .Include(link => link.ScheduleType).ToListAsync();
             var yearData = await _dbContext.YearSchedule.AsNoTracking()
                 .Where(c => c.Timestamp >= startDate && c.Timestamp <= endDate)

@@ -260,7 +260,7 @@ public class UserRightsHandler : IUserRightsHandler
 
     /// <summary>
     /// Counts ADMIN flags on the application-settings right across all employees. It reports true,
-    /// and turns rights on, only when more than one exists.
+    /// and turns rights on, when at least one exists.
     /// </summary>
     public async Task<Result<bool>> IsAdministratorRegistered()
     {
@@ -295,16 +295,15 @@ public class UserRightsHandler : IUserRightsHandler
                 }
             }
 
-            // One admin is not enough: the count must reach two before rights are enabled. Nothing
-            // here ever disables them.
-            if (admins > 1)
+            // One admin is enough to enable rights. Nothing here ever disables them.
+            if (admins > 0)
             {
                 // This has a side effect on shared application settings, and HasRightAsync reads
                 // that switch.
                 _appContext.SetUserRightsEnabled();
             }
 
-            return Result.Ok(admins > 1);
+            return Result.Ok(admins > 0);
         }
         catch (Exception exception)
         {

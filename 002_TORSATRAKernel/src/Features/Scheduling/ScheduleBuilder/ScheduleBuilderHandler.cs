@@ -197,8 +197,8 @@ public class ScheduleBuilderHandler : IScheduleBuilderHandler
             if (!projects.IsSuccess)
                 return Result.Fail(projects.Errors);
 
-            // Occupation counts are computed from the schedule data after the reader has applied
-            // the operational item, so days marked not-available are included in the counts.
+            // Occupation counts only the Project items in the schedule data, so days marked
+            // not-available by the operational item are not included in the counts.
             Dictionary<DateOnly, int> dayOccupation = ScheduleDataParser.GetDayOccupation(scheduleDataResult.Value);
 
             Result<List<ScheduleItemDto>> scheduleItemsResult = await _baseScheduleReader.GetScheduleItemsList(ScheduleItemsType.EmployeeProject, operationalItem);

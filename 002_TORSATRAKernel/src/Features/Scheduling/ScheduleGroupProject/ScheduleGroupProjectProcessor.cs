@@ -46,8 +46,8 @@ public class ScheduleGroupProjectProcessor : IScheduleGroupProjectProcessor
         else
         {
             // The audit entry is written only after the handler succeeds, so failed attempts leave
-            // no audit trace. The text labels the project id as "employee".
-            _auditLogger.LogAction(userContext, $"Created new project projectgroup link; employee {command.ProjectId} group {command.ScheduleGroupId}");
+            // no audit trace.
+            _auditLogger.LogAction(userContext, $"Created new project projectgroup link; project {command.ProjectId} group {command.ScheduleGroupId}");
         }
 
         return result;
@@ -135,8 +135,8 @@ public class ScheduleGroupProjectProcessor : IScheduleGroupProjectProcessor
         }
         else
         {
-            // Audited only on success; this entry also labels the project id as "employee".
-            _auditLogger.LogAction(userContext, $"Deleted project projectgroup link; employee {command.ProjectId} group {command.ScheduleGroupId}");
+            // Audited only on success.
+            _auditLogger.LogAction(userContext, $"Deleted project projectgroup link; project {command.ProjectId} group {command.ScheduleGroupId}");
         }
 
         return result;
