@@ -2,7 +2,8 @@
 # Starts the planner. "service" (the default) runs the web service alone; "viewer" runs the desktop
 # viewer, which starts the web service itself and stops it when it ends. Both are published into one
 # folder (out/planner) with the web service's wwwroot/ and its apphost also named webservice.exe.
-# The stand-ins (stubs/StandIns, here for the update check) run beside it on 127.0.0.1:5090.
+# The stand-ins (stubs/StandIns, here for the update check) run beside it on 127.0.0.1:5090, unless
+# something answers there already.
 set -euo pipefail
 cd "$(dirname "$0")"
 mode="${1:-service}"
@@ -11,9 +12,11 @@ dotnet publish 001_WebService/src/TORSATRA.WebService -c Release -o out/planner 
 dotnet publish 004_TORSATRAWebViewer -c Release -o out/planner --nologo -v q
 dotnet build stubs/StandIns -c Release -o out/standins --nologo -v q
 
-dotnet out/standins/StandIns.dll &
-standins=$!
-trap 'kill $standins 2>/dev/null || true' EXIT
+if ! (exec 3<>/dev/tcp/127.0.0.1/5090) 2>/dev/null; then
+    dotnet out/standins/StandIns.dll &
+    standins=$!
+    trap 'kill $standins 2>/dev/null || true' EXIT
+fi
 
 cd out/planner
 if [ "$mode" = viewer ]; then
