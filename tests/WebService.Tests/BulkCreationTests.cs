@@ -107,7 +107,7 @@ public class BulkCreationTests(WebServiceFixture site)
         var manual = "MUG-" + site.Tag;
         var cells = Enumerable.Range(0, 59).Select(i => (i, (object)"1")).ToList();
         cells.AddRange([(1, "Mug"), (7, "Porcelain"), (11, manual), (12, "no"), (19, "Supplies " + site.Tag), (27, "yes"), (34, "Kitchen " + site.Tag),
-            (48, "15/03/2030"), (49, "15/03/2030"), (50, "15/03/2030"), (51, "15/03/2030"), (53, "15/03/2030"), (54, "mug.png"), (56, 250)]);
+            (48, "15/03/2030"), (49, "15/03/2030"), (50, "15/03/2030"), (51, "15/03/2030"), (53, "15/03/2030"), (54, "mug.png"), (56, 250), (21, 50)]);
         using var zipped = new MemoryStream();
         using (var zip = new ZipArchive(zipped, ZipArchiveMode.Create, true))
         {
@@ -115,7 +115,7 @@ public class BulkCreationTests(WebServiceFixture site)
             using (var image = zip.CreateEntry("mug.png").Open()) image.Write("image"u8);
         }
         Assert.Empty(Errors(await Upload("BulkProduct", "products.zip", zipped.ToArray(), ("CustomerID", admin.CustomerID))));
-        var id = site.Sql("SELECT ProductID FROM Products WHERE ProductIdManual = $1 AND Name = 'Mug' AND Material = 'Porcelain' AND SupplierID = $2 AND CreatedByUserID = $3",
+        var id = site.Sql("SELECT ProductID FROM Products WHERE ProductIdManual = $1 AND Name = 'Mug' AND Material = 'Porcelain' AND SupplierID = $2 AND CreatedByUserID = $3 AND MinimumProductionOrder = 50",
             manual, supplier, admin.UserID);
         Assert.Equal(category, site.Sql("SELECT CategoryID FROM Product_Categories WHERE ProductID = $1", id));
         Assert.True(File.Exists(Path.Combine(site.Root, $"001_WebService/src/WebService/App_Data/Files/ProductImages/{supplier}/{manual}/mug.png")));

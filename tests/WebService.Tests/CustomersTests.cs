@@ -25,7 +25,9 @@ public class CustomersTests(WebServiceFixture site)
         Assert.Equal(["#111", "Bank " + name], new[] { (string)shop!["Themes"]![0]!["Main"]!, (string)shop["BankName"]! });
         var guides = new object[] { new { LanguageID = 1, Action = 4 }, new { LanguageID = 2, FileName = "dk.pdf" } };
         Assert.True((bool)(await site.Send(HttpMethod.Post, $"customers/{id}", new { CompanyName = name + " 2", DomainName = name, ContactEmail = $"{name}@test.example", UserGuides = guides }))!);
-        Assert.Contains("Subject: Your shop has been saved", await site.Mail($"{name}@test.example"));
+        var saved = await site.Mail($"{name}@test.example");
+        Assert.Contains("Subject: Your shop has been saved", saved);
+        Assert.Contains($"your shop {name} 2 have been saved", saved);
         Assert.Equal(2, (int)(await site.Get($"customers?name={name}"))!["UserGuides"]!.AsArray().Single()!["LanguageID"]!);
         Assert.True((bool)(await site.Send(HttpMethod.Delete, $"customers/{id}"))!);
         var gone = await site.Http.GetAsync(WebServiceFixture.Api + $"customers/{id}");

@@ -51,6 +51,7 @@ public class EmailsTests(WebServiceFixture site)
     public async Task RejectedUserGetsMail()
     {
         var user = site.NewMember();
+        site.Sql("UPDATE Customers SET LayoutColor = NULL WHERE CustomerID = $1", user.CustomerID);
         await site.Send(HttpMethod.Put, $"users/{user.UserID}", new { user.CustomerID, user.Email, Country = "DK", DeliveryCountry = "DK", isDeleted = true });
         var mail = await site.Mail(user.Email);
         Assert.Contains("Subject: Your registration", mail);

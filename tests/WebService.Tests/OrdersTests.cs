@@ -88,8 +88,7 @@ public class OrdersTests(WebServiceFixture site)
     public async Task OrderSubmittedToFulfilmentIsWrittenAndTracked()
     {
         var placed = await Place();
-        var response = await site.Http.PostAsync(WebServiceFixture.Api + $"orders/OrderSubmitedToFulFillment?orderID={placed.Order}", null);
-        Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        Assert.Equal("True", (string)(await site.Send(HttpMethod.Post, $"orders/OrderSubmitedToFulFillment?orderID={placed.Order}"))!);
         var csv = File.ReadAllLines(Path.Combine(site.Root, $"001_WebService/src/WebService/App_Data/Files/loyalityexcel\\{placed.Order}.csv"));
         Assert.StartsWith($"{placed.Order},Campaign {placed.User.UserName},{placed.User.UserID},", csv[1]);
         Assert.Equal(3, csv.Length);

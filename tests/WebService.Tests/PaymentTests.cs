@@ -69,11 +69,14 @@ public class PaymentTests(WebServiceFixture site)
         Assert.False((bool)(await site.Get($"Payment/GetPaymentResponse?ReferenceNumber={Reference()}"))!["IsSuccess"]!);
     }
 
-    [Fact]
-    public async Task PostPaymentCapturesOnlyAPaidPayment()
+    [Theory]
+    [InlineData("card")]
+    [InlineData("upi")]
+    [InlineData("netbanking")]
+    public async Task PostPaymentCapturesOnlyAPaidPayment(string method)
     {
         var reference = Reference();
-        var (_, payment) = await Pay(50000, "card", null);
+        var (_, payment) = await Pay(50000, method, null);
         var post = $"RazorpayPostPayment?razorpay_paymentId={payment}&OrderId={reference}";
         Assert.False((bool)(await Post(post))!["IsSuccess"]!);
         Assert.Equal("N", (string)(await site.Get($"Payment/VerifyPaymentStatus?ReferenceNumber={reference}"))!);
@@ -105,8 +108,8 @@ public class PaymentTests(WebServiceFixture site)
     [Fact]
     public async Task FetchPagesThroughTheLastPayments()
     {
-        await Pay(10000, "card", "authorized");
-        Assert.Empty((await site.Get("Payment/RazorPayFetchPayment"))!.AsArray());
+        var (_, payment) = await Pay(10000, "card", "authorized");
+        Assert.Contains((await site.Get("Payment/RazorPayFetchPayment"))!.AsArray(), p => (string?)p!["Attributes"]?["id"] == payment);
         var pages = JsonNode.Parse(await site.Http.GetStringAsync("http://127.0.0.1:5090/_sent/razorpay"))!.AsArray()
             .Where(s => (string?)s!["path"] == "/razorpay/v1/payments").Select(s => (int)s!["skip"]!).ToList();
         Assert.Equal(0, pages[^2]);

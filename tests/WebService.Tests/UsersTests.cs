@@ -32,6 +32,7 @@ public class UsersTests(WebServiceFixture site)
         Assert.Equal(user.UserID, (long)(await site.Get($"Users/Recipientlogin?Email={user.Email}&Mobile={user.Phone}"))!["UserId"]!);
         var otp = (long)site.Sql("SELECT OTP FROM Users WHERE UserID = $1", user.UserID)!;
         Assert.Contains($"<b>{otp}</b>", await site.Mail(user.Email));
+        Assert.Equal($"Your one-time password for Shop {user.Domain[4..]} ({user.Domain}) is {otp}.", (string)(await site.Sms(user.Phone))["msg"]!);
         var login = $"Users?username={user.UserName}&password={otp}&RoleCode=user&Domain={user.Domain}&login=true";
         Assert.Equal(user.UserID, Id(await site.Get(login)));
         Assert.Equal(HttpStatusCode.NotFound, (await site.Http.GetAsync(WebServiceFixture.Api + login)).StatusCode);
@@ -43,6 +44,7 @@ public class UsersTests(WebServiceFixture site)
         var user = site.NewMember();
         await site.Get($"Users/Recipientlogin?Email={user.Email}&Mobile=");
         var otp = site.Sql("SELECT OTP FROM Users WHERE UserID = $1", user.UserID);
+        Assert.Equal(HttpStatusCode.BadRequest, (await site.Http.GetAsync(WebServiceFixture.Api + $"Users/RecipientValidateOTP?UserID={user.UserID}&OTP=0")).StatusCode);
         Assert.True((bool)(await site.Get($"Users/RecipientValidateOTP?UserID={user.UserID}&OTP={otp}"))!);
         Assert.Equal(HttpStatusCode.BadRequest, (await site.Http.GetAsync(WebServiceFixture.Api + $"Users/RecipientValidateOTP?UserID={user.UserID}&OTP={otp}")).StatusCode);
     }
@@ -52,7 +54,7 @@ public class UsersTests(WebServiceFixture site)
     {
         var name = $"sw{site.Tag}";
         var token = (string)(await site.Send(HttpMethod.Get, "users/GetSwToken", new { UserName = name, Email = $"{name}@test.example", Country = "DK", AddressLine1 = "Road 1" }))!;
-        Assert.Equal(name, site.Sql("SELECT UserName FROM Users WHERE Token = $1 AND CustomerID = 1120", token));
+        Assert.Equal(name, site.Sql("SELECT UserName FROM Users u JOIN Currencies c ON c.CurrencyID = u.CurrencyID WHERE Token = $1 AND CustomerID = 1120", token));
     }
 
     [Fact]

@@ -121,13 +121,14 @@ namespace DataLayer
             string name = product.Translations?.FirstOrDefault(t => t.PropertyName == "ProductName" && t.LanguageCode == "en")?.PropertyValue ?? product.ProductIdManual;
             string material = product.Translations?.FirstOrDefault(t => t.PropertyName == "Material" && t.LanguageCode == "en")?.PropertyValue;
             int productID = (int)Database.Scalar("INSERT INTO Products (ProductIdManual, Name, CustomerID, SupplierID, Material, ImageName, Price, StockValue, StockBalanceAlert, " +
-                "IsDeleted, CreatedByCustomerID, CreatedByUserID, CurrencyID, ProductUnitID, HSCode, CountryOfOrigin, MRP, ShippingPrice) VALUES (@manual, @name, @customer, " +
-                "@supplier, @material, @image, @price, @stock, @alert, @deleted, @createdBy, @user, @currency, @unit, @hs, @origin, @mrp, @shipping); SELECT last_insert_rowid()",
+                "IsDeleted, CreatedByCustomerID, CreatedByUserID, CurrencyID, ProductUnitID, HSCode, CountryOfOrigin, MRP, ShippingPrice, MinimumProductionOrder) VALUES (@manual, @name, @customer, " +
+                "@supplier, @material, @image, @price, @stock, @alert, @deleted, @createdBy, @user, @currency, @unit, @hs, @origin, @mrp, @shipping, @mpq); SELECT last_insert_rowid()",
                 ("@manual", product.ProductIdManual), ("@name", name), ("@customer", product.ProductCustomers?.FirstOrDefault()?.CustomerID ?? product.CreatedByCustomerID),
                 ("@supplier", product.SupplierID), ("@material", material), ("@image", product.ImageName), ("@price", product.ProductPrices?.FirstOrDefault()?.Price),
                 ("@stock", product.StockBalance), ("@alert", product.StockBalanceAlert), ("@deleted", product.isDeleted), ("@createdBy", product.CreatedByCustomerID),
                 ("@user", product.CreatedByUserID), ("@currency", product.CurrencyID), ("@unit", product.ProductUnitID), ("@hs", product.HSCode),
-                ("@origin", product.CountryOfOrigin), ("@mrp", product.MRP), ("@shipping", product.ShippingPrice));
+                ("@origin", product.CountryOfOrigin), ("@mrp", product.MRP), ("@shipping", product.ShippingPrice),
+                ("@mpq", product.MinimumProductionOrder));
             Translations.Save("Products", productID, product.Translations);
             foreach (ProductPrice price in product.ProductPrices ?? new List<ProductPrice>())
             {

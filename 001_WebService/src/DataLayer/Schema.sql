@@ -134,6 +134,8 @@ CREATE TABLE Currencies (
     CurrencyID INTEGER PRIMARY KEY,
     Code TEXT NOT NULL
 );
+-- The currency that the controllers give bulk, subscription and smart-work users and their shops.
+INSERT INTO Currencies (CurrencyID, Code) VALUES (20, 'INR');
 
 CREATE TABLE ProductUnits (
     ProductUnitID INTEGER PRIMARY KEY,

@@ -17,7 +17,7 @@ namespace DataLayer
     public class Users
     {
         private const string UserColumns =
-            "SELECT u.*, r.RoleCode, l.LanguageCode, c.DomainName, c.LayoutColor AS CustomerTheme, c.ImageName AS CustomerImage, " +
+            "SELECT u.*, r.RoleCode, l.LanguageCode, c.DomainName, IFNULL(c.LayoutColor, '') AS CustomerTheme, c.ImageName AS CustomerImage, " +
             "c.Website AS CustomerWebsite, c.ContactEmail AS CustomerContactEmail, c.ContactNumber AS CustomerContactNumber, " +
             "d.DeliveryCompanyName, d.DeliveryAddress, d.DeliveryCity, d.DeliveryPostalCode, d.DeliveryCountry, d.DeliveryCountryID ";
         private const string UserTables =
@@ -229,10 +229,10 @@ namespace DataLayer
         #endregion
 
         #region one-time passwords and tokens
-        /// <summary>The user (UserID, UserName) with that e-mail address or mobile number.</summary>
+        /// <summary>The user (UserID, UserName, CustomerID) with that e-mail address or mobile number.</summary>
         public DataTable Recipientlogin(string email, string mobile)
         {
-            return Database.Table("SELECT UserID, UserName FROM Users WHERE IsDeleted = 0 AND ((@email <> '' AND Email = @email COLLATE NOCASE) OR (@mobile <> '' AND PhoneNumber = @mobile)) ORDER BY UserID LIMIT 1",
+            return Database.Table("SELECT UserID, UserName, IFNULL(CustomerID, 0) AS CustomerID FROM Users WHERE IsDeleted = 0 AND ((@email <> '' AND Email = @email COLLATE NOCASE) OR (@mobile <> '' AND PhoneNumber = @mobile)) ORDER BY UserID LIMIT 1",
                 ("@email", email ?? ""), ("@mobile", mobile ?? ""));
         }
 

@@ -362,8 +362,6 @@ namespace WebService.Controllers
                     sb.Append("\r\n");
                 }
                 File.WriteAllText(LogFilePath, sb.ToString());
-                HttpContext.Current.ApplicationInstance.CompleteRequest();
-                HttpContext.Current.Response.Flush();
 
                 TrackUploadRequest objTrackUploadRequest = new TrackUploadRequest();
 

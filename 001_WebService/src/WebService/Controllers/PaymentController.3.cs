@@ -45,16 +45,15 @@ namespace WebService.Controllers
                     options.Add("count", "100");
                     options.Add("skip", skip);
 
-                    // This replaces the previous page, so after the loop the list holds only the
-                    // last response.
-                    payment = client.Payment.All(options);
-                    if (payment.Count > 0)
+                    List<Digifin.Razorpay.Payment> page = client.Payment.All(options);
+                    payment.AddRange(page);
+                    if (page.Count > 0)
                     {
                         // Advancing skip by the page size makes the next request start after these
                         // payments.
-                        skip += payment.Count;
+                        skip += page.Count;
                         i++;
-                        foreach (Digifin.Razorpay.Payment payment1 in payment)
+                        foreach (Digifin.Razorpay.Payment payment1 in page)
                         {
                             if (payment1.Attributes["status"].ToString() == "authorized")
                             {

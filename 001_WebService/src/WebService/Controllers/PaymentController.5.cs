@@ -52,7 +52,7 @@ namespace WebService.Controllers
                             if (payment.Attributes["method"] == "upi")
                             {
                                 objPaymentExt.BankTxnId = objPaymentExt.Ttype;
-                                objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].Value.rrn);
+                                objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].rrn.Value);
                             }
                             else if (payment.Attributes["method"] == "card")
                             {
@@ -67,7 +67,7 @@ namespace WebService.Controllers
                             }
                             else if (payment.Attributes["method"] == "netbanking")
                             {
-                                objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].Value.bank_transaction_id);
+                                objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].bank_transaction_id.Value);
                                 objPaymentExt.BankName = Convert.ToString(payment.Attributes["bank"]);
                             }
                             objPaymentExt.F_Code = "t";
@@ -105,7 +105,7 @@ namespace WebService.Controllers
                         if (captureresult.Attributes["method"] == "upi")
                         {
                             objPaymentExt.BankTxnId = objPaymentExt.Ttype;
-                            objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].Value.rrn);
+                            objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].rrn.Value);
                         }
                         else if (captureresult.Attributes["method"] == "card")
                         {
@@ -120,7 +120,7 @@ namespace WebService.Controllers
                         }
                         else if (captureresult.Attributes["method"] == "netbanking")
                         {
-                            objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].Value.bank_transaction_id);
+                            objPaymentExt.Txnid = Convert.ToString(payment.Attributes["acquirer_data"].bank_transaction_id.Value);
                             objPaymentExt.BankName = Convert.ToString(captureresult.Attributes["bank"]);
                         }
                         objPaymentExt.F_Code = "t";

@@ -66,7 +66,7 @@ namespace WebService.Controllers
                         if(payment.Attributes["method"] == "upi")
                         {
                             _objPaymentModel.BankTxnId = _objPaymentModel.Ttype;
-                            _objPaymentModel.Txnid = paymentIs.Attributes["acquirer_data"].Value.rrn;
+                            _objPaymentModel.Txnid = paymentIs.Attributes["acquirer_data"].rrn.Value;
                         }
                         else if(payment.Attributes["method"] == "card")
                         {
@@ -81,7 +81,7 @@ namespace WebService.Controllers
                         }
                         else if (payment.Attributes["method"] == "netbanking")
                         {
-                            _objPaymentModel.Txnid = paymentIs.Attributes["acquirer_data"].Value.bank_transaction_id;
+                            _objPaymentModel.Txnid = paymentIs.Attributes["acquirer_data"].bank_transaction_id.Value;
                             _objPaymentModel.BankName = payment.Attributes["bank"];
                         }
                         _objPaymentModel.F_Code = "t";

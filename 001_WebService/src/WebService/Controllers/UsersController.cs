@@ -1076,6 +1076,7 @@ namespace WebService.Controllers
             {
                 Response.UserName = Convert.ToString(Result.Rows[row][1].ToString());
                 Response.UserId = Convert.ToInt32(Result.Rows[row][0].ToString());
+                CustomerID = Convert.ToInt32(Result.Rows[row][2].ToString());
 
             }
 
@@ -1132,7 +1133,7 @@ namespace WebService.Controllers
         /// Sends the user its password (a new one, or the one just set) in the password template; the task that sends
         /// it is not awaited.
         /// </summary>
-        public void SendEmail(string UserName, string Password, int CustomerID, string Email, string Subject, string Name, string LanguageCode)
+        private void SendEmail(string UserName, string Password, int CustomerID, string Email, string Subject, string Name, string LanguageCode)
         {
             string Body;
             using (var client = new WebClient())
