@@ -1,4 +1,6 @@
 using System.Collections.Frozen;
+using TORSATRA.Kernel.Features.Basic.Employees;
+using TORSATRA.Kernel.Features.Scheduling.EmployeeSchedule;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleBuilder;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
 using TORSATRA.Shared.General.Constants;
@@ -40,6 +42,19 @@ public class ScheduleBuilderTests(KernelFixture kernel)
         Assert.Equal(matrix[5], occupation);
         Assert.Equal((GuidConstants.OccupiedGuid, data.VacationItem.Id, GuidConstants.OccupiedGuid, null),
             (occupation[2].ScheduleItemId, occupation[3].ScheduleItemId, occupation[4].ScheduleItemId, occupation[5].ScheduleItemId));
+    }
+
+    [Fact]
+    public async Task FilteredDepartmentScheduleListsOnlyThoseBookedInItsWeeks()
+    {
+        var data = await CreateAsync(kernel);
+        // Carol's only booking is Monday 8 June, the first day after the one-week range.
+        var carol = Ok(await kernel.Get<IEmployeeProcessor>().AddAsync(new AddEmployeeCommand("C" + data.Alice.Code[1..], "Carol " + data.Alice.Code[1..], data.Department.Id), kernel.User, default));
+        Ok(await kernel.Get<IEmployeeScheduleProcessor>().AddAsync(new AddEmployeeScheduleCommand(Monday.AddDays(7), data.Group.Id, carol.Id, data.WorkItem.Id), kernel.User, default));
+        var schedule = Ok(await kernel.Get<IScheduleBuilderProcessor>().CreateEmployeeProjectSchedule(new CreateEmployeeProjectScheduleCommand(23, 2026, 1, data.Department.Id, false, false, false, true), kernel.User, default));
+        var texts = schedule.GridContents.Matrix.Values.SelectMany(r => r.Values).Select(c => c.TextBlock.Text).ToList();
+        Assert.Contains(data.Alice.DisplayText, texts);
+        Assert.DoesNotContain(carol.DisplayText, texts);
     }
 
     [Fact]
