@@ -431,9 +431,9 @@ namespace WebService.Controllers
         [HttpGet]
         public async Task<string> LocationTracking(string AWBNumber)
         {
+            string res = string.Empty;
             try
             {
-                string res = string.Empty;
                 HttpClient client = new HttpClient();
                 var request = new HttpRequestMessage
                 {
@@ -460,7 +460,7 @@ namespace WebService.Controllers
             catch
             {
             }
-            return "";
+            return res;
         }
         #endregion
 
