@@ -108,7 +108,7 @@ namespace WebService.Controllers
 
         /// <summary>
         /// Nothing is sent or audited unless pdfData is non-null. Both attachments and the CC list
-        /// only reach the MimeMessage built below.
+        /// are added to the MailMessage that is sent.
         /// </summary>
         public async Task SendRawEmailContent(string senderAddress, string receiverAddress, string subject, string body, string attachmentFileName, byte[] pdfData, string attachmentFileName2 = null, byte[] pdfData2 = null, string ccEmail = null)
         {
@@ -140,7 +140,12 @@ namespace WebService.Controllers
                     mail.From = new MailAddress(smtpUsername);
                         mail.To.Add(receiverAddress);
                         string body1 = body;
-                        mail.Body = sendRequest.RawMessage.ToString();
+                        mail.Body = body1;
+                        mail.Attachments.Add(new Attachment(new MemoryStream(pdfData), attachmentFileName));
+                        if (pdfData2 != null)
+                            mail.Attachments.Add(new Attachment(new MemoryStream(pdfData2), attachmentFileName2));
+                        if (!string.IsNullOrEmpty(ccEmail))
+                            mail.CC.Add(ccEmail);
                         mail.Subject = subject;
                         mail.IsBodyHtml = true;
                         SmtpClient sc = new SmtpClient();
@@ -165,12 +170,11 @@ namespace WebService.Controllers
                         Email objEmail = new Email();
                         objEmail.ReceiverEmail = receiverAddress.ToString();
                         objEmail.Subject = subject;
-                        objEmail.Body = sendRequest.RawMessage.ToString();
+                        objEmail.Body = body1;
                         objEmail.SenderName = senderAddress.ToString();
                         objEmail.EmailType = subject.ToString();
                         objEmail.IsSuccess = "Y";
-                        // CC is always empty here, because this MailMessage is given no CC
-                        // addresses.
+                        // CC holds the addresses given in ccEmail, if any.
                         objEmail.CCEmail = mail.CC.ToString();
                         int? _AuditId = new Emails().createEmail(objEmail);
                     }
