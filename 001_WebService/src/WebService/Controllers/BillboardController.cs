@@ -164,7 +164,7 @@ namespace WebService.Controllers
 
                 // Configure security protocols
                 System.Net.ServicePointManager.SecurityProtocol =
-                    SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls |
+                    SecurityProtocolType.Tls |
                     SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
                 // Create the service client
