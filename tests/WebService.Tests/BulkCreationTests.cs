@@ -74,12 +74,13 @@ public class BulkCreationTests(WebServiceFixture site)
     }
 
     [Fact]
-    public async Task FirstVersionChecksEachRowAsTheSecondDoes()
+    public async Task FirstVersionMakesTheUserWithTheFirstAndLastName()
     {
         var shop = site.NewMember();
         var row = Row(34, (0, "bulk" + site.Tag), (1, "Bulk Zero"), (2, "Secret123"), (5, "User"), (9, "5551000"), (10, "b0@test.example"), (31, 50));
         var result = await Upload("BulkCreation/BulkUserCreation", "users.xlsx", Sheet(Row(34), row), ("CustomerID", shop.CustomerID));
-        Assert.Equal(["FirstName Should Not be Empty"], Errors(result));
+        Assert.Empty(Errors(result));
+        Assert.Equal("Bulk Zero", site.Sql("SELECT FirstName || ' ' || LastName FROM Users WHERE UserName = $1 AND CustomerID = $2", "bulk" + site.Tag, shop.CustomerID));
     }
 
     [Fact]

@@ -5,7 +5,7 @@ namespace Models
     {
         public string CompanyName { get; set; }
         public string UserName { get; set; }
-        public short UserID { get; set; }
+        public int UserID { get; set; }
         public string FileName { get; set; }
         public string Filepath { get; set; }
     }

@@ -19,8 +19,8 @@ namespace Models
         public string DeliveryEmailAddress { get; set; }
         public string UserName { get; set; }
         public string CompanyName { get; set; }
-        public short UserId { get; set; }
-        public short CustomerId { get; set; }
+        public int UserId { get; set; }
+        public int CustomerId { get; set; }
         public string DomainName { get; set; }
     }
 }

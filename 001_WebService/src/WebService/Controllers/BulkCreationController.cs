@@ -141,6 +141,9 @@ namespace WebService.Controllers
                                     UserResponse userResponse = new UserResponse();
                                     user.UserName = dtStudentRecords.Rows[i][0].ToString();
                                     user.Name = dtStudentRecords.Rows[i][1].ToString();
+                                    string[] NamePart = user.Name.Trim().Split(' ');
+                                    user.FirstName = NamePart[0];
+                                    user.LastName = NamePart.Length > 1 ? NamePart[1] : NamePart[0];
                                     user.Password = dtStudentRecords.Rows[i][2].ToString();
                                     user.Department = dtStudentRecords.Rows[i][3].ToString();
                                     user.JobPosition = dtStudentRecords.Rows[i][4].ToString();
@@ -926,8 +929,8 @@ namespace WebService.Controllers
 									GetBulkOrderDetails.DeliveryEmailAddress = dtOrderDetails.Rows[0]["Email"].ToString();
 									GetBulkOrderDetails.UserName = dtOrderDetails.Rows[0]["UserName"].ToString();
 									GetBulkOrderDetails.CompanyName = dtOrderDetails.Rows[0]["ProgramName"].ToString();
-									GetBulkOrderDetails.UserId = Convert.ToInt16(dtOrderDetails.Rows[0]["UserID"]);
-									GetBulkOrderDetails.CustomerId = Convert.ToInt16(dtOrderDetails.Rows[0]["CustomerID"]);
+									GetBulkOrderDetails.UserId = Convert.ToInt32(dtOrderDetails.Rows[0]["UserID"]);
+									GetBulkOrderDetails.CustomerId = Convert.ToInt32(dtOrderDetails.Rows[0]["CustomerID"]);
 									GetBulkOrderDetails.DomainName = dtOrderDetails.Rows[0]["DomainName"].ToString();
 									if (ValidateVoucherRequest(GetBulkOrderDetails, out ObjCreationError) == 1)
 									{
@@ -1001,7 +1004,7 @@ namespace WebService.Controllers
                     Inputfile = request.Files[0];
                     stream = Inputfile.InputStream;
                    
-                    int CustomerID = Convert.ToInt16(HttpContext.Current.Request.Form["customerId"]);
+                    int CustomerID = Convert.ToInt32(HttpContext.Current.Request.Form["customerId"]);
                     if (CustomerID > 0)
                     {
                         bool res = int.TryParse(HttpContext.Current.Request.Form["customerId"], out CustomerID);
@@ -1336,7 +1339,7 @@ namespace WebService.Controllers
                             user.EANNumber = string.Empty;
                             user.FirstLogin = true;
                             user.UserType = "U";
-                            user.CustomerID = Convert.ToInt16(dtStudentRecords.Rows[i]["CustomerID"].ToString().Trim());
+                            user.CustomerID = Convert.ToInt32(dtStudentRecords.Rows[i]["CustomerID"].ToString().Trim());
                             user.CampaignId = Convert.ToInt16(dtStudentRecords.Rows[i]["CampaignId"].ToString().Trim());
                             user.DomainName = dtStudentRecords.Rows[i]["DomainName"].ToString().Trim();
                             if (ValidateRequest(user, out ObjCreationError) == 1)

@@ -371,7 +371,7 @@ namespace WebService.Controllers
 
                     objTrackUploadRequest.CompanyName = theOrderItems.Rows[0]["ProgramName"].ToString();
                     objTrackUploadRequest.UserName = theOrderItems.Rows[0]["ProgramName"].ToString();
-                    objTrackUploadRequest.UserID = Convert.ToInt16(theOrderItems.Rows[0]["UserID"].ToString());
+                    objTrackUploadRequest.UserID = Convert.ToInt32(theOrderItems.Rows[0]["UserID"].ToString());
                     objTrackUploadRequest.FileName = LogFileShort.ToString();
                     objTrackUploadRequest.Filepath = LogURL.ToString();
 

@@ -1165,7 +1165,7 @@ namespace WebService.Controllers
             string SMSBody = String.Empty;
             string Domainname = string.Empty; int CustomerID = 0; string Templateid = string.Empty;
 
-            Customer customer = new Customers().getCustomer(CustomerId == null ? 1 : Convert.ToInt16(CustomerId));
+            Customer customer = new Customers().getCustomer(CustomerId == null ? 1 : Convert.ToInt32(CustomerId));
             SMSBody = await new Users().ReadSMSTemplate(languageCode, TemplateName);
             if (SMSBody !=null && customer != null)
             {
