@@ -389,6 +389,20 @@ namespace WebService.Controllers
 		{
 			DeleteCategoriesResponse deleteCategoriesResponse = new DeleteCategoriesResponse { Status = false, ResponseMessage = string.Empty };
 			string deleteCategoryResults = string.Empty;
+
+            // Start chains portal authentication
+            if (WebService.Utils.CommonUtils.isChainPortalAuthenticationNecessary(RoleFunction.Function.bulkEditor))
+            {
+                if (!WebService.Utils.CommonUtils.isChainPortalFunctionAllowed(RoleFunction.Function.bulkEditor, RoleFunction.Permission.delete))
+                    return deleteCategoriesResponse;
+            }
+            if (WebService.Utils.CommonUtils.isChainPortalAuthenticationNecessary(RoleFunction.Function.categories))
+            {
+                if (!WebService.Utils.CommonUtils.isChainPortalFunctionAllowed(RoleFunction.Function.categories, RoleFunction.Permission.delete))
+                    return deleteCategoriesResponse;
+            }
+            // End chains portal authentication
+
 			try
 			{
                 deleteCategoryResults = new DataLayer.Categories().deleteCategory(id);

@@ -14,7 +14,8 @@ namespace WebService.Utils
         public enum Permission
         {
             create,
-            update
+            update,
+            delete
         }
     }
 }
