@@ -91,9 +91,10 @@ public class PaymentTests(WebServiceFixture site)
     public async Task FailedPaymentIsKept()
     {
         var reference = Reference();
-        var (_, payment) = await Pay(20000, "netbanking", "failed");
+        var (_, payment) = await Pay(20050, "netbanking", "failed");
         Assert.True((bool)(await Post($"RazorpayFailedPayment?razorpay_paymentId={payment}&OrderId={reference}"))!["IsSuccess"]!);
         Assert.Equal("f BAD_REQUEST_ERROR", Kept(reference, "F_Code || ' ' || TransactionMessage"));
+        Assert.Equal(200.5, Kept(reference, "Amt"));
     }
 
     [Fact]

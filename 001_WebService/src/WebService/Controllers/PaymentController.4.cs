@@ -27,7 +27,7 @@ namespace WebService.Controllers
                     pramDict.Add("amount", resp.Attributes["amount"]);
                     if (resp.Attributes["status"] == "failed")
                     {
-                        model.Amt = resp.Attributes["amount"] / 100;
+                        model.Amt = resp.Attributes["amount"] / 100m;
                         model.Ttype = resp.Attributes["method"];
                         model.Clientcode = OrderId + CommonUtils.GetRandomNo();
                         model.BankName = "Razorpay";
