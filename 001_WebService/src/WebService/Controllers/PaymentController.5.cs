@@ -133,6 +133,7 @@ namespace WebService.Controllers
                     catch (Exception ex)
                     {
                         CommonUtils.Log4NetWriteException("PaymentRequest:RazorpayPostPayment Part 2", ex, "Log4NetWriteErrorLog");
+                        return objResult;
                     }
 
                     objResult = PaymentInfoInsert(objPaymentExt);

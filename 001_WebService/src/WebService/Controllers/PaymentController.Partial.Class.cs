@@ -50,7 +50,7 @@ namespace WebService.Controllers
                         _objPaymentModel.mmp_Transaction = payment.Attributes["order_id"];
                         _objPaymentModel.Ttype = payment.Attributes["method"];
                         _objPaymentModel.Clientcode = OrderIdBralaLin + CommonUtils.GetRandomNo();
-                        _objPaymentModel.Amt = payment.Attributes["amount"] / 100;
+                        _objPaymentModel.Amt = payment.Attributes["amount"] / 100m;
                         _objPaymentModel.BankName = "Razorpay";
                         _objPaymentModel.Surcharge = Decimal.Zero;
                         _objPaymentModel.OrderIdBralaLin = OrderIdBralaLin;
@@ -96,7 +96,7 @@ namespace WebService.Controllers
                     catch (Exception ex)
                     {
                         CommonUtils.Log4NetWriteException("PaymentRequest.aspx:RazorpayPostPayment_For_scheduller ", ex, "PelviLinBOPaymentExceptionLog");
-
+                        return _objPaymentResponse;
                     }
 
                     try
