@@ -37,7 +37,7 @@ namespace WebService.Controllers
             string strReturnMessage = string.Empty;
             try
             {
-                string SMSLink = SMSBaseURL + "uid=" + SMSUserId + "&pwd=" + SMSPassword + "&mobile=" + MobileNo + "&msg=" + Message + "&sid=" + SMSSender + "&type=0&dtTimeNow=" + "&entityid=" + SMSAPIKey + "&tempid=" + TemplateId;
+                string SMSLink = SMSBaseURL + "uid=" + SMSUserId + "&pwd=" + SMSPassword + "&mobile=" + HttpUtility.UrlEncode(MobileNo) + "&msg=" + HttpUtility.UrlEncode(Message) + "&sid=" + SMSSender + "&type=0&dtTimeNow=" + "&entityid=" + SMSAPIKey + "&tempid=" + TemplateId;
                 string logLink = SMSLink.Replace("&pwd=" + SMSPassword + "&", "&pwd=****&").Replace("&entityid=" + SMSAPIKey + "&", "&entityid=****&");
                 CommonUtils.Log4NetWriteInformation(logLink, "LinkNetworkAPIRequestProcess");
                 strReturnMessage = await GetSmsResponse(SMSLink);

@@ -1190,7 +1190,7 @@ namespace WebService.Controllers
             try
             {
                 string SMSLink = string.Concat(SMSBaseURL, "uid=", SMSUserId, "&pwd=", SMSPassword, "&mobile=",
-                   MobileNo, "&msg=", Message, "&sid=", SMSSender, "&type=0&dtTimeNow=",
+                   HttpUtility.UrlEncode(MobileNo), "&msg=", HttpUtility.UrlEncode(Message), "&sid=", SMSSender, "&type=0&dtTimeNow=",
                    "&entityid=", SMSAPIKey, "&tempid=", TemplateId);
                 string SMSLogLink = string.Concat(SMSBaseURL, "uid=", SMSUserId, "&pwd=***&mobile=",
                    MobileNo, "&sid=", SMSSender, "&type=0&dtTimeNow=",
