@@ -33,6 +33,8 @@ public class SearchTests(WebServiceFixture site)
         var page = await site.Send(HttpMethod.Post, "PostSearchV2?pageSize=1&pageIndex=1", new { CategoryIDs = new[] { site.CategoryA, site.CategoryB } });
         Assert.Equal(2, (int)page!["TotalItemsCount"]!);
         Assert.Equal(site.ShirtID, (long)Assert.Single(page["ItemsCollection"]!.AsArray())!["ProductID"]!);
+        page = await site.Send(HttpMethod.Post, "PostSearchV2?pageSize=1&pageIndex=2", new { CategoryIDs = new[] { site.CategoryA, site.CategoryB } });
+        Assert.Equal(site.ScarfID, (long)Assert.Single(page!["ItemsCollection"]!.AsArray())!["ProductID"]!);
     }
 
     [Fact]

@@ -186,15 +186,14 @@ namespace WebService.Controllers
             // An empty list falls through to the zero-count return.
             foreach (int categoryID in search.CategoryIDs)
             {
-                // Every category is queried with the same page size and page index. The merged
-                // list is then paged again in memory below, so the combined result only holds what
-                // each per-category call returned.
-                var productsPerPage = new ProductsPreview().getProductsPreviewSearch(languageId, req.PageSize, req.PageIndex, search, deleted, notDeleted, invisible, visible, categoryID);
+                // Every category is queried from its first row up to the end of the requested
+                // page. The merged list is then paged in memory below.
+                var productsPerPage = new ProductsPreview().getProductsPreviewSearch(languageId, System.Math.Max(req.PageIndex, 1) * req.PageSize, 1, search, deleted, notDeleted, invisible, visible, categoryID);
                 products.AddRange(productsPerPage);
-                totalProductCount = totalProductCount + productsPerPage.Count;
+                totalProductCount = totalProductCount + (productsPerPage.Count == 0 ? 0 : (productsPerPage[0].TotalItemsCount ?? 0));
             }
-            // The total is the number of rows actually gathered across categories, not a count
-            // reported by the data layer as in the other search methods.
+            // The total is the sum of the overall counts the data layer reports for each
+            // category, read from the first row of each category's result.
             req.TotalItemsCount = totalProductCount;
 
             if (totalProductCount == 0)
