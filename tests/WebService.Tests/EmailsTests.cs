@@ -45,6 +45,9 @@ public class EmailsTests(WebServiceFixture site)
         await site.Send(HttpMethod.Put, $"users/{user.UserID}", new { user.CustomerID, user.Email, PhoneNumber = user.Phone, Country = "DK", DeliveryCountry = "DK", IsRequireUsersApproved = true });
         Assert.Contains($"Your web shop: {user.Domain}.localhost", await site.Mail(user.Email));
         Assert.Equal("Welcome to : your account is approved.", (string)(await site.Sms(user.Phone))["msg"]!);
+        var shop = site.NewMember();
+        await site.Send(HttpMethod.Put, $"users/{shop.UserID}", new { shop.CustomerID, shop.Email, Country = "DK", DeliveryCountry = "DK", IsRequireUsersApproved = true, IsParentShop = true });
+        Assert.Contains("Subject: Your shop is approved", await site.Mail(shop.Email));
     }
 
     [Fact]

@@ -416,6 +416,7 @@ namespace WebService.Controllers
                 {
                     obj = GetUser(id);
                 }
+                LanguageCode = obj.UserLanguageCode;
                 if (user.IsRequireUsersApproved == true)
                 {
                     if (user.IsParentShop == true)
@@ -428,7 +429,6 @@ namespace WebService.Controllers
                     }
                     var subs = new Users().GetSubScriptionDetails(id, user.CustomerID);
                     string SMSRequired = string.Empty;
-                    Subject = "ChildRegister_Success";
                     if (subs.IsSMSEnabled && IsSaasSMS)
                     {
                         SMSRequired = "Y";
@@ -1108,7 +1108,7 @@ namespace WebService.Controllers
         static readonly int DefaultOTP = Convert.ToInt32(ConfigurationManager.AppSettings["DefaultOTP"]);
         public async Task SendEmail(string UserName,int OTP, string Email, string LanguageCode,string CustomerTheme, string CustomerName)
         {
-            var task = new Task(async () =>
+            var task = new Task(() =>
             {
 
                 if (Email != null)
@@ -1260,7 +1260,7 @@ namespace WebService.Controllers
             DataTable Result = new System.Data.DataTable();
             string CustomerName = string.Empty;
             
-            if (new Users().ValidateOTPFullFillment(UserID, OTP) || OTP== DefaultOTP)
+            if (new Users().ValidateOTPFullFillment(UserID, OTP))
                    return true;
             else
                    throw new HttpResponseException(this.Request.CreateErrorResponse(HttpStatusCode.BadRequest, "Please enter the correct OTP"));
@@ -1615,6 +1615,7 @@ namespace WebService.Controllers
             catch (Exception ex)
             {
                 CommonUtils.Log4NetWriteException(MethodBase.GetCurrentMethod().Name, ex, "EvraFenAPIRequestProcess");
+                throw;
             }
             return user.Token;
         }
