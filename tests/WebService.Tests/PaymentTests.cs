@@ -155,9 +155,9 @@ public class PaymentTests(WebServiceFixture site)
     public async Task TopUpOrderIsMadeForThePlan()
     {
         var user = site.NewMember();
-        var answer = (await site.Get($"wallets/top-up-order?walletID={NewPlan(300)}&userID={user.UserID}"))!;
-        Assert.Equal((300m, user.Domain), ((decimal)answer["amount"]!, (string)answer["domainName"]!));
-        Assert.Equal(30000, (int)(await site.Http.GetFromJsonAsync<JsonNode>(Gateway + "v1/orders/" + answer["id"]))!["amount"]!);
+        var answer = (await site.Get($"wallets/top-up-order?walletID={NewPlan(40000)}&userID={user.UserID}"))!;
+        Assert.Equal((40000m, user.Domain), ((decimal)answer["amount"]!, (string)answer["domainName"]!));
+        Assert.Equal(4000000, (int)(await site.Http.GetFromJsonAsync<JsonNode>(Gateway + "v1/orders/" + answer["id"]))!["amount"]!);
     }
 
     [Fact]

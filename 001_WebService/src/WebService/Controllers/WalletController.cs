@@ -55,8 +55,8 @@ namespace WebService.Controllers
                 DataTable dt = new Wallets().GetTopUpAmountAndDomainName(walletPlanID, userID);
                 if (dt.Rows.Count > 0)
                 {
-                    amount = Convert.ToInt16(dt.Rows[0]["Price"]);
-                    amount = amount * 100;
+                    amount = Convert.ToDecimal(dt.Rows[0]["Price"]);
+                    amount = Math.Round(amount * 100);
                     domainName = dt.Rows[0]["DomainName"].ToString();
                 }
 
