@@ -33,7 +33,7 @@ namespace WebService
             }
             else if (exceptionType.FullName == "System.Data.SqlClient.SqlException")
             {
-                message = actionExecutedContext.Exception.Message.ToString();
+                message = "Internal Server Error.";
             }
             else if (exceptionType.FullName == "System.FormatException")
             {
