@@ -37,7 +37,7 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
             try
             {
                 return Result.Ok(await _dbContext.CalculationPeriods.AsNoTracking()
-                    .Where(c => c.PeriodEnd > startDate && c.PeriodEnd < endDate)
+                    .Where(c => c.PeriodEnd > startDate && c.PeriodStart <= endDate)
                     .OrderBy(s => s.PeriodStart)
                     .CalculationPeriodToDto().ToListAsync());
             }
