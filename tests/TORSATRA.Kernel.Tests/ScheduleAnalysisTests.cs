@@ -1,3 +1,4 @@
+using TORSATRA.Kernel.Features.Scheduling.ProjectHours;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleAnalysis;
 using static TORSATRA.Kernel.Tests.OutputTestData;
 using static TORSATRA.Kernel.Tests.MasterDataKit;
@@ -31,9 +32,12 @@ public class ScheduleAnalysisTests(KernelFixture kernel)
     }
 
     [Fact]
-    public async Task EstimationOfAProjectWithoutScheduleFails()
+    public async Task EstimationOfAProjectWithoutScheduleListsItsEstimates()
     {
-        var result = await kernel.Get<IScheduleAnalysisProcessor>().GetProjectEstimationVsPlanned(new(Guid.NewGuid(), Guid.NewGuid()), kernel.User, default);
-        Assert.True(result.IsFailed);
+        var data = await CreateAsync(kernel);
+        var project = await NewProject(kernel, data.Department.BranchId);
+        Ok(await kernel.Get<IProjectHoursProcessor>().AddAsync(new AddProjectHoursCommand(data.Department.Id, project.Id, data.Period.Id, 16), kernel.User, default));
+        var balance = Ok(await kernel.Get<IScheduleAnalysisProcessor>().GetProjectEstimationVsPlanned(new(project.Id, data.Department.Id), kernel.User, default));
+        Assert.Equal((16, 0), (Assert.Single(balance).EstimatedHours, balance[0].ScheduledHours));
     }
 }

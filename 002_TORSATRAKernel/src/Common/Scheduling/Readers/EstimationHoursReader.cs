@@ -50,10 +50,10 @@ internal class EstimationHoursReader : IEstimationHoursReader
                 .Where(c => c.ScheduleGroupId == groupId)
                 .ToListAsync();
 
-            // Min and Max throw on an empty sequence, so a project with no linked group or no
-            // scheduled hours ends in the catch block and a failed result.
-            var startDate = scheduledHours.Select(c => c.Timestamp).Min();
-            var endDate = scheduledHours.Select(c => c.Timestamp).Max();
+            // With no linked group or no scheduled hours, both dates fall back to the default
+            // date and no planned hours are counted.
+            var startDate = scheduledHours.Select(c => c.Timestamp).DefaultIfEmpty().Min();
+            var endDate = scheduledHours.Select(c => c.Timestamp).DefaultIfEmpty().Max();
             var involvedEmployees = scheduledHours.Select(c => c.EmployeeId).Distinct().ToList();
 
             // Get non-project-worth-hours
