@@ -48,7 +48,7 @@ public class GridMatrix
 
     /// <summary>
     /// A grid with rows but no columns is invalid; an empty grid is valid. Otherwise the column
-    /// count must reach the highest column index used in any row.
+    /// count must exceed the highest column index used in any row.
     /// </summary>
     public bool IsValid()
     {
@@ -74,9 +74,9 @@ public class GridMatrix
             }
         }
 
-        // Compares a count with a zero-based index, so a cell at index 3 passes with only 3
-        // columns even though column 3 does not exist.
-        return Columns.Count >= maxColumnCount;
+        // Compares a count with a zero-based index, so a cell at index 3 needs at least 4
+        // columns for column 3 to exist.
+        return Columns.Count > maxColumnCount;
     }
 
     /// <summary>
