@@ -19,6 +19,9 @@ public class LoginTests(KernelFixture kernel)
         Assert.True(set.IsSuccess, string.Join(", ", set.Errors.Select(e => e.Message)));
         Assert.True((await login.IsUserLoginEnabledAsync(new CanUserLoginCommand(employeeId), kernel.User, default)).Value);
         Assert.Contains((await login.GetAuthorizedUsersAsync(kernel.User, default)).Value, u => u.Id == employeeId);
+        var other = await login.CreateMagicGuidAsync(new CreateMagicGuidCommand((await MasterDataKit.NewEmployee(kernel)).Id), kernel.User, default);
+        var taken = await login.SetByMagicGuidAsync(new SetByMagicGuidCommand(other.Value, loginname, "Secret#456"), default);
+        Assert.Equal("ApplicationLogin.LoginName.Exists", Assert.Single(taken.Errors).Message);
 
         var loggedIn = await login.LoginAsync(new LoginCommand(loginname, "Secret#123"), default);
         Assert.Equal(employeeId, loggedIn.Value.EmployeeId);

@@ -124,6 +124,9 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
                 if(login == null)
                     return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.MagicGuid.Invalid"));
 
+                if (await _dbContext.UserLogins.AnyAsync(p => p.Username == command.Loginname && p.EmployeeId != login.EmployeeId))
+                    return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.LoginName.Exists"));
+
                 login.Username = command.Loginname;
                 login.HashedPassword = _passwordHasher.HashPassword(login, command.Password);
                 login.MagicGuid = "";
