@@ -39,9 +39,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
             if (string.IsNullOrEmpty(command.HtmlColor))
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Missing"));
 
-            // Code is dereferenced without a null check, so a null Code throws here, outside the
-            // try block.
-            if (command.Code.Length > 2)
+            if (command.Code?.Length > 2)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Code.TooLong"));
 
             if (command.Description.Length > 60)
@@ -107,7 +105,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
             if (string.IsNullOrEmpty(command.HtmlColor))
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Missing"));
 
-            if (command.Code.Length > 2)
+            if (command.Code?.Length > 2)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Code.TooLong"));
 
             if (command.Description.Length > 60)

@@ -38,9 +38,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
-        // Code is not null-checked here, so a null Code throws outside the try block; an empty
-        // code passes.
-        if (command.Code.Length > 2)
+        if (command.Code?.Length > 2)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
@@ -137,7 +135,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
-        if (command.Code.Length > 2)
+        if (command.Code?.Length > 2)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
