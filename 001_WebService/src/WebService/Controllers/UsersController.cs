@@ -1105,7 +1105,6 @@ namespace WebService.Controllers
         static readonly int GNCustomerID = Convert.ToInt32(ConfigurationManager.AppSettings["GNCustomerID"].ToString());
         static readonly int BOCustomerID = Convert.ToInt32(ConfigurationManager.AppSettings["BOCustomerID"].ToString());
 
-        static readonly int DefaultOTP = Convert.ToInt32(ConfigurationManager.AppSettings["DefaultOTP"]);
         public async Task SendEmail(string UserName,int OTP, string Email, string LanguageCode,string CustomerTheme, string CustomerName)
         {
             var task = new Task(() =>
