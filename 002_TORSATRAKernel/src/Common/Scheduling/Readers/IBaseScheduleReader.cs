@@ -26,7 +26,7 @@ public interface IBaseScheduleReader
                                             ScheduleItemDto? operationalItem = null);
 
     /// <summary>
-    /// Returns the calculation periods that fall in the date range.
+    /// Returns the calculation periods that overlap the date range.
     /// </summary>
     Task<Result<List<CalculationPeriodDto>>> GetCalculationPeriods(
                                                 DateOnly startDate,
