@@ -95,16 +95,16 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
             if (string.IsNullOrEmpty(command.Password))
                 return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.Password.Missing"));
 
-            if (command.Loginname.Length > 20)
+            if (command.Loginname.Length > ApplicationLoginValidation.MaxEmployeeUsernameLength)
                 return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.LoginName.TooLong"));
 
-            if (command.Password.Length > 25)
+            if (command.Password.Length > ApplicationLoginValidation.MaxEmployeePasswordLength)
                 return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.Password.TooLong"));
 
-            if (command.Loginname.Length < 5)
+            if (command.Loginname.Length < ApplicationLoginValidation.MinEmployeeUsernameLength)
                 return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.LoginName.TooShort"));
 
-            if (command.Password.Length < 8)
+            if (command.Password.Length < ApplicationLoginValidation.MinEmployeePasswordLength)
                 return Result.Fail(ApplicationError.ValidationError("ApplicationLogin.Password.TooShort"));
 
             bool hasUpper = command.Password.Any(char.IsUpper);
@@ -150,16 +150,16 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
             if (string.IsNullOrEmpty(command.Password))
                 return Result.Fail(ApplicationError.InvalidLogin("ApplicationLogin.LoginCredentials.Invalid"));
 
-            if (command.Loginname.Length > 20)
+            if (command.Loginname.Length > ApplicationLoginValidation.MaxEmployeeUsernameLength)
                 return Result.Fail(ApplicationError.InvalidLogin("ApplicationLogin.LoginCredentials.Invalid"));
 
-            if (command.Password.Length > 25)
+            if (command.Password.Length > ApplicationLoginValidation.MaxEmployeePasswordLength)
                 return Result.Fail(ApplicationError.InvalidLogin("ApplicationLogin.LoginCredentials.Invalid"));
 
-            if (command.Loginname.Length < 5)
+            if (command.Loginname.Length < ApplicationLoginValidation.MinEmployeeUsernameLength)
                 return Result.Fail(ApplicationError.InvalidLogin("ApplicationLogin.LoginCredentials.Invalid"));
 
-            if (command.Password.Length < 8)
+            if (command.Password.Length < ApplicationLoginValidation.MinEmployeePasswordLength)
                 return Result.Fail(ApplicationError.InvalidLogin("ApplicationLogin.LoginCredentials.Invalid"));
 
             bool hasUpper = command.Password.Any(char.IsUpper);

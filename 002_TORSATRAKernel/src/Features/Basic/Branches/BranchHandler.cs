@@ -34,9 +34,9 @@ public class BranchHandler : IBranchHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Name.Missing"));
         // The 5 and 60 limits match the column lengths set in BranchDatabaseModel, so both must
         // change together.
-        if (command.Code.Length > 5)
+        if (command.Code.Length > BranchValidation.MaxBranchCodeLength)
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Code.TooLong"));
-        if (command.Name.Length > 60)
+        if (command.Name.Length > BranchValidation.MaxBranchNameLength)
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Name.TooLong"));
 
         // A save that still breaks the unique index on Code lands here and comes back as a generic
@@ -66,9 +66,9 @@ public class BranchHandler : IBranchHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Code.Missing"));
         if (string.IsNullOrEmpty(command.Name))
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Name.Missing"));
-        if (command.Code.Length > 5)
+        if (command.Code.Length > BranchValidation.MaxBranchCodeLength)
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Code.TooLong"));
-        if (command.Name.Length > 60)
+        if (command.Name.Length > BranchValidation.MaxBranchNameLength)
             return Result.Fail(ApplicationError.ValidationError("KernelError.Branch.Name.TooLong"));
         // The empty-Id check comes after the code checks, so a bad code is reported before a
         // missing Id.

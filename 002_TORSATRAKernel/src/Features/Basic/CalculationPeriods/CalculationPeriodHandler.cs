@@ -32,7 +32,7 @@ public class CalculationPeriodHandler : ICalculationPeriodHandler
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.CalculationPeriod.Code.Missing"));
         }
-        if (command.Code.Length > 10)
+        if (command.Code.Length > CalculationPeriodValidation.MaxCalculationPeriodCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.CalculationPeriod.Code.TooLong"));
         }
@@ -85,7 +85,7 @@ public class CalculationPeriodHandler : ICalculationPeriodHandler
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.CalculationPeriod.Code.Missing"));
         }
-        if (command.Code.Length > 10)
+        if (command.Code.Length > CalculationPeriodValidation.MaxCalculationPeriodCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.CalculationPeriod.Code.TooLong"));
         }

@@ -34,7 +34,7 @@ namespace TORSATRA.Kernel.Features.Basic.Departments
 				return Result.Fail<DepartmentDto>(ApplicationError.ValidationError("KernelError.Department.Name.Missing"));
 			}
 			// Sixty characters is the upper bound; a name of exactly 60 is accepted.
-			if (command.Name.Length > 60)
+			if (command.Name.Length > DepartmentValidation.MaxDepartmentNameLength)
 			{
 				return Result.Fail<DepartmentDto>(ApplicationError.ValidationError("KernelError.Department.Name.TooLong"));
 			}
@@ -76,7 +76,7 @@ namespace TORSATRA.Kernel.Features.Basic.Departments
 			{
 				return Result.Fail<DepartmentDto>(ApplicationError.ValidationError("KernelError.Department.Name.Missing"));
 			}
-			if (command.Name.Length > 60)
+			if (command.Name.Length > DepartmentValidation.MaxDepartmentNameLength)
 			{
 				return Result.Fail<DepartmentDto>(ApplicationError.ValidationError("KernelError.Department.Name.TooLong"));
 			}

@@ -59,12 +59,12 @@ public class EmployeeHandler : IEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Code.Missing"));
         }
 
-        if (command.Code.Length > 5)
+        if (command.Code.Length > EmployeeValidation.MaxEmployeeCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Code.TooLong"));
         }
 
-        if (command.Name.Length > 60)
+        if (command.Name.Length > EmployeeValidation.MaxEmployeeNameLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Name.TooLong"));
         }
@@ -128,12 +128,12 @@ public class EmployeeHandler : IEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Name.Missing"));
         }
 
-        if (command.Code.Length > 5)
+        if (command.Code.Length > EmployeeValidation.MaxEmployeeCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Code.TooLong"));
         }
 
-        if (command.Name.Length > 60)
+        if (command.Name.Length > EmployeeValidation.MaxEmployeeNameLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Employee.Name.TooLong"));
         }

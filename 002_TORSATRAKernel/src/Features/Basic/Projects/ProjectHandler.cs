@@ -39,12 +39,12 @@ public class ProjectHandler(ApplicationDbContext dbContext, ILogger<IProjectHand
 
         // A code of exactly 15 characters or a name of exactly 60 is accepted; 16 or 61 is
         // rejected.
-        if (command.Code.Length > 15)
+        if (command.Code.Length > ProjectValidation.MaxProjectCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Project.Code.TooLong"));
         }
 
-        if (command.Name.Length > 60)
+        if (command.Name.Length > ProjectValidation.MaxProjectNameLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Project.Name.TooLong"));
         }
@@ -104,12 +104,12 @@ public class ProjectHandler(ApplicationDbContext dbContext, ILogger<IProjectHand
             return Result.Fail(ApplicationError.ValidationError("KernelError.Project.Name.Missing"));
         }
 
-        if (command.Code.Length > 15)
+        if (command.Code.Length > ProjectValidation.MaxProjectCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Project.Code.TooLong"));
         }
 
-        if (command.Name.Length > 60)
+        if (command.Name.Length > ProjectValidation.MaxProjectNameLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Project.Name.TooLong"));
         }

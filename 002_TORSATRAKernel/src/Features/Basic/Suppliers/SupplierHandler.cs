@@ -42,11 +42,11 @@ public class SupplierHandler : ISupplierHandler
 
         // Code and Name are already known to be non-empty here, so reading Length cannot fail on
         // null.
-        if (command.Code.Length > 10) {
+        if (command.Code.Length > SupplierValidation.MaxSupplierCodeLength) {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Supplier.Code.TooLong"));
         }
 
-        if (command.Name.Length > 30) {
+        if (command.Name.Length > SupplierValidation.MaxSupplierNameLength) {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Supplier.Name.TooLong"));
         }
 
@@ -94,11 +94,11 @@ public class SupplierHandler : ISupplierHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.Supplier.Name.Missing"));
         }
 
-        if (command.Code.Length > 10) {
+        if (command.Code.Length > SupplierValidation.MaxSupplierCodeLength) {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Supplier.Code.TooLong"));
         }
 
-        if (command.Name.Length > 30) {
+        if (command.Name.Length > SupplierValidation.MaxSupplierNameLength) {
             return Result.Fail(ApplicationError.ValidationError("KernelError.Supplier.Name.TooLong"));
         }
 

@@ -36,17 +36,17 @@ public class EmployeeScheduleItemHandler : IEmployeeScheduleItemHandler
         }
 
         // Validate length
-        if (command.Code?.Length > 2)
+        if (command.Code?.Length > EmployeeScheduleItemValidation.MaxScheduleCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.Code.TooLong"));
         }
 
-        if (command.Description.Length > 60)
+        if (command.Description.Length > EmployeeScheduleItemValidation.MaxScheduleDescriptionLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.Name.TooLong"));
         }
 
-        if (command.HtmlColor.Length > 7)
+        if (command.HtmlColor.Length > EmployeeScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.HtmlColor.TooLong"));
         }
@@ -58,7 +58,7 @@ public class EmployeeScheduleItemHandler : IEmployeeScheduleItemHandler
         }
 
         // Validate : HtmlColor
-        if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != 7)
+        if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != EmployeeScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.HtmlColor.Invalid"));
         }
@@ -113,23 +113,23 @@ public class EmployeeScheduleItemHandler : IEmployeeScheduleItemHandler
         }
 
         // Validate length
-        if (command.Code?.Length > 2)
+        if (command.Code?.Length > EmployeeScheduleItemValidation.MaxScheduleCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.Code.TooLong"));
         }
 
-        if (command.Description.Length > 60)
+        if (command.Description.Length > EmployeeScheduleItemValidation.MaxScheduleDescriptionLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.Name.TooLong"));
         }
 
-        if (command.HtmlColor.Length > 7)
+        if (command.HtmlColor.Length > EmployeeScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.HtmlColor.TooLong"));
         }
 
         // Validate : HtmlColor
-        if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != 7)
+        if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != EmployeeScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError("KernelError.EmployeeScheduleItem.HtmlColor.Invalid"));
         }

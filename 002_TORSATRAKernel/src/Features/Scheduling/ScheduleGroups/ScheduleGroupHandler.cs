@@ -31,7 +31,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
 
             // 60 matches the HasMaxLength(60) column limit in ScheduleGroupsDatabaseModel. Change
             // both together, or SaveChanges fails on longer names.
-            if (command.Name.Length > 60)
+            if (command.Name.Length > ScheduleGroupValidation.MaxScheduleGroupNameLength)
             {
                 return Result.Fail<ScheduleGroupDto>(ApplicationError.ValidationError("KernelError.ScheduleGroup.Name.TooLong"));
             }
@@ -90,7 +90,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
                 return Result.Fail<ScheduleGroupDto>(ApplicationError.ValidationError("KernelError.ScheduleGroup.Name.Missing"));
             }
 
-            if (command.Name.Length > 60)
+            if (command.Name.Length > ScheduleGroupValidation.MaxScheduleGroupNameLength)
             {
                 return Result.Fail<ScheduleGroupDto>(ApplicationError.ValidationError("KernelError.ScheduleGroup.Name.TooLong"));
             }

@@ -39,13 +39,13 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
             if (string.IsNullOrEmpty(command.HtmlColor))
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Missing"));
 
-            if (command.Code?.Length > 2)
+            if (command.Code?.Length > VacationScheduleItemValidation.MaxScheduleCodeLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Code.TooLong"));
 
-            if (command.Description.Length > 60)
+            if (command.Description.Length > VacationScheduleItemValidation.MaxScheduleDescriptionLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Name.TooLong"));
 
-            if (command.HtmlColor.Length > 7)
+            if (command.HtmlColor.Length > VacationScheduleItemValidation.MaxHtmlColorLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.TooLong"));
 
             // Add accepts 0 to 24 hours inclusive, while Edit requires at least 1.
@@ -54,7 +54,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
 
             // Together with the length check this enforces exactly '#' plus six characters, for
             // example "#1A2B3C"; the characters after '#' are not checked.
-            if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != 7)
+            if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != VacationScheduleItemValidation.MaxHtmlColorLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Invalid"));
 
             // Descriptions must be unique; the comparison runs in the database, so case
@@ -105,13 +105,13 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
             if (string.IsNullOrEmpty(command.HtmlColor))
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Missing"));
 
-            if (command.Code?.Length > 2)
+            if (command.Code?.Length > VacationScheduleItemValidation.MaxScheduleCodeLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Code.TooLong"));
 
-            if (command.Description.Length > 60)
+            if (command.Description.Length > VacationScheduleItemValidation.MaxScheduleDescriptionLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Name.TooLong"));
 
-            if (command.HtmlColor.Length > 7)
+            if (command.HtmlColor.Length > VacationScheduleItemValidation.MaxHtmlColorLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.TooLong"));
 
             // The built-in item stores 0 hours, so an edit of it must still send 1 to 24 here even
@@ -119,7 +119,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
             if (command.Hours > 24 || command.Hours < 1)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.Hours.Invalid"));
 
-            if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != 7)
+            if (!command.HtmlColor.StartsWith("#") || command.HtmlColor.Length != VacationScheduleItemValidation.MaxHtmlColorLength)
                 return Result.Fail(ApplicationError.ValidationError("KernelError.VacationScheduleItem.HtmlColor.Invalid"));
 
             // Excluding the edited record's own Id lets an item be saved again under its current

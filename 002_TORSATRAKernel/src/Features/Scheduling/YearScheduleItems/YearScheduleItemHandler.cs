@@ -38,19 +38,19 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
-        if (command.Code?.Length > 2)
+        if (command.Code?.Length > YearScheduleItemValidation.MaxScheduleCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
 
-        if (command.Description.Length > 60)
+        if (command.Description.Length > YearScheduleItemValidation.MaxScheduleDescriptionLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionTooLong));
         }
 
         // Redundant with the exact-length check below but kept as a separate error key, so a
         // too-long colour reports TooLong rather than Invalid.
-        if (command.HtmlColor.Length > 7)
+        if (command.HtmlColor.Length > YearScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorTooLong));
         }
@@ -63,7 +63,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
 
         // Only the leading '#' and total length of 7 are checked, so "#GGGGGG" is accepted; the
         // hex digits are not validated.
-        if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != 7)
+        if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != YearScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorInvalid));
         }
@@ -135,17 +135,17 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorMissing));
         }
 
-        if (command.Code?.Length > 2)
+        if (command.Code?.Length > YearScheduleItemValidation.MaxScheduleCodeLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.CodeTooLong));
         }
 
-        if (command.Description.Length > 60)
+        if (command.Description.Length > YearScheduleItemValidation.MaxScheduleDescriptionLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.DescriptionTooLong));
         }
 
-        if (command.HtmlColor.Length > 7)
+        if (command.HtmlColor.Length > YearScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorTooLong));
         }
@@ -155,7 +155,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HoursInvalid));
         }
 
-        if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != 7)
+        if (!command.HtmlColor.StartsWith('#') || command.HtmlColor.Length != YearScheduleItemValidation.MaxHtmlColorLength)
         {
             return Result.Fail(ApplicationError.ValidationError(YearScheduleItemErrors.HtmlColorInvalid));
         }
