@@ -62,21 +62,21 @@ public class GridMatrix
             return true;
         }
 
-        int maxColumnCount = 0;
+        int maxColumnIndex = 0;
 
         foreach (var row in Matrix)
         {
             // Max throws on an empty row, so a row added to Matrix must hold at least one cell.
-            int maxColumnCountInRow = row.Value.Select(c => c.Key).Max();
-            if (maxColumnCountInRow > maxColumnCount)
+            int maxColumnIndexInRow = row.Value.Select(c => c.Key).Max();
+            if (maxColumnIndexInRow > maxColumnIndex)
             {
-                maxColumnCount = maxColumnCountInRow;
+                maxColumnIndex = maxColumnIndexInRow;
             }
         }
 
         // Compares a count with a zero-based index, so a cell at index 3 needs at least 4
         // columns for column 3 to exist.
-        return Columns.Count > maxColumnCount;
+        return Columns.Count > maxColumnIndex;
     }
 
     /// <summary>

@@ -65,10 +65,10 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                     // vacation item added.
                     if (operationalItem == null)
                     {
-                        List<ScheduleItemDto> system = await _dbContext.VacationScheduleItems.AsNoTracking().Where(c => !c.IsSystem)
+                        List<ScheduleItemDto> vacationItems = await _dbContext.VacationScheduleItems.AsNoTracking().Where(c => !c.IsSystem)
                             .ScheduleItemToDto().ToListAsync();
 
-                        result.AddRange(system);
+                        result.AddRange(vacationItems);
                     }
                     else
                     {
@@ -80,8 +80,8 @@ namespace TORSATRA.Kernel.Common.Scheduling.Readers
                 // items without them.
                 if (filter == ScheduleItemsType.EmployeeProject)
                 {
-                    List<ScheduleItemDto> raw = await _dbContext.EmployeeScheduleItems.AsNoTracking().ScheduleItemToDto().ToListAsync();
-                    result.AddRange(raw);
+                    List<ScheduleItemDto> employeeItems = await _dbContext.EmployeeScheduleItems.AsNoTracking().ScheduleItemToDto().ToListAsync();
+                    result.AddRange(employeeItems);
                 }
 
                 return Result.Ok(result);

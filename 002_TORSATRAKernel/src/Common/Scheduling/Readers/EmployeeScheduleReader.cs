@@ -531,11 +531,11 @@ internal class EmployeeScheduleReader(ApplicationDbContext dbContext,ILogger<IEm
                 c.ScheduleType.Description, c.ScheduleType.Hours, ScheduleItemType.Vacation));
                 // Bookings across all of the project's groups are merged into one calendar. When
                 // two groups book the same day, the row read last overwrites the earlier one.
-                var projectScheduleGroup = projectSchedule.Where(c => c.EmployeeId == employee.Id).ToList();
+                var employeeProjectSchedule = projectSchedule.Where(c => c.EmployeeId == employee.Id).ToList();
 
                 var dic = new Dictionary<DateOnly, ScheduleItemDto>();
 
-                foreach (var item in projectScheduleGroup)
+                foreach (var item in employeeProjectSchedule)
                 {
                     if (!withVacationAndYearItems)
                     {

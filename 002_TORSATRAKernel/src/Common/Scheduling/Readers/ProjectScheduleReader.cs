@@ -55,7 +55,7 @@ internal class ProjectScheduleReader : IProjectScheduleReader
     {
         try
         {
-            var groups = await _dbContext.ScheduleGroupProjectLinks
+            var projectLinks = await _dbContext.ScheduleGroupProjectLinks
                 .AsNoTracking()
                 .Include(link => link.Project)
                 .Where(c => c.ScheduleGroup.DepartmentId == departmentId)
@@ -64,7 +64,7 @@ internal class ProjectScheduleReader : IProjectScheduleReader
 
             // Groups with no active projects do not appear as keys at all, rather than mapping to
             // an empty list.
-            var result = groups
+            var result = projectLinks
                 .GroupBy(c => c.ScheduleGroupId)
                 .ToDictionary(
                     group => group.Key,

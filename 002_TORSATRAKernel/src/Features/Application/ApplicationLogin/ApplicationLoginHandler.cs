@@ -15,10 +15,10 @@ namespace TORSATRA.Kernel.Features.Application.ApplicationLogin
         private readonly ILogger<IApplicationLoginHandler> _logger;
         private readonly IPasswordHasher<ApplicationLoginRecord> _passwordHasher;
 
-        public ApplicationLoginHandler(ApplicationDbContext dbContext, IPasswordHasher<ApplicationLoginRecord> passwordHasherILogger, ILogger<IApplicationLoginHandler> logger)
+        public ApplicationLoginHandler(ApplicationDbContext dbContext, IPasswordHasher<ApplicationLoginRecord> passwordHasher, ILogger<IApplicationLoginHandler> logger)
         {
             _dbContext = dbContext;
-            _passwordHasher = passwordHasherILogger;
+            _passwordHasher = passwordHasher;
             _logger = logger;
         }
 

@@ -187,11 +187,11 @@ public class UserRightsHandler : IUserRightsHandler
 
         // This runs outside the try, so a database error here escapes to the caller instead of
         // becoming an ExceptionDetected result.
-        var employee = await _dbContext
+        var employeeExists = await _dbContext
             .Employees
             .AnyAsync(p => p.Id == command.EmployeeId);
 
-        if (!employee)
+        if (!employeeExists)
         {
             return Result.Fail(
                 ApplicationError.ValidationError("UserRights.EmployeeId.Invalid"));

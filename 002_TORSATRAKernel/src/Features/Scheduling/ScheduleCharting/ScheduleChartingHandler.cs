@@ -186,10 +186,10 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 
 				// Availability is fetched first; if it fails, the scheduled series is never
 				// requested.
-				var vacationSerieResult = await _scheduleChartingBuilder.GetAvgAvailibleEmployeeAmountChartSerie(command.DepartmentId, startDate, endDate, "#0000FF", command.TimeScale);
-				if (vacationSerieResult.IsFailed)
+				var availableSerieResult = await _scheduleChartingBuilder.GetAvgAvailibleEmployeeAmountChartSerie(command.DepartmentId, startDate, endDate, "#0000FF", command.TimeScale);
+				if (availableSerieResult.IsFailed)
 				{
-					return Result.Fail(vacationSerieResult.Errors);
+					return Result.Fail(availableSerieResult.Errors);
 				}
 
 				// The scheduled series is grey so it stays distinct from the blue availability
@@ -201,7 +201,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 				}
 
 				// Series order is availability first, then scheduled.
-				return Result.Ok(new ChartDto("Charting.AvailibleVsScheduledEmployeeAmount", "Charting.Time", "Charting.Amount", new List<ChartSerieDto> { vacationSerieResult.Value, scheduleSerieResult.Value }));
+				return Result.Ok(new ChartDto("Charting.AvailibleVsScheduledEmployeeAmount", "Charting.Time", "Charting.Amount", new List<ChartSerieDto> { availableSerieResult.Value, scheduleSerieResult.Value }));
 			}
 			catch (Exception ex)
 			{
@@ -248,10 +248,10 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 
 				// Availability hours are fetched first; a failure stops before the scheduled hours
 				// are requested.
-				var vacationSerieResult = await _scheduleChartingBuilder.GetTotalAvailibleEmployeeHoursChartSerie(command.DepartmentId, startDate, endDate, "#0000FF", command.TimeScale);
-				if (vacationSerieResult.IsFailed)
+				var availableSerieResult = await _scheduleChartingBuilder.GetTotalAvailibleEmployeeHoursChartSerie(command.DepartmentId, startDate, endDate, "#0000FF", command.TimeScale);
+				if (availableSerieResult.IsFailed)
 				{
-					return Result.Fail(vacationSerieResult.Errors);
+					return Result.Fail(availableSerieResult.Errors);
 				}
 
 				var scheduleSerieResult = await _scheduleChartingBuilder.GetTotalScheduledEmployeeHoursChartSerie(command.DepartmentId, startDate, endDate, "#666666", command.TimeScale);
@@ -260,7 +260,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleCharting
 					return Result.Fail(scheduleSerieResult.Errors);
 				}
 
-				return Result.Ok(new ChartDto("Charting.AvailibleVsScheduledEmployeeHours", "Charting.Time", "Charting.Hours", new List<ChartSerieDto> { vacationSerieResult.Value, scheduleSerieResult.Value }));
+				return Result.Ok(new ChartDto("Charting.AvailibleVsScheduledEmployeeHours", "Charting.Time", "Charting.Hours", new List<ChartSerieDto> { availableSerieResult.Value, scheduleSerieResult.Value }));
 			}
 			catch (Exception ex)
 			{

@@ -178,7 +178,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
             {
                 // Include is redundant alongside the Select projection, which joins Department and
                 // Branch on its own.
-                var input = await _dbContext
+                var scheduleGroup = await _dbContext
                     .ScheduleGroups
                     .AsNoTracking()
                     .Include(link => link.Department)
@@ -186,12 +186,12 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
                     .ScheduleGroupToDto()
                     .FirstOrDefaultAsync();
 
-                if (input == null)
+                if (scheduleGroup == null)
                 {
                     return Result.Fail<ScheduleGroupDto>(ApplicationError.NotFound("KernelError.ScheduleGroup.NotFound"));
                 }
 
-                return Result.Ok(input);
+                return Result.Ok(scheduleGroup);
             }
             catch (Exception ex)
             {
