@@ -192,8 +192,7 @@ namespace WebService.Controllers
                     objEmail.Subject = subject; 
                     objEmail.EmailType = subject.ToString();
                     objEmail.IsSuccess = "N";
-                    Email _objemail = objEmail;
-                    int? _AuditId = new Emails().createEmail(_objemail);
+                    int? _AuditId = new Emails().createEmail(objEmail);
                     throw e;
                 }
                 }
@@ -317,9 +316,8 @@ namespace WebService.Controllers
                         objEmail.EmailType = subject.ToString();
                         objEmail.IsSuccess = "Y";
                         objEmail.CCEmail = mail.CC.ToString();
-                        Email _objemail =objEmail;
                         from_to = mail.From.ToString();
-                        int? _AuditId = new Emails().createEmail(_objemail);
+                        int? _AuditId = new Emails().createEmail(objEmail);
                     }
                     catch (Exception es)
                     {  
@@ -337,8 +335,7 @@ namespace WebService.Controllers
                 objEmail.IsSuccess = "N";
                 // Only this variant stores the exception text in the failure row.
                 objEmail.Exception = e.ToString();
-                Email _objemail = objEmail;
-                int? _AuditId = new Emails().createEmail(_objemail);
+                int? _AuditId = new Emails().createEmail(objEmail);
                 throw e;
             }
             });
@@ -396,8 +393,7 @@ namespace WebService.Controllers
                     objEmail.SenderName = mail.From.ToString();
                     objEmail.EmailType = subject.ToString();
                     objEmail.IsSuccess = "Y";
-                    Email _objemail = objEmail;
-                    int? _AuditId = new Emails().createEmail(_objemail);
+                    int? _AuditId = new Emails().createEmail(objEmail);
                 }
                 catch (Exception es)
                 {
@@ -416,8 +412,7 @@ namespace WebService.Controllers
                 objEmail.SenderName = mail.From?.ToString();
                 objEmail.EmailType = subject.ToString();
                 objEmail.IsSuccess = "N";
-                Email _objemail = objEmail;
-                int? _AuditId = new Emails().createEmail(_objemail);
+                int? _AuditId = new Emails().createEmail(objEmail);
                 // The log message holds the inner exception and the message text; the full
                 // exception is passed to log4net as well.
                 string Message = "Error in: SendHtmlCCEmail" + e.InnerException?.ToString() + ". Error Message:" + e.Message.ToString();
@@ -479,8 +474,7 @@ namespace WebService.Controllers
                         objEmail.SenderName = mail.From.ToString();
                         objEmail.EmailType = subject.ToString();
                         objEmail.IsSuccess = "Y";
-                        Email _objemail = objEmail;
-                        int? _AuditId = new Emails().createEmail(_objemail);
+                        int? _AuditId = new Emails().createEmail(objEmail);
                     }
                     catch (Exception es)
                     {
@@ -498,8 +492,7 @@ namespace WebService.Controllers
                     // The failure row records the senderAddress argument, while the success row
                     // records the SMTP user used as From.
                     objEmail.SenderName = senderAddress;
-                    Email _objemail = objEmail;
-                    int? _AuditId = new Emails().createEmail(_objemail);
+                    int? _AuditId = new Emails().createEmail(objEmail);
                     CommonUtils.Log4NetWriteRequestLog("POST", "SendHtmlEmail", "Sending Email Error", e, "LinkNetworkAPIRequestProcess");
                     throw e;
                 }

@@ -154,8 +154,7 @@ namespace WebService.Controllers
                     }
                     WayBillGenerationRequest.DeclaredValue = DeclareValue;
                     WayBillGenerationRequest.itemdtl = dlidt;
-                    bool Result = await WayBillGeneration(WayBillGenerationRequest, OrderID);
-                    Res = Result;
+                    Res = await WayBillGeneration(WayBillGenerationRequest, OrderID);
                 }
             }
             catch (Exception ex)

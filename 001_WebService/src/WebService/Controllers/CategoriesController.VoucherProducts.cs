@@ -227,7 +227,7 @@ namespace WebService.Controllers
                                 ProductFeaturedEndDate = Convert.ToDateTime("2023-11-11"),
                                 ProductHotDealEndDate = null,
                                 ProductDiscountEndDate = Convert.ToDateTime("2023-11-11"),
-                                ProductDiscountPercentage = Convert.ToInt32(10),
+                                ProductDiscountPercentage = 10,
                                 ChristmasGiftEndDate = null,
                                 ExpressDeliveryEndDate = null,
                                 NewsEndDate = null,

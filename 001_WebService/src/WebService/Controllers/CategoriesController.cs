@@ -205,7 +205,7 @@ namespace WebService.Controllers
             }
             else
             {
-                pagingInfo.TotalItemsCount = categories[0].TotalItemsCount.HasValue == true ? (int)categories[0].TotalItemsCount.Value : 0;
+                pagingInfo.TotalItemsCount = categories[0].TotalItemsCount.HasValue == true ? categories[0].TotalItemsCount.Value : 0;
                 categories.Select(s => { s.TotalItemsCount = null; return s; }).ToList();
             }
             pagingInfo.ItemsCollection = categories;
@@ -563,7 +563,7 @@ namespace WebService.Controllers
 			}
 			else
 			{
-				pagingInfo.TotalItemsCount = pagingInfo.TotalItemsCount = categories[0].TotalItemsCount.HasValue == true ? (int)categories[0].TotalItemsCount.Value : 0;
+				pagingInfo.TotalItemsCount = categories[0].TotalItemsCount.HasValue == true ? categories[0].TotalItemsCount.Value : 0;
 				categories.Select(p => { p.TotalItemsCount = null; return p; }).ToList();
 			}
 			pagingInfo.ItemsCollection = categories;

@@ -1093,8 +1093,7 @@ namespace WebService.Controllers
                 using (System.Security.Cryptography.RSACryptoServiceProvider rsa =
                 (System.Security.Cryptography.RSACryptoServiceProvider)certs.PublicKey.Key)
                 {
-                    byte[] plaintextarr = secretkeyByte;
-                    byte[] encryptedData = rsa.Encrypt(plaintextarr, System.Security.Cryptography.RSAEncryptionPadding.Pkcs1);
+                    byte[] encryptedData = rsa.Encrypt(secretkeyByte, System.Security.Cryptography.RSAEncryptionPadding.Pkcs1);
                     strBase64OutPut = Convert.ToBase64String(encryptedData);
                 }
             }

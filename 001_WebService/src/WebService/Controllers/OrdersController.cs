@@ -491,7 +491,7 @@ namespace WebService.Controllers
                     {
                         var theOrder = new DataLayer.Orders().getOrder(order_id, "en", false, true);
 
-                        new DataLayer.UserBudgets().ReduceUserBudget(order_id, (decimal)theOrder.OrderCurrentAmountWithVAT);                       
+                        new DataLayer.UserBudgets().ReduceUserBudget(order_id, theOrder.OrderCurrentAmountWithVAT);                       
                     }
 
                     try

@@ -1074,7 +1074,7 @@ namespace WebService.Controllers
 
             for (int row = 0; row < Result.Rows.Count; row++)
             {
-                Response.UserName = Convert.ToString(Result.Rows[row][1].ToString());
+                Response.UserName = Result.Rows[row][1].ToString();
                 Response.UserId = Convert.ToInt32(Result.Rows[row][0].ToString());
                 CustomerID = Convert.ToInt32(Result.Rows[row][2].ToString());
 

@@ -49,8 +49,8 @@ namespace WebService.Controllers
                 string receipt = $"{HttpContext.Current.Request.QueryString[$"userID"]}_{DateTime.Now.ToString("yyyyMMddHHmmss")}";
                 int userID = Convert.ToInt32(HttpContext.Current.Request.QueryString[$"userID"]);
                 decimal amount = 0;
-                var razorpaySecretKey = ConfigurationManager.AppSettings["RazorPayKey"];
-                var razorpayKeyID = ConfigurationManager.AppSettings["RazorPaySecret"];
+                var razorpayKeyID = ConfigurationManager.AppSettings["RazorPayKey"];
+                var razorpaySecretKey = ConfigurationManager.AppSettings["RazorPaySecret"];
 
                 DataTable dt = new Wallets().GetTopUpAmountAndDomainName(walletPlanID, userID);
                 if (dt.Rows.Count > 0)
@@ -69,9 +69,7 @@ namespace WebService.Controllers
                         {"payment_capture", 0}
                     };
 
-                string apiKey = razorpaySecretKey;
-                string secretKey = razorpayKeyID;
-                RazorpayClient client = new RazorpayClient(apiKey, secretKey);
+                RazorpayClient client = new RazorpayClient(razorpayKeyID, razorpaySecretKey);
 
                 // Request the order creation from Razorpay SDK
                 var orderResponse = client.Order.Create(options);
@@ -79,7 +77,7 @@ namespace WebService.Controllers
                 var data = new
                 {
                     id = orderResponse["id"].ToString(),
-                    amount = Convert.ToDecimal(amount / 100),
+                    amount = amount / 100,
                     domainName = domainName.ToString()
                 };
 
