@@ -57,12 +57,12 @@ namespace WebService.Controllers
 
                         if (dsexcelRecords.Tables.Count > 0)
                         {
-                            DataTable dtStudentRecords = dsexcelRecords.Tables[0];
+                            DataTable dtSheetRows = dsexcelRecords.Tables[0];
 
-                            for (int i = 0; i < dtStudentRecords.Rows.Count; i++)
+                            for (int i = 0; i < dtSheetRows.Rows.Count; i++)
                             {
-                                string name = dtStudentRecords.Rows[i][0].ToString();
-                                string email = dtStudentRecords.Rows[i][1].ToString();
+                                string name = dtSheetRows.Rows[i][0].ToString();
+                                string email = dtSheetRows.Rows[i][1].ToString();
                             }
                         }
                         else
@@ -129,40 +129,40 @@ namespace WebService.Controllers
 
                         if (dsexcelRecords.Tables.Count > 0)
                         {
-                            DataTable dtStudentRecords = dsexcelRecords.Tables[0];
+                            DataTable dtSheetRows = dsexcelRecords.Tables[0];
 
 
-                            for (int i = 1; i < dtStudentRecords.Rows.Count; i++)
+                            for (int i = 1; i < dtSheetRows.Rows.Count; i++)
                             {
                                 CreationError ObjCreationError = null;
                                 try
                                 {
                                     User user = new User();
                                     UserResponse userResponse = new UserResponse();
-                                    user.UserName = dtStudentRecords.Rows[i][0].ToString();
-                                    user.Name = dtStudentRecords.Rows[i][1].ToString();
+                                    user.UserName = dtSheetRows.Rows[i][0].ToString();
+                                    user.Name = dtSheetRows.Rows[i][1].ToString();
                                     string[] NamePart = user.Name.Trim().Split(' ');
                                     user.FirstName = NamePart[0];
                                     user.LastName = NamePart.Length > 1 ? NamePart[1] : NamePart[0];
-                                    user.Password = dtStudentRecords.Rows[i][2].ToString();
-                                    user.Department = dtStudentRecords.Rows[i][3].ToString();
-                                    user.JobPosition = dtStudentRecords.Rows[i][4].ToString();
-                                    user.RoleCode = dtStudentRecords.Rows[i][5].ToString();
+                                    user.Password = dtSheetRows.Rows[i][2].ToString();
+                                    user.Department = dtSheetRows.Rows[i][3].ToString();
+                                    user.JobPosition = dtSheetRows.Rows[i][4].ToString();
+                                    user.RoleCode = dtSheetRows.Rows[i][5].ToString();
                                     user.CurrencyID = 20;
                                     user.LanguageID = 1;
-                                    user.CompanyName = dtStudentRecords.Rows[i][8].ToString();
-                                    user.PhoneNumber = dtStudentRecords.Rows[i][9].ToString();
-                                    user.Email = dtStudentRecords.Rows[i][10].ToString();
-                                    user.EmailForInvoices = dtStudentRecords.Rows[i][11].ToString();
-                                    user.Address = dtStudentRecords.Rows[i][12].ToString();
-                                    user.Address2 = dtStudentRecords.Rows[i][13].ToString();
-                                    user.Address3 = dtStudentRecords.Rows[i][14].ToString();
-                                    user.City = dtStudentRecords.Rows[i][15].ToString();
-                                    user.PostalCode = dtStudentRecords.Rows[i][16].ToString();
+                                    user.CompanyName = dtSheetRows.Rows[i][8].ToString();
+                                    user.PhoneNumber = dtSheetRows.Rows[i][9].ToString();
+                                    user.Email = dtSheetRows.Rows[i][10].ToString();
+                                    user.EmailForInvoices = dtSheetRows.Rows[i][11].ToString();
+                                    user.Address = dtSheetRows.Rows[i][12].ToString();
+                                    user.Address2 = dtSheetRows.Rows[i][13].ToString();
+                                    user.Address3 = dtSheetRows.Rows[i][14].ToString();
+                                    user.City = dtSheetRows.Rows[i][15].ToString();
+                                    user.PostalCode = dtSheetRows.Rows[i][16].ToString();
                                     user.Country = "IN";
-                                    bool IsAddressRequired = string.IsNullOrEmpty(dtStudentRecords.Rows[i][18].ToString()) ? false : dtStudentRecords.Rows[i][18].ToString().ToUpper() == "Y" ? true : false;
-                                    user.isSameAsInvoiceAddress = IsAddressRequired;
-                                    if (IsAddressRequired)
+                                    bool IsSameAsInvoiceAddress = string.IsNullOrEmpty(dtSheetRows.Rows[i][18].ToString()) ? false : dtSheetRows.Rows[i][18].ToString().ToUpper() == "Y" ? true : false;
+                                    user.isSameAsInvoiceAddress = IsSameAsInvoiceAddress;
+                                    if (IsSameAsInvoiceAddress)
                                     {
                                         user.DeliveryCompanyName = user.CompanyName;
                                         user.DeliveryPhoneNumber = user.PhoneNumber;
@@ -174,26 +174,26 @@ namespace WebService.Controllers
                                         user.DeliveryEmail = user.Email;
                                         user.DeliveryContactPerson = user.Name;
                                         user.DeliveryPostalCode = user.PostalCode;
-                                        user.DeliveryInstructions = dtStudentRecords.Rows[i][28].ToString();
+                                        user.DeliveryInstructions = dtSheetRows.Rows[i][28].ToString();
                                     }
                                     else
                                     {
-                                        user.DeliveryCompanyName = dtStudentRecords.Rows[i][19].ToString();
-                                        user.DeliveryPhoneNumber = dtStudentRecords.Rows[i][20].ToString();
-                                        user.DeliveryAddress = dtStudentRecords.Rows[i][21].ToString();
-                                        user.DeliveryAddress2 = dtStudentRecords.Rows[i][22].ToString();
-                                        user.DeliveryAddress3 = dtStudentRecords.Rows[i][23].ToString();
-                                        user.DeliveryCity = dtStudentRecords.Rows[i][24].ToString();
+                                        user.DeliveryCompanyName = dtSheetRows.Rows[i][19].ToString();
+                                        user.DeliveryPhoneNumber = dtSheetRows.Rows[i][20].ToString();
+                                        user.DeliveryAddress = dtSheetRows.Rows[i][21].ToString();
+                                        user.DeliveryAddress2 = dtSheetRows.Rows[i][22].ToString();
+                                        user.DeliveryAddress3 = dtSheetRows.Rows[i][23].ToString();
+                                        user.DeliveryCity = dtSheetRows.Rows[i][24].ToString();
                                         user.DeliveryCountry = "IN";
-                                        user.DeliveryEmail = dtStudentRecords.Rows[i][26].ToString();
-                                        user.DeliveryContactPerson = dtStudentRecords.Rows[i][27].ToString();
-                                        user.DeliveryPostalCode = dtStudentRecords.Rows[i][29].ToString();
-                                        user.DeliveryInstructions = dtStudentRecords.Rows[i][28].ToString();
+                                        user.DeliveryEmail = dtSheetRows.Rows[i][26].ToString();
+                                        user.DeliveryContactPerson = dtSheetRows.Rows[i][27].ToString();
+                                        user.DeliveryPostalCode = dtSheetRows.Rows[i][29].ToString();
+                                        user.DeliveryInstructions = dtSheetRows.Rows[i][28].ToString();
                                     }
-                                    user.VAT = dtStudentRecords.Rows[i][30].ToString();
-                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i][31].ToString()) ? 0 : Convert.ToDecimal(dtStudentRecords.Rows[i][31]);
-                                    user.Comment = dtStudentRecords.Rows[i][32].ToString();
-                                    user.IsRequireUsersApproved = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i][33].ToString()) ? false : dtStudentRecords.Rows[i][33].ToString().ToUpper() == "Y" ? true : false;
+                                    user.VAT = dtSheetRows.Rows[i][30].ToString();
+                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i][31].ToString()) ? 0 : Convert.ToDecimal(dtSheetRows.Rows[i][31]);
+                                    user.Comment = dtSheetRows.Rows[i][32].ToString();
+                                    user.IsRequireUsersApproved = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i][33].ToString()) ? false : dtSheetRows.Rows[i][33].ToString().ToUpper() == "Y" ? true : false;
                                     user.isDeleted = false;
                                     user.PaymentByCard = false;
                                     user.PaymentByInvoice = false;
@@ -218,7 +218,7 @@ namespace WebService.Controllers
                                 {
                                     if (ObjCreationError == null) ObjCreationError = new CreationError();
                                     ObjCreationError.Error = "Unable to create the login.Please try again";
-                                    ObjCreationError.UserName = dtStudentRecords.Rows[i][0].ToString();
+                                    ObjCreationError.UserName = dtSheetRows.Rows[i][0].ToString();
                                     ObjCreationErrorList.Add(ObjCreationError);
                                 }
                             }
@@ -312,41 +312,41 @@ namespace WebService.Controllers
 
                         if (dsexcelRecords.Tables.Count > 0)
                         {
-                            DataTable dtStudentRecords = dsexcelRecords.Tables[0];
+                            DataTable dtSheetRows = dsexcelRecords.Tables[0];
 
 
-                            for (int i = 1; i < dtStudentRecords.Rows.Count; i++)
+                            for (int i = 1; i < dtSheetRows.Rows.Count; i++)
                             {
                                 CreationError ObjCreationError = null;
                                 try
                                 {
                                     User user = new User();
                                     UserResponse userResponse = new UserResponse();
-                                    user.FirstName = dtStudentRecords.Rows[i][0].ToString().Trim();
-                                    user.LastName = dtStudentRecords.Rows[i][1].ToString().Trim();
-                                    user.Name = dtStudentRecords.Rows[i][0].ToString().Trim() + " " + dtStudentRecords.Rows[i][1].ToString().Trim();
-                                    user.Email = dtStudentRecords.Rows[i][2].ToString().Trim();
+                                    user.FirstName = dtSheetRows.Rows[i][0].ToString().Trim();
+                                    user.LastName = dtSheetRows.Rows[i][1].ToString().Trim();
+                                    user.Name = dtSheetRows.Rows[i][0].ToString().Trim() + " " + dtSheetRows.Rows[i][1].ToString().Trim();
+                                    user.Email = dtSheetRows.Rows[i][2].ToString().Trim();
                                     user.UserName = user.Email;
                                     user.Password = CreateRandomPassword(6);
-                                    user.PhoneNumber = dtStudentRecords.Rows[i][3].ToString().Trim();
-                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i][4].ToString()) ? 0 : Convert.ToDecimal(dtStudentRecords.Rows[i][4]);
-                                    user.CompanyName = dtStudentRecords.Rows[i][5].ToString().Trim();
-                                    user.Department = dtStudentRecords.Rows[i][6].ToString().Trim();
-                                    user.JobPosition = dtStudentRecords.Rows[i][7].ToString().Trim();
+                                    user.PhoneNumber = dtSheetRows.Rows[i][3].ToString().Trim();
+                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i][4].ToString()) ? 0 : Convert.ToDecimal(dtSheetRows.Rows[i][4]);
+                                    user.CompanyName = dtSheetRows.Rows[i][5].ToString().Trim();
+                                    user.Department = dtSheetRows.Rows[i][6].ToString().Trim();
+                                    user.JobPosition = dtSheetRows.Rows[i][7].ToString().Trim();
                                     user.RoleCode = "User";
-                                    user.WorkSite = dtStudentRecords.Rows[i][8].ToString().Trim();
-                                    user.City = dtStudentRecords.Rows[i][9].ToString();
+                                    user.WorkSite = dtSheetRows.Rows[i][8].ToString().Trim();
+                                    user.City = dtSheetRows.Rows[i][9].ToString();
                                     user.Country = "IN";
                                     user.CurrencyID = 20;
                                     user.LanguageID = 1;
-                                    user.EmailForInvoices = dtStudentRecords.Rows[i][13].ToString();
-                                    user.Address = dtStudentRecords.Rows[i][14].ToString();
-                                    user.Address2 = dtStudentRecords.Rows[i][15].ToString();
-                                    user.Address3 = dtStudentRecords.Rows[i][16].ToString();
-                                    user.PostalCode = dtStudentRecords.Rows[i][17].ToString();
-                                    bool IsAddressRequired = string.IsNullOrEmpty(dtStudentRecords.Rows[i][18].ToString()) ? false : dtStudentRecords.Rows[i][18].ToString().ToUpper() == "Y" ? true : false;
-                                    user.isSameAsInvoiceAddress = IsAddressRequired;
-                                    if (IsAddressRequired)
+                                    user.EmailForInvoices = dtSheetRows.Rows[i][13].ToString();
+                                    user.Address = dtSheetRows.Rows[i][14].ToString();
+                                    user.Address2 = dtSheetRows.Rows[i][15].ToString();
+                                    user.Address3 = dtSheetRows.Rows[i][16].ToString();
+                                    user.PostalCode = dtSheetRows.Rows[i][17].ToString();
+                                    bool IsSameAsInvoiceAddress = string.IsNullOrEmpty(dtSheetRows.Rows[i][18].ToString()) ? false : dtSheetRows.Rows[i][18].ToString().ToUpper() == "Y" ? true : false;
+                                    user.isSameAsInvoiceAddress = IsSameAsInvoiceAddress;
+                                    if (IsSameAsInvoiceAddress)
                                     {
                                         user.DeliveryCompanyName = user.CompanyName;
                                         user.DeliveryPhoneNumber = user.PhoneNumber;
@@ -358,25 +358,25 @@ namespace WebService.Controllers
                                         user.DeliveryEmail = user.Email;
                                         user.DeliveryContactPerson = user.Name;
                                         user.DeliveryPostalCode = user.PostalCode;
-                                        user.DeliveryInstructions = dtStudentRecords.Rows[i][28].ToString();
+                                        user.DeliveryInstructions = dtSheetRows.Rows[i][28].ToString();
                                     }
                                     else
                                     {
-                                        user.DeliveryCompanyName = dtStudentRecords.Rows[i][19].ToString();
-                                        user.DeliveryPhoneNumber = dtStudentRecords.Rows[i][20].ToString();
-                                        user.DeliveryAddress = dtStudentRecords.Rows[i][21].ToString();
-                                        user.DeliveryAddress2 = dtStudentRecords.Rows[i][22].ToString();
-                                        user.DeliveryAddress3 = dtStudentRecords.Rows[i][23].ToString();
-                                        user.DeliveryCity = dtStudentRecords.Rows[i][24].ToString();
+                                        user.DeliveryCompanyName = dtSheetRows.Rows[i][19].ToString();
+                                        user.DeliveryPhoneNumber = dtSheetRows.Rows[i][20].ToString();
+                                        user.DeliveryAddress = dtSheetRows.Rows[i][21].ToString();
+                                        user.DeliveryAddress2 = dtSheetRows.Rows[i][22].ToString();
+                                        user.DeliveryAddress3 = dtSheetRows.Rows[i][23].ToString();
+                                        user.DeliveryCity = dtSheetRows.Rows[i][24].ToString();
                                         user.DeliveryCountry = "IN";
-                                        user.DeliveryEmail = dtStudentRecords.Rows[i][26].ToString();
-                                        user.DeliveryContactPerson = dtStudentRecords.Rows[i][27].ToString();
-                                        user.DeliveryInstructions = dtStudentRecords.Rows[i][28].ToString();
-                                        user.DeliveryPostalCode = dtStudentRecords.Rows[i][29].ToString();
+                                        user.DeliveryEmail = dtSheetRows.Rows[i][26].ToString();
+                                        user.DeliveryContactPerson = dtSheetRows.Rows[i][27].ToString();
+                                        user.DeliveryInstructions = dtSheetRows.Rows[i][28].ToString();
+                                        user.DeliveryPostalCode = dtSheetRows.Rows[i][29].ToString();
                                     }
-                                    user.VAT = dtStudentRecords.Rows[i][30].ToString();
-                                    user.PanNumer = dtStudentRecords.Rows[i][31].ToString();
-                                    user.IsRequireUsersApproved = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i][32].ToString()) ? false : dtStudentRecords.Rows[i][32].ToString().ToUpper() == "Y" ? true : false;
+                                    user.VAT = dtSheetRows.Rows[i][30].ToString();
+                                    user.PanNumer = dtSheetRows.Rows[i][31].ToString();
+                                    user.IsRequireUsersApproved = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i][32].ToString()) ? false : dtSheetRows.Rows[i][32].ToString().ToUpper() == "Y" ? true : false;
                                     user.isDeleted = false;
                                     user.PaymentByCard = false;
                                     user.PaymentByInvoice = false;
@@ -403,7 +403,7 @@ namespace WebService.Controllers
                                 {
                                     if (ObjCreationError == null) ObjCreationError = new CreationError();
                                     ObjCreationError.Error = "Unable to create the login.Please try again";
-                                    ObjCreationError.UserName = dtStudentRecords.Rows[i][0].ToString();
+                                    ObjCreationError.UserName = dtSheetRows.Rows[i][0].ToString();
                                     ObjCreationErrorList.Add(ObjCreationError);
                                 }
                             }
@@ -604,42 +604,42 @@ namespace WebService.Controllers
 
                         if (dsexcelRecords.Tables.Count > 0)
                         {
-                            DataTable dtStudentRecords = dsexcelRecords.Tables[0];
+                            DataTable dtSheetRows = dsexcelRecords.Tables[0];
 
 
-                            for (int i = 1; i < dtStudentRecords.Rows.Count; i++)
+                            for (int i = 1; i < dtSheetRows.Rows.Count; i++)
                             {
                                 CreationError ObjCreationError = null;
                                 try
                                 {
                                     Product objProduct = new Product();
-                                    objProduct.SupplierID = GetIdforValues(dtStudentRecords.Rows[i][19].ToString().Trim(), "S", customerId);
-                                    objProduct.ProductIdManual = dtStudentRecords.Rows[i][11].ToString().Trim();
+                                    objProduct.SupplierID = GetIdforValues(dtSheetRows.Rows[i][19].ToString().Trim(), "S", customerId);
+                                    objProduct.ProductIdManual = dtSheetRows.Rows[i][11].ToString().Trim();
                                     objProduct.isImported = false;
-                                    objProduct.UndersupplierProductID = dtStudentRecords.Rows[i][25].ToString().Trim();
-                                    objProduct.VisibleOnLinkNetwork = GetBoolValue(dtStudentRecords.Rows[i][43].ToString().Trim());
-                                    objProduct.MinimumOrder = Convert.ToInt32(dtStudentRecords.Rows[i][20].ToString().Trim());
-                                    objProduct.MinimumProductionOrder = Convert.ToInt32(dtStudentRecords.Rows[i][21].ToString().Trim());
-                                    objProduct.DeliveryWeeksFrom = Convert.ToInt32(dtStudentRecords.Rows[i][14].ToString().Trim());
-                                    objProduct.DeliveryWeeksTo = Convert.ToInt32(dtStudentRecords.Rows[i][15].ToString().Trim());
-                                    objProduct.LinkToVideo = dtStudentRecords.Rows[i][55].ToString().Trim();
-                                    objProduct.PiecesPerUnit = Convert.ToInt32(dtStudentRecords.Rows[i][26].ToString().Trim());
-                                    objProduct.FixedUnits = GetBoolValue(dtStudentRecords.Rows[i][27].ToString().Trim());
-                                    objProduct.UnitWeight = Convert.ToDouble(dtStudentRecords.Rows[i][31].ToString().Trim());
-                                    objProduct.UnitHeight = Convert.ToDouble(dtStudentRecords.Rows[i][16].ToString().Trim());
-                                    objProduct.UnitWidth = Convert.ToDouble(dtStudentRecords.Rows[i][17].ToString().Trim());
-                                    objProduct.UnitDepth = Convert.ToDouble(dtStudentRecords.Rows[i][18].ToString().Trim());
-                                    objProduct.UnitsPerCarton = Convert.ToInt32(dtStudentRecords.Rows[i][28].ToString().Trim());
-                                    objProduct.CartonWeight = Convert.ToDouble(dtStudentRecords.Rows[i][29].ToString().Trim());
-                                    objProduct.CartonHeight = Convert.ToDouble(dtStudentRecords.Rows[i][22].ToString().Trim());
-                                    objProduct.CartonWidth = Convert.ToDouble(dtStudentRecords.Rows[i][23].ToString().Trim());
-                                    objProduct.CartonDepth = Convert.ToDouble(dtStudentRecords.Rows[i][24].ToString().Trim());
-                                    objProduct.UnitsOnPallet = Convert.ToInt32(dtStudentRecords.Rows[i][30].ToString().Trim());
-                                    objProduct.CurrencyID = GetIdforValues(dtStudentRecords.Rows[i][36].ToString().Trim(), "C", customerId);
-                                    objProduct.PrintPricesCurrencyID = GetIdforValues(dtStudentRecords.Rows[i][37].ToString().Trim(), "C", customerId);
-                                    objProduct.VisibleDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][48].ToString().Trim()));
-                                    objProduct.DiscontinuedDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][50].ToString().Trim()));
-                                    objProduct.UpdateReminderDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][53].ToString().Trim()));
+                                    objProduct.UndersupplierProductID = dtSheetRows.Rows[i][25].ToString().Trim();
+                                    objProduct.VisibleOnLinkNetwork = GetBoolValue(dtSheetRows.Rows[i][43].ToString().Trim());
+                                    objProduct.MinimumOrder = Convert.ToInt32(dtSheetRows.Rows[i][20].ToString().Trim());
+                                    objProduct.MinimumProductionOrder = Convert.ToInt32(dtSheetRows.Rows[i][21].ToString().Trim());
+                                    objProduct.DeliveryWeeksFrom = Convert.ToInt32(dtSheetRows.Rows[i][14].ToString().Trim());
+                                    objProduct.DeliveryWeeksTo = Convert.ToInt32(dtSheetRows.Rows[i][15].ToString().Trim());
+                                    objProduct.LinkToVideo = dtSheetRows.Rows[i][55].ToString().Trim();
+                                    objProduct.PiecesPerUnit = Convert.ToInt32(dtSheetRows.Rows[i][26].ToString().Trim());
+                                    objProduct.FixedUnits = GetBoolValue(dtSheetRows.Rows[i][27].ToString().Trim());
+                                    objProduct.UnitWeight = Convert.ToDouble(dtSheetRows.Rows[i][31].ToString().Trim());
+                                    objProduct.UnitHeight = Convert.ToDouble(dtSheetRows.Rows[i][16].ToString().Trim());
+                                    objProduct.UnitWidth = Convert.ToDouble(dtSheetRows.Rows[i][17].ToString().Trim());
+                                    objProduct.UnitDepth = Convert.ToDouble(dtSheetRows.Rows[i][18].ToString().Trim());
+                                    objProduct.UnitsPerCarton = Convert.ToInt32(dtSheetRows.Rows[i][28].ToString().Trim());
+                                    objProduct.CartonWeight = Convert.ToDouble(dtSheetRows.Rows[i][29].ToString().Trim());
+                                    objProduct.CartonHeight = Convert.ToDouble(dtSheetRows.Rows[i][22].ToString().Trim());
+                                    objProduct.CartonWidth = Convert.ToDouble(dtSheetRows.Rows[i][23].ToString().Trim());
+                                    objProduct.CartonDepth = Convert.ToDouble(dtSheetRows.Rows[i][24].ToString().Trim());
+                                    objProduct.UnitsOnPallet = Convert.ToInt32(dtSheetRows.Rows[i][30].ToString().Trim());
+                                    objProduct.CurrencyID = GetIdforValues(dtSheetRows.Rows[i][36].ToString().Trim(), "C", customerId);
+                                    objProduct.PrintPricesCurrencyID = GetIdforValues(dtSheetRows.Rows[i][37].ToString().Trim(), "C", customerId);
+                                    objProduct.VisibleDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][48].ToString().Trim()));
+                                    objProduct.DiscontinuedDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][50].ToString().Trim()));
+                                    objProduct.UpdateReminderDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][53].ToString().Trim()));
                                     objProduct.AllowOrderSketch = false;
                                     objProduct.SketchPrice = null;
                                     objProduct.AllowOrderSampleWithoutLogo = false;
@@ -649,48 +649,48 @@ namespace WebService.Controllers
                                     objProduct.SampleWithLogoPrice = null;
                                     objProduct.SampleWithLogoDeliveryDays = null;
                                     objProduct.InspectionFee = null;
-                                    objProduct.isInternalStockProduct = GetBoolValue(dtStudentRecords.Rows[i][12].ToString().Trim());
+                                    objProduct.isInternalStockProduct = GetBoolValue(dtSheetRows.Rows[i][12].ToString().Trim());
                                     objProduct.StockBalance = null;
                                     objProduct.StockBalanceAlert = null;
                                     objProduct.OnStockFromDate = null;
                                     objProduct.NextShipmentDate = null;
                                     objProduct.NextShipmentStockBalance = null;
-                                    objProduct.ProductNewEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][48].ToString().Trim()));
-                                    objProduct.ProductFeaturedEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][51].ToString().Trim()));
+                                    objProduct.ProductNewEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][48].ToString().Trim()));
+                                    objProduct.ProductFeaturedEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][51].ToString().Trim()));
                                     objProduct.ProductHotDealEndDate = null;
-                                    objProduct.ProductDiscountEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtStudentRecords.Rows[i][49].ToString().Trim()));
-                                    objProduct.ProductDiscountPercentage = Convert.ToInt32(dtStudentRecords.Rows[i][52].ToString().Trim());
+                                    objProduct.ProductDiscountEndDate = Convert.ToDateTime(ConvertToDateTimeUtils(dtSheetRows.Rows[i][49].ToString().Trim()));
+                                    objProduct.ProductDiscountPercentage = Convert.ToInt32(dtSheetRows.Rows[i][52].ToString().Trim());
                                     objProduct.ChristmasGiftEndDate = null;
                                     objProduct.ExpressDeliveryEndDate = null;
                                     objProduct.NewsEndDate = null;
                                     objProduct.SpecialOffersEndDate = null;
-                                    objProduct.isIndexedBySearchEngines = GetBoolValue(dtStudentRecords.Rows[i][46].ToString().Trim());
-                                    objProduct.ProductUnitID = GetIdforValues(dtStudentRecords.Rows[i][32].ToString().Trim(), "U", customerId);
-                                    objProduct.isExpressOrderEnabled = GetBoolValue(dtStudentRecords.Rows[i][45].ToString().Trim());
-                                    objProduct.isTransportationFree = GetBoolValue(dtStudentRecords.Rows[i][40].ToString().Trim());
-                                    objProduct.DisableTransportationCostCalculation = GetBoolValue(dtStudentRecords.Rows[i][44].ToString().Trim());
-                                    objProduct.isTransportationHandlingCostFree = GetBoolValue(dtStudentRecords.Rows[i][41].ToString().Trim());
-                                    objProduct.TransportationOriginCountryCode = GetCodeforValues(dtStudentRecords.Rows[i][37].ToString().Trim(), "T");
-                                    objProduct.isVolumeItem = GetBoolValue(dtStudentRecords.Rows[i][47].ToString().Trim());
+                                    objProduct.isIndexedBySearchEngines = GetBoolValue(dtSheetRows.Rows[i][46].ToString().Trim());
+                                    objProduct.ProductUnitID = GetIdforValues(dtSheetRows.Rows[i][32].ToString().Trim(), "U", customerId);
+                                    objProduct.isExpressOrderEnabled = GetBoolValue(dtSheetRows.Rows[i][45].ToString().Trim());
+                                    objProduct.isTransportationFree = GetBoolValue(dtSheetRows.Rows[i][40].ToString().Trim());
+                                    objProduct.DisableTransportationCostCalculation = GetBoolValue(dtSheetRows.Rows[i][44].ToString().Trim());
+                                    objProduct.isTransportationHandlingCostFree = GetBoolValue(dtSheetRows.Rows[i][41].ToString().Trim());
+                                    objProduct.TransportationOriginCountryCode = GetCodeforValues(dtSheetRows.Rows[i][37].ToString().Trim(), "T");
+                                    objProduct.isVolumeItem = GetBoolValue(dtSheetRows.Rows[i][47].ToString().Trim());
                                     objProduct.CreatedByUserID = GetIdforValues(customerId.ToString(), "UI", customerId);
-                                    objProduct.isDeleted = GetBoolValue(dtStudentRecords.Rows[i][39].ToString().Trim());
-                                    objProduct.HSCode = dtStudentRecords.Rows[i][2].ToString().Trim();
-                                    objProduct.CountryOfOrigin = dtStudentRecords.Rows[i][5].ToString().Trim();
-                                    objProduct.MRP = Convert.ToInt32(dtStudentRecords.Rows[i][56].ToString().Trim());
-                                    objProduct.ProductsCategoryID = dtStudentRecords.Rows[i][57].ToString().Trim();
-                                    objProduct.ShippingPrice = Convert.ToInt32(dtStudentRecords.Rows[i][58].ToString().Trim());
+                                    objProduct.isDeleted = GetBoolValue(dtSheetRows.Rows[i][39].ToString().Trim());
+                                    objProduct.HSCode = dtSheetRows.Rows[i][2].ToString().Trim();
+                                    objProduct.CountryOfOrigin = dtSheetRows.Rows[i][5].ToString().Trim();
+                                    objProduct.MRP = Convert.ToInt32(dtSheetRows.Rows[i][56].ToString().Trim());
+                                    objProduct.ProductsCategoryID = dtSheetRows.Rows[i][57].ToString().Trim();
+                                    objProduct.ShippingPrice = Convert.ToInt32(dtSheetRows.Rows[i][58].ToString().Trim());
                                     objProduct.CreatedByCustomerID = CreatedByCustomerId;
                                     objProduct.ProductBulkUploadID = 1;
                                     List<Translation> ObjTranlsation = new List<Translation>();
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductName", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][1].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductH1Name", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][3].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductDescription", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][4].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "OriginCountry", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][5].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductMetaDescription", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][6].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "Material", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][7].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductCardLabel", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][9].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ImageAlternativeText", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][10].ToString().Trim() });
-                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "AdditionalData", Action = ActionOptions.Update, PropertyValue = dtStudentRecords.Rows[i][11].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductName", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][1].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductH1Name", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][3].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductDescription", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][4].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "OriginCountry", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][5].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductMetaDescription", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][6].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "Material", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][7].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ProductCardLabel", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][9].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "ImageAlternativeText", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][10].ToString().Trim() });
+                                    ObjTranlsation.Add(new Translation() { TranslationID = 1, LanguageID = 1, LanguageCode = "en", ObjectType = "Products", PropertyName = "AdditionalData", Action = ActionOptions.Update, PropertyValue = dtSheetRows.Rows[i][11].ToString().Trim() });
                                     objProduct.Translations = ObjTranlsation;
 
                                     List<ProductPrice> objProductPrice = new List<ProductPrice>();
@@ -705,9 +705,9 @@ namespace WebService.Controllers
                                     objProduct.ProductCustomers = objCustomer;
 
                                     List<Product_Category> objCategory = new List<Product_Category>();
-                                    objCategory.Add(new Product_Category() { CustomerID = CreatedByCustomerId, CategoryID = GetIdforValues(dtStudentRecords.Rows[i][34].ToString().Trim(), "CI", customerId), Action = ActionOptions.Update });
+                                    objCategory.Add(new Product_Category() { CustomerID = CreatedByCustomerId, CategoryID = GetIdforValues(dtSheetRows.Rows[i][34].ToString().Trim(), "CI", customerId), Action = ActionOptions.Update });
                                     objProduct.ProductCategories = objCategory;
-                                    objProduct.ImageName = dtStudentRecords.Rows[i][54].ToString().Trim();
+                                    objProduct.ImageName = dtSheetRows.Rows[i][54].ToString().Trim();
                                     var urlPathORG = ConfigurationManager.AppSettings["FilesPhysicalPath40"] + "ProductImages/";
 
                                     var urlPath = urlPathORG + objProduct.SupplierID + "/" + objProduct.ProductIdManual + "/";
@@ -749,7 +749,7 @@ namespace WebService.Controllers
                             }
                             response.creationError = ObjCreationErrorList;
                             response.IsSuccess = true;
-                            dtStudentRecords = null;
+                            dtSheetRows = null;
                         }
                         else
                         {
@@ -909,23 +909,23 @@ namespace WebService.Controllers
                         {
                             GetBulkOrderDetails.OrderID = OrderID;
 							DataTable dtOrderDetails = new DataLayer.Orders().GetOrderDetailsDigitalProduct(OrderID);
-							DataTable dtStudentRecords = dsexcelRecords.Tables[0];
-							for (int i = 1; i < dtStudentRecords.Rows.Count; i++)
+							DataTable dtSheetRows = dsexcelRecords.Tables[0];
+							for (int i = 1; i < dtSheetRows.Rows.Count; i++)
 							{
 								CreationError ObjCreationError = null;
 								try
 								{
 									VoucherCodeResponse voucherCodeResponse = new VoucherCodeResponse();
-									GetBulkOrderDetails.ProductName = dtStudentRecords.Rows[i][0].ToString();
-									GetBulkOrderDetails.Amount = Convert.ToInt16(dtStudentRecords.Rows[i][1]);
-									GetBulkOrderDetails.GiftCardNumber = dtStudentRecords.Rows[i][2].ToString();
-									GetBulkOrderDetails.Validity = Convert.ToDateTime(dtStudentRecords.Rows[i][3]);
-									GetBulkOrderDetails.CardPIN = dtStudentRecords.Rows[i][4].ToString();
-									GetBulkOrderDetails.Termandconditionlink = dtStudentRecords.Rows[i][5].ToString();
-									GetBulkOrderDetails.CurrencyCode = dtStudentRecords.Rows[i][6].ToString();
+									GetBulkOrderDetails.ProductName = dtSheetRows.Rows[i][0].ToString();
+									GetBulkOrderDetails.Amount = Convert.ToInt16(dtSheetRows.Rows[i][1]);
+									GetBulkOrderDetails.GiftCardNumber = dtSheetRows.Rows[i][2].ToString();
+									GetBulkOrderDetails.Validity = Convert.ToDateTime(dtSheetRows.Rows[i][3]);
+									GetBulkOrderDetails.CardPIN = dtSheetRows.Rows[i][4].ToString();
+									GetBulkOrderDetails.Termandconditionlink = dtSheetRows.Rows[i][5].ToString();
+									GetBulkOrderDetails.CurrencyCode = dtSheetRows.Rows[i][6].ToString();
 									GetBulkOrderDetails.PhoneNumber = dtOrderDetails.Rows[0]["Mobile"].ToString();
 									GetBulkOrderDetails.Email = dtOrderDetails.Rows[0]["Email"].ToString();
-									GetBulkOrderDetails.DeliveryCompanyName = dtStudentRecords.Rows[i][0].ToString();
+									GetBulkOrderDetails.DeliveryCompanyName = dtSheetRows.Rows[i][0].ToString();
 									GetBulkOrderDetails.DeliveryEmailAddress = dtOrderDetails.Rows[0]["Email"].ToString();
 									GetBulkOrderDetails.UserName = dtOrderDetails.Rows[0]["UserName"].ToString();
 									GetBulkOrderDetails.CompanyName = dtOrderDetails.Rows[0]["ProgramName"].ToString();
@@ -950,7 +950,7 @@ namespace WebService.Controllers
                                 {
                                     if (ObjCreationError == null) ObjCreationError = new CreationError();
                                     ObjCreationError.Error = "Unable to create the login.Please try again";
-                                    ObjCreationError.UserName = dtStudentRecords.Rows[i][0].ToString();
+                                    ObjCreationError.UserName = dtSheetRows.Rows[i][0].ToString();
                                     ObjCreationErrorList.Add(ObjCreationError);
                                 }
                             }
@@ -1042,10 +1042,10 @@ namespace WebService.Controllers
 
                         if (dsexcelRecords.Tables.Count > 0)
                         {
-                            DataTable dtStudentRecords = dsexcelRecords.Tables[0];
+                            DataTable dtSheetRows = dsexcelRecords.Tables[0];
 
 
-                            for (int i = 1; i < dtStudentRecords.Rows.Count; i++)
+                            for (int i = 1; i < dtSheetRows.Rows.Count; i++)
                             {
                                 CreationError ObjCreationError = null;
                                 try
@@ -1053,7 +1053,7 @@ namespace WebService.Controllers
                                     User user = new User();
                                     UserResponse userResponse = new UserResponse();
 
-                                    string Name = dtStudentRecords.Rows[i][1].ToString().Trim();
+                                    string Name = dtSheetRows.Rows[i][1].ToString().Trim();
                                     string[] NamePart = Name.Split(' ');
 
                                     if (NamePart.Count() > 0)
@@ -1077,29 +1077,29 @@ namespace WebService.Controllers
                                             user.Name = NamePart[0].ToString() + " " + NamePart[1].ToString();
                                         }
                                     }
-                                    user.UserDOB = ConvertToDateTimeUtils(dtStudentRecords.Rows[i][2].ToString().Trim());
-                                    user.Email = dtStudentRecords.Rows[i][3].ToString().Trim();
+                                    user.UserDOB = ConvertToDateTimeUtils(dtSheetRows.Rows[i][2].ToString().Trim());
+                                    user.Email = dtSheetRows.Rows[i][3].ToString().Trim();
                                     user.UserName = user.Email;
-                                    user.PhoneNumber = dtStudentRecords.Rows[i][4].ToString().Trim();
-                                    user.UserMailCCList = dtStudentRecords.Rows[i][6].ToString().Trim();
-                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i][7].ToString()) ? 0 : Convert.ToDecimal(dtStudentRecords.Rows[i][7]);
-                                    user.CompanyName = dtStudentRecords.Rows[i][8].ToString().Trim();
+                                    user.PhoneNumber = dtSheetRows.Rows[i][4].ToString().Trim();
+                                    user.UserMailCCList = dtSheetRows.Rows[i][6].ToString().Trim();
+                                    user.RewardPoints = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i][7].ToString()) ? 0 : Convert.ToDecimal(dtSheetRows.Rows[i][7]);
+                                    user.CompanyName = dtSheetRows.Rows[i][8].ToString().Trim();
 
-                                    if (!string.IsNullOrEmpty(dtStudentRecords.Rows[i][9].ToString().Trim()))
+                                    if (!string.IsNullOrEmpty(dtSheetRows.Rows[i][9].ToString().Trim()))
                                     {
-                                        user.UserAnniversaryDate = ConvertToDateTimeUtils(dtStudentRecords.Rows[i][9].ToString().Trim());
+                                        user.UserAnniversaryDate = ConvertToDateTimeUtils(dtSheetRows.Rows[i][9].ToString().Trim());
                                     }
-                                    if (!string.IsNullOrEmpty(dtStudentRecords.Rows[i][10].ToString().Trim()))
+                                    if (!string.IsNullOrEmpty(dtSheetRows.Rows[i][10].ToString().Trim()))
                                     {
-                                        user.UserCompanyCreationDate = ConvertToDateTimeUtils(dtStudentRecords.Rows[i][10].ToString().Trim());
+                                        user.UserCompanyCreationDate = ConvertToDateTimeUtils(dtSheetRows.Rows[i][10].ToString().Trim());
                                     }
-                                    if (!string.IsNullOrEmpty(dtStudentRecords.Rows[i][11].ToString().Trim()))
+                                    if (!string.IsNullOrEmpty(dtSheetRows.Rows[i][11].ToString().Trim()))
                                     {
-                                        user.UserCompanyJoiningDate = ConvertToDateTimeUtils(dtStudentRecords.Rows[i][11].ToString().Trim());
+                                        user.UserCompanyJoiningDate = ConvertToDateTimeUtils(dtSheetRows.Rows[i][11].ToString().Trim());
                                     }
-                                    if (!string.IsNullOrEmpty(dtStudentRecords.Rows[i][12].ToString().Trim()))
+                                    if (!string.IsNullOrEmpty(dtSheetRows.Rows[i][12].ToString().Trim()))
                                     {
-                                        user.UserGreetingType = dtStudentRecords.Rows[i][12].ToString().Trim();
+                                        user.UserGreetingType = dtSheetRows.Rows[i][12].ToString().Trim();
                                     }
                                     user.CustomerID = CustomerID;
                                     user.CampaignId = CampaignId;
@@ -1119,7 +1119,7 @@ namespace WebService.Controllers
                                 {
                                     if (ObjCreationError == null) ObjCreationError = new CreationError();
                                     ObjCreationError.Error = "Unable to create the login.Please try again";
-                                    ObjCreationError.UserName = dtStudentRecords.Rows[i][0].ToString();
+                                    ObjCreationError.UserName = dtSheetRows.Rows[i][0].ToString();
                                     ObjCreationErrorList.Add(ObjCreationError);
                                 }
                             }
@@ -1269,23 +1269,23 @@ namespace WebService.Controllers
                 dtUsers = new DataLayer.Users().GetGreetingUserList();
                 if (dtUsers.Rows.Count > 0)
                 {
-                    DataTable dtStudentRecords = dtUsers;
-                    for (int i = 0; i < dtStudentRecords.Rows.Count; i++)
+                    DataTable dtSheetRows = dtUsers;
+                    for (int i = 0; i < dtSheetRows.Rows.Count; i++)
                     {
                         CreationError ObjCreationError = null;
                         try
                         {
                             User user = new User();
                             UserResponse userResponse = new UserResponse();
-                            user.FirstName = dtStudentRecords.Rows[i]["FirstName"].ToString().Trim();
-                            user.LastName = dtStudentRecords.Rows[i]["LastName"].ToString().Trim();
-                            user.Name = dtStudentRecords.Rows[i]["FirstName"].ToString().Trim() + " "+ dtStudentRecords.Rows[i]["LastName"].ToString().Trim() ;   
-                            user.Email = dtStudentRecords.Rows[i]["Email"].ToString().Trim();
+                            user.FirstName = dtSheetRows.Rows[i]["FirstName"].ToString().Trim();
+                            user.LastName = dtSheetRows.Rows[i]["LastName"].ToString().Trim();
+                            user.Name = dtSheetRows.Rows[i]["FirstName"].ToString().Trim() + " "+ dtSheetRows.Rows[i]["LastName"].ToString().Trim() ;   
+                            user.Email = dtSheetRows.Rows[i]["Email"].ToString().Trim();
                             user.UserName = user.Email;
                             user.Password = CreateRandomPassword(6);
-                            user.PhoneNumber = dtStudentRecords.Rows[i]["PhoneNumber"].ToString().Trim();
-                            user.RewardPoints = string.IsNullOrWhiteSpace(dtStudentRecords.Rows[i]["RewardPoints"].ToString().Trim()) ? 500 : Convert.ToDecimal(dtStudentRecords.Rows[i]["RewardPoints"].ToString().Trim());
-                            user.CompanyName = dtStudentRecords.Rows[i]["CompanyName"].ToString().Trim();
+                            user.PhoneNumber = dtSheetRows.Rows[i]["PhoneNumber"].ToString().Trim();
+                            user.RewardPoints = string.IsNullOrWhiteSpace(dtSheetRows.Rows[i]["RewardPoints"].ToString().Trim()) ? 500 : Convert.ToDecimal(dtSheetRows.Rows[i]["RewardPoints"].ToString().Trim());
+                            user.CompanyName = dtSheetRows.Rows[i]["CompanyName"].ToString().Trim();
                             user.Department = string.Empty;
                             user.JobPosition = string.Empty;
                             user.RoleCode = "User";
@@ -1294,14 +1294,14 @@ namespace WebService.Controllers
                             user.Country = "IN";
                             user.CurrencyID = 20;
                             user.LanguageID = 1;
-                            user.EmailForInvoices = dtStudentRecords.Rows[i]["Email"].ToString().Trim();
+                            user.EmailForInvoices = dtSheetRows.Rows[i]["Email"].ToString().Trim();
                             user.Address = string.Empty;
                             user.Address2 = string.Empty;
                             user.Address3 = string.Empty;
                             user.PostalCode = string.Empty;
-                            bool IsAddressRequired = false;
-                            user.isSameAsInvoiceAddress = IsAddressRequired;
-                            if (IsAddressRequired)
+                            bool IsSameAsInvoiceAddress = false;
+                            user.isSameAsInvoiceAddress = IsSameAsInvoiceAddress;
+                            if (IsSameAsInvoiceAddress)
                             {
                                 user.DeliveryCompanyName = user.CompanyName;
                                 user.DeliveryPhoneNumber = user.PhoneNumber;
@@ -1313,7 +1313,7 @@ namespace WebService.Controllers
                                 user.DeliveryEmail = user.Email;
                                 user.DeliveryContactPerson = user.Name;
                                 user.DeliveryPostalCode = user.PostalCode;
-                                user.DeliveryInstructions = dtStudentRecords.Rows[i][28].ToString();
+                                user.DeliveryInstructions = dtSheetRows.Rows[i][28].ToString();
                             }
                             else
                             {
@@ -1339,9 +1339,9 @@ namespace WebService.Controllers
                             user.EANNumber = string.Empty;
                             user.FirstLogin = true;
                             user.UserType = "U";
-                            user.CustomerID = Convert.ToInt32(dtStudentRecords.Rows[i]["CustomerID"].ToString().Trim());
-                            user.CampaignId = Convert.ToInt16(dtStudentRecords.Rows[i]["CampaignId"].ToString().Trim());
-                            user.DomainName = dtStudentRecords.Rows[i]["DomainName"].ToString().Trim();
+                            user.CustomerID = Convert.ToInt32(dtSheetRows.Rows[i]["CustomerID"].ToString().Trim());
+                            user.CampaignId = Convert.ToInt16(dtSheetRows.Rows[i]["CampaignId"].ToString().Trim());
+                            user.DomainName = dtSheetRows.Rows[i]["DomainName"].ToString().Trim();
                             if (ValidateRequest(user, out ObjCreationError) == 1)
                             {
                                 ObjCreationErrorList.Add(ObjCreationError);
@@ -1358,7 +1358,7 @@ namespace WebService.Controllers
                             {
                                 new UsersController().SendUserandCCMail("", "", user.Email, "", "en",
                                                                   userResponse.UserID, "", "", false, false,
-                                                                   "HappyBirthdayMail", false, "", user.CampaignId,user.RewardPoints,null,dtStudentRecords.Rows[i]["UserMailCCList"].ToString().Trim());
+                                                                   "HappyBirthdayMail", false, "", user.CampaignId,user.RewardPoints,null,dtSheetRows.Rows[i]["UserMailCCList"].ToString().Trim());
                             }
 
                         }
@@ -1366,7 +1366,7 @@ namespace WebService.Controllers
                         {
                             if (ObjCreationError == null) ObjCreationError = new CreationError();
                             ObjCreationError.Error = "Unable to create the login.Please try again";
-                            ObjCreationError.UserName = dtStudentRecords.Rows[i][0].ToString();
+                            ObjCreationError.UserName = dtSheetRows.Rows[i][0].ToString();
                             ObjCreationErrorList.Add(ObjCreationError);
                         }
                     }

@@ -263,15 +263,15 @@ namespace WebService.Controllers
                             product.CreatedByCustomerID = 0;
                             product.ProductBulkUploadID = 1;
 
-                            List<Translation> ret = new List<Translation>();
-                            List<ProductPrice> ret1 = new List<ProductPrice>();
-                            List<ProductPrintPrice> ret2 = new List<ProductPrintPrice>();
-                            List<Customer_Product> ret3 = new List<Customer_Product>();
-                            List<Product_Category> ret4 = new List<Product_Category>();
+                            List<Translation> translations = new List<Translation>();
+                            List<ProductPrice> prices = new List<ProductPrice>();
+                            List<ProductPrintPrice> printPrices = new List<ProductPrintPrice>();
+                            List<Customer_Product> productCustomers = new List<Customer_Product>();
+                            List<Product_Category> productCategories = new List<Product_Category>();
 
                             // Every translation uses language 1 ("en"). The name is written to
                             // both ProductName and ProductH1Name.
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -282,7 +282,7 @@ namespace WebService.Controllers
                                 Action = ActionOptions.Create
                             });
 
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -294,7 +294,7 @@ namespace WebService.Controllers
                             });
                             // The description is written to both ProductDescription and
                             // ProductMetaDescription.
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -305,7 +305,7 @@ namespace WebService.Controllers
                                 Action = ActionOptions.Create
                             });
 
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -316,7 +316,7 @@ namespace WebService.Controllers
                                 Action = ActionOptions.Create,
                                 PropertyValue = "India"
                             });
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -328,7 +328,7 @@ namespace WebService.Controllers
                             });
 
                             
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -338,7 +338,7 @@ namespace WebService.Controllers
                                 Action = ActionOptions.Create,
                                 PropertyValue = "Clothing"
                             });
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -349,7 +349,7 @@ namespace WebService.Controllers
                                 PropertyValue = "Clothing"
                             });
 
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -362,7 +362,7 @@ namespace WebService.Controllers
 
                             // AdditionalData holds the manual product id. The same id is also used
                             // for HSCode.
-                            ret.Add(new Translation
+                            translations.Add(new Translation
                             {
                                 TranslationID = 1,
                                 LanguageID = 1,
@@ -373,40 +373,40 @@ namespace WebService.Controllers
                                 Action = ActionOptions.Create
                             });
                             
-                            product.Translations = ret;
+                            product.Translations = translations;
 
                             // A single price tier covers every quantity from 0 up to
                             // Int32.MaxValue, so no quantity falls outside a price.
-                            ret1.Add(new ProductPrice
+                            prices.Add(new ProductPrice
                             {
                                 MinimumQuantity = 0,
                                 MaximumQuantity = Int32.MaxValue,
                                 Price = Convert.ToDecimal(price),
                                 isFixedPrice = false,
-                                ProductPrintPrices = ret2,
+                                ProductPrintPrices = printPrices,
                                 Action = ActionOptions.Create
                             });
 
-                            product.ProductPrices = ret1;
+                            product.ProductPrices = prices;
 
                             // The product is made visible only to customer 1160.
-                            ret3.Add(new Customer_Product
+                            productCustomers.Add(new Customer_Product
                             {
                                 CustomerID = 1160,
                                 Action = ActionOptions.Create
                             });
 
-                            product.ProductCustomers = ret3;
+                            product.ProductCustomers = productCustomers;
 
                             // The category id is resolved by name through GetIdforValues.
-                            ret4.Add(new Product_Category
+                            productCategories.Add(new Product_Category
                             {
                                 CustomerID = 1160,
                                 CategoryID = GetIdforValues("VoucherProducts", "CI", 1111),
                                 Action = ActionOptions.Create
                             });
 
-                            product.ProductCategories = ret4;
+                            product.ProductCategories = productCategories;
 
                             // Every voucher product is given the same image file name.
                             product.ImageName = "camping.png";

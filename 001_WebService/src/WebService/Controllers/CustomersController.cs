@@ -321,73 +321,73 @@ namespace WebService.Controllers
                 {
                     try
                     {
-                        User ObjUbj = new User();
+                        User adminUser = new User();
                         UserResponse user = new UserResponse();
-                        ObjUbj.FirstName = null;
-                        ObjUbj.LastName = null;
-                        ObjUbj.Name = customer.Name;
-                        ObjUbj.Email = customer.ContactEmail;
-                        ObjUbj.UserName = customer.ContactEmail;
-                        ObjUbj.Password = customer.Password;
-                        ObjUbj.PhoneNumber = customer.ContactNumber;
-                        ObjUbj.CompanyName = customer.CompanyName;
-                        ObjUbj.Department = string.Empty;
-                        ObjUbj.JobPosition = string.Empty;
-                        ObjUbj.RoleCode = "Webshop_Admin";
-                        ObjUbj.WorkSite = string.Empty;
-                        ObjUbj.City = string.Empty;
-                        ObjUbj.Country = "IN";
-                        ObjUbj.CurrencyID = 20;
-                        ObjUbj.LanguageID = 1;
-                        ObjUbj.EmailForInvoices = customer.ContactEmail;
-                        ObjUbj.Address = customer.Address;
-                        ObjUbj.Address2 = string.Empty;
-                        ObjUbj.Address3 = string.Empty;
-                        ObjUbj.PostalCode = string.Empty;
+                        adminUser.FirstName = null;
+                        adminUser.LastName = null;
+                        adminUser.Name = customer.Name;
+                        adminUser.Email = customer.ContactEmail;
+                        adminUser.UserName = customer.ContactEmail;
+                        adminUser.Password = customer.Password;
+                        adminUser.PhoneNumber = customer.ContactNumber;
+                        adminUser.CompanyName = customer.CompanyName;
+                        adminUser.Department = string.Empty;
+                        adminUser.JobPosition = string.Empty;
+                        adminUser.RoleCode = "Webshop_Admin";
+                        adminUser.WorkSite = string.Empty;
+                        adminUser.City = string.Empty;
+                        adminUser.Country = "IN";
+                        adminUser.CurrencyID = 20;
+                        adminUser.LanguageID = 1;
+                        adminUser.EmailForInvoices = customer.ContactEmail;
+                        adminUser.Address = customer.Address;
+                        adminUser.Address2 = string.Empty;
+                        adminUser.Address3 = string.Empty;
+                        adminUser.PostalCode = string.Empty;
                         bool issameAsInvoice = false;
-                        ObjUbj.isSameAsInvoiceAddress = issameAsInvoice;
+                        adminUser.isSameAsInvoiceAddress = issameAsInvoice;
                         if (issameAsInvoice)
                         {
-                            ObjUbj.DeliveryCompanyName = ObjUbj.CompanyName;
-                            ObjUbj.DeliveryPhoneNumber = ObjUbj.PhoneNumber;
-                            ObjUbj.DeliveryAddress = ObjUbj.Address;
-                            ObjUbj.DeliveryAddress2 = ObjUbj.Address2;
-                            ObjUbj.DeliveryAddress3 = ObjUbj.Address3;
-                            ObjUbj.DeliveryCity = ObjUbj.City;
-                            ObjUbj.DeliveryCountry = ObjUbj.Country;
-                            ObjUbj.DeliveryEmail = ObjUbj.Email;
-                            ObjUbj.DeliveryContactPerson = ObjUbj.Name;
-                            ObjUbj.DeliveryPostalCode = ObjUbj.PostalCode;
-                            ObjUbj.DeliveryInstructions = string.Empty;
+                            adminUser.DeliveryCompanyName = adminUser.CompanyName;
+                            adminUser.DeliveryPhoneNumber = adminUser.PhoneNumber;
+                            adminUser.DeliveryAddress = adminUser.Address;
+                            adminUser.DeliveryAddress2 = adminUser.Address2;
+                            adminUser.DeliveryAddress3 = adminUser.Address3;
+                            adminUser.DeliveryCity = adminUser.City;
+                            adminUser.DeliveryCountry = adminUser.Country;
+                            adminUser.DeliveryEmail = adminUser.Email;
+                            adminUser.DeliveryContactPerson = adminUser.Name;
+                            adminUser.DeliveryPostalCode = adminUser.PostalCode;
+                            adminUser.DeliveryInstructions = string.Empty;
                         }
                         else
                         {
-                            ObjUbj.DeliveryCompanyName = string.Empty;
-                            ObjUbj.DeliveryPhoneNumber = string.Empty;
-                            ObjUbj.DeliveryAddress = string.Empty;
-                            ObjUbj.DeliveryAddress2 = string.Empty;
-                            ObjUbj.DeliveryAddress3 = string.Empty;
-                            ObjUbj.DeliveryCity = string.Empty;
-                            ObjUbj.DeliveryCountry = "IN";
-                            ObjUbj.DeliveryEmail = ObjUbj.Email;
-                            ObjUbj.DeliveryContactPerson = ObjUbj.Name;
-                            ObjUbj.DeliveryInstructions = string.Empty;
-                            ObjUbj.DeliveryPostalCode = string.Empty;
+                            adminUser.DeliveryCompanyName = string.Empty;
+                            adminUser.DeliveryPhoneNumber = string.Empty;
+                            adminUser.DeliveryAddress = string.Empty;
+                            adminUser.DeliveryAddress2 = string.Empty;
+                            adminUser.DeliveryAddress3 = string.Empty;
+                            adminUser.DeliveryCity = string.Empty;
+                            adminUser.DeliveryCountry = "IN";
+                            adminUser.DeliveryEmail = adminUser.Email;
+                            adminUser.DeliveryContactPerson = adminUser.Name;
+                            adminUser.DeliveryInstructions = string.Empty;
+                            adminUser.DeliveryPostalCode = string.Empty;
                         }
-                        ObjUbj.VAT = string.Empty;
-                        ObjUbj.PanNumer = string.Empty;
-                        ObjUbj.IsRequireUsersApproved = true;
-                        ObjUbj.isDeleted = false;
-                        ObjUbj.PaymentByCard = false;
-                        ObjUbj.PaymentByInvoice = false;
-                        ObjUbj.DiscountPercentage = 0.0;
-                        ObjUbj.EANNumber = string.Empty;
-                        ObjUbj.FirstLogin = true;
-                        ObjUbj.UserType = "U";
-                        ObjUbj.CustomerID = customerID;
-                        ObjUbj.DomainName = customer.DomainName;
-                        BulkCreationController controllerBanner = new BulkCreationController();
-                        user = controllerBanner.PostUser(ObjUbj, out ObjCreationError);
+                        adminUser.VAT = string.Empty;
+                        adminUser.PanNumer = string.Empty;
+                        adminUser.IsRequireUsersApproved = true;
+                        adminUser.isDeleted = false;
+                        adminUser.PaymentByCard = false;
+                        adminUser.PaymentByInvoice = false;
+                        adminUser.DiscountPercentage = 0.0;
+                        adminUser.EANNumber = string.Empty;
+                        adminUser.FirstLogin = true;
+                        adminUser.UserType = "U";
+                        adminUser.CustomerID = customerID;
+                        adminUser.DomainName = customer.DomainName;
+                        BulkCreationController bulkCreationController = new BulkCreationController();
+                        user = bulkCreationController.PostUser(adminUser, out ObjCreationError);
                         if (user.Messgae == "Fail")
                         {
                             lstCreationError.Add(ObjCreationError);
@@ -395,7 +395,7 @@ namespace WebService.Controllers
                         else
                         {
                             UsersController ObjUserController = new UsersController();
-                            var userObj = ObjUserController.SendMailToUser(customer.Name, customer.ContactEmail, ObjUbj.Password, customer.ContactEmail, customer.CompanyName, "en", customerID, null, customer.DomainName,"Y", true);
+                            var userObj = ObjUserController.SendMailToUser(customer.Name, customer.ContactEmail, adminUser.Password, customer.ContactEmail, customer.CompanyName, "en", customerID, null, customer.DomainName,"Y", true);
 
                         }
                         ObjCreationError.UserID = user.UserID;
@@ -749,8 +749,8 @@ namespace WebService.Controllers
         [Route("api/{language_id}/customer/RewardUsedss/{id}")]
         public List<RewardUsage> GetUsedRewardHistory(int id)
         {
-            var ustiLLhistory = new Customers().UsedRewardHistory(id);
-            return ustiLLhistory;
+            var usedRewardHistory = new Customers().UsedRewardHistory(id);
+            return usedRewardHistory;
         }
 
 
@@ -1014,7 +1014,7 @@ namespace WebService.Controllers
 
         #region INB Encryption Decryption Methods
         private static readonly string PrivateCertificateKey = ConfigurationManager.AppSettings["INBPrivateCertificateKey"].ToString();
-        private static readonly byte[] BytesSting = Convert.FromBase64String("XcFYLk2bwVKkgT8ulnmc8w==");
+        private static readonly byte[] AesGcmIV = Convert.FromBase64String("XcFYLk2bwVKkgT8ulnmc8w==");
         private static readonly string INBPublicKeyCertPath = ConfigurationManager.AppSettings["INBYONOPublicKeyCertPath"].ToString();
         private static readonly string INBSBIPrivateKeyCertPath = ConfigurationManager.AppSettings["INBSBIPrivateKeyCertPath"].ToString();
         private static readonly string SBIPublicKeyCertPath = ConfigurationManager.AppSettings["INBYONOPublicKeyCertPath"].ToString();
@@ -1117,20 +1117,20 @@ namespace WebService.Controllers
         public static string decrypt(string cipherText, byte[] key, byte[] IV)
         {
 
-            byte[] cipherTextByte = null;
+            byte[] plainTextBytes = null;
             try
             {
                 javax.crypto.Cipher cipher = javax.crypto.Cipher.getInstance("AES/GCM/NoPadding");
                 javax.crypto.spec.SecretKeySpec keySpec = new javax.crypto.spec.SecretKeySpec(key, "AES");
                 javax.crypto.spec.GCMParameterSpec gCMParameterSpec = new javax.crypto.spec.GCMParameterSpec(128, IV);
                 cipher.init(javax.crypto.Cipher.DECRYPT_MODE, keySpec, gCMParameterSpec);
-                cipherTextByte = cipher.doFinal(Convert.FromBase64String(cipherText));
+                plainTextBytes = cipher.doFinal(Convert.FromBase64String(cipherText));
             }
             catch (Exception ex)
             {
             }
 
-            return System.Text.Encoding.ASCII.GetString(cipherTextByte);
+            return System.Text.Encoding.ASCII.GetString(plainTextBytes);
 
         }
 
@@ -1145,9 +1145,9 @@ namespace WebService.Controllers
             string strDecryptedString = null;
             try
             {
-                CommonUtils.WriteLogFile("Step1.1::DecryptRequest", Convert.ToString(Base64EncryptedData + privateCertificatePath + BytesSting));
+                CommonUtils.WriteLogFile("Step1.1::DecryptRequest", Convert.ToString(Base64EncryptedData + privateCertificatePath + AesGcmIV));
                 string privateKeyFilePath = System.Web.Hosting.HostingEnvironment.MapPath(privateCertificatePath);
-                CommonUtils.WriteLogFile("Step1.2::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + BytesSting));
+                CommonUtils.WriteLogFile("Step1.2::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + AesGcmIV));
 
                 if (string.IsNullOrEmpty(privateKeyFilePath))
                 {
@@ -1159,7 +1159,7 @@ namespace WebService.Controllers
     System.Security.Cryptography.X509Certificates.X509KeyStorageFlags.PersistKeySet);
                 System.Security.Cryptography.X509Certificates.X509Certificate2 certf2 = new System.Security.Cryptography.X509Certificates.X509Certificate2();
                 certf2 = certCollection[0];
-                CommonUtils.WriteLogFile("Step1.3::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + BytesSting));
+                CommonUtils.WriteLogFile("Step1.3::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + AesGcmIV));
 
                 if (certf2.HasPrivateKey)
                 {
@@ -1170,7 +1170,7 @@ namespace WebService.Controllers
                         strDecryptedString = Convert.ToBase64String(plaintextarr);
                     }
                 }
-                CommonUtils.WriteLogFile("Step1.3.1::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + BytesSting));
+                CommonUtils.WriteLogFile("Step1.3.1::DecryptRequest", Convert.ToString(Base64EncryptedData + privateKeyFilePath + AesGcmIV));
             }
             catch (Exception ex)
             {
@@ -1195,7 +1195,7 @@ namespace WebService.Controllers
                 CommonUtils.WriteLogFile("Step1::EncryptRequest", Convert.ToString(RequestData.Data));
                 INBEncDecRequest objAESKeyGen = AESSymenticKeyGeneration();
 
-                encResponse.Data = encrypt(RequestData.Data, objAESKeyGen.SecretKey, BytesSting); ;
+                encResponse.Data = encrypt(RequestData.Data, objAESKeyGen.SecretKey, AesGcmIV); ;
                 encResponse.Key = INBRSAEncryptionNew(objAESKeyGen.Key, INBPublicKeyCertPath);
                 CommonUtils.WriteLogFile("Step4::EncryptRequest", Convert.ToString(encResponse.Key));
 
@@ -1234,16 +1234,16 @@ namespace WebService.Controllers
             EncResponse encResponse = new EncResponse();
             try
             {
-                CommonUtils.WriteLogFile("Step1::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + BytesSting));
+                CommonUtils.WriteLogFile("Step1::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + AesGcmIV));
 
                 /* Decrpt secret key using Private certificate file pfx      */
                 encResponse.Key = INBRSADecryptionNew(RequestData.Key, INBSBIPrivateKeyCertPath);
                 CommonUtils.WriteLogFile("Step2::DecryptRequest", Convert.ToString(!string.IsNullOrEmpty(encResponse.Key)));
 
                 byte[] decryptedKey = Convert.FromBase64String(encResponse.Key);
-                CommonUtils.WriteLogFile("Step3::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + BytesSting));
-                encResponse.Data = decrypt(RequestData.Data, decryptedKey, BytesSting);
-                CommonUtils.WriteLogFile("Step4::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + BytesSting));
+                CommonUtils.WriteLogFile("Step3::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + AesGcmIV));
+                encResponse.Data = decrypt(RequestData.Data, decryptedKey, AesGcmIV);
+                CommonUtils.WriteLogFile("Step4::DecryptRequest", Convert.ToString(RequestData.Data + RequestData.Data + AesGcmIV));
 
             }
             catch (Exception ex)

@@ -43,16 +43,16 @@ namespace WebService.Controllers
 
             DateTime? orderPlacedFromDate = null;
             if (HttpContext.Current.Request.QueryString["orderPlacedFromDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedFromDate"].ToString(),
-            out DateTime topd))
+            out DateTime fromDate))
             {
-                orderPlacedFromDate = topd.Date;
+                orderPlacedFromDate = fromDate.Date;
             }
 
             DateTime? orderPlacedToDate = null;
             if (HttpContext.Current.Request.QueryString["orderPlacedToDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedToDate"].ToString(),
-            out DateTime ord))
+            out DateTime toDate))
             {
-                orderPlacedToDate = ord.Date.AddDays(1).AddSeconds(-1);
+                orderPlacedToDate = toDate.Date.AddDays(1).AddSeconds(-1);
             }
 
             int? adminCustomerID = null;
@@ -110,16 +110,16 @@ namespace WebService.Controllers
 
             DateTime? orderPlacedFromDate = null;
             if (HttpContext.Current.Request.QueryString["orderPlacedFromDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedFromDate"].ToString(),
-            out DateTime topd))
+            out DateTime fromDate))
             {
-                orderPlacedFromDate = topd.Date;
+                orderPlacedFromDate = fromDate.Date;
             }
 
             DateTime? orderPlacedToDate = null;
             if (HttpContext.Current.Request.QueryString["orderPlacedToDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedToDate"].ToString(),
-            out DateTime ord))
+            out DateTime toDate))
             {
-                orderPlacedToDate = ord.Date.AddDays(1).AddSeconds(-1);
+                orderPlacedToDate = toDate.Date.AddDays(1).AddSeconds(-1);
             }
 
             int? adminCustomerID = null;
@@ -187,16 +187,16 @@ namespace WebService.Controllers
 
                 DateTime? orderPlacedFromDate = null;
                 if (HttpContext.Current.Request.QueryString["orderPlacedFromDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedFromDate"].ToString(),
-                out DateTime topd))
+                out DateTime fromDate))
                 {
-                    orderPlacedFromDate = topd.Date;
+                    orderPlacedFromDate = fromDate.Date;
                 }
 
                 DateTime? orderPlacedToDate = null;
                 if (HttpContext.Current.Request.QueryString["orderPlacedToDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedToDate"].ToString(),
-                        out DateTime ord))
+                        out DateTime toDate))
                 {
-                    orderPlacedToDate = ord.Date.AddDays(1).AddSeconds(-1);
+                    orderPlacedToDate = toDate.Date.AddDays(1).AddSeconds(-1);
                 }
 
                 int? orderID = null;
@@ -256,16 +256,16 @@ namespace WebService.Controllers
 
                 DateTime? orderPlacedFromDate = null;
                 if (HttpContext.Current.Request.QueryString["orderPlacedFromDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedFromDate"].ToString(),
-                out DateTime topd))
+                out DateTime fromDate))
                 {
-                    orderPlacedFromDate = topd.Date;
+                    orderPlacedFromDate = fromDate.Date;
                 }
 
                 DateTime? orderPlacedToDate = null;
                 if (HttpContext.Current.Request.QueryString["orderPlacedToDate"] != null && DateTime.TryParse(HttpContext.Current.Request.QueryString["orderPlacedToDate"].ToString(),
-                        out DateTime ord))
+                        out DateTime toDate))
                 {
-                    orderPlacedToDate = ord.Date.AddDays(1).AddSeconds(-1);
+                    orderPlacedToDate = toDate.Date.AddDays(1).AddSeconds(-1);
                 }
 
                 DataTable orderDetails = new DataTable();
@@ -404,19 +404,19 @@ namespace WebService.Controllers
         /// <returns></returns>
         public int GetTrackUploadFile(TrackUploadRequest ObjTrackUploadRequest)
         {
-            DataSet codesDB = new DataSet();
-            int logPath = 0;
+            DataSet uploadDetails = new DataSet();
+            int uploadStatus = 0;
             try
             {
-                codesDB = new DataLayer.Orders().GetUploadFiledetails(ObjTrackUploadRequest);
-                logPath = 100;
-                return logPath;
+                uploadDetails = new DataLayer.Orders().GetUploadFiledetails(ObjTrackUploadRequest);
+                uploadStatus = 100;
+                return uploadStatus;
 
             }
             catch (Exception ex)
             {
                 CommonUtils.Log4NetWriteException("GetTrackUploadFile Fetch Failed", ex, "RwdKRTLoyltyWebRequest");
-                return logPath;
+                return uploadStatus;
             }
         }
 

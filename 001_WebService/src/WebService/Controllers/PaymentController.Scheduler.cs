@@ -104,7 +104,7 @@ namespace WebService.Controllers
                         String BaseUrl = System.Configuration.ConfigurationManager.AppSettings["baseApiUrl"].ToString();
                         JavaScriptSerializer js = new JavaScriptSerializer();
                         var response = string.Empty;
-                        PaymentResponse objRException = new PaymentResponse();
+                        PaymentResponse insertResponse = new PaymentResponse();
 
                         using (var _client = new HttpClient())
                         {
@@ -114,12 +114,12 @@ namespace WebService.Controllers
                             _client.DefaultRequestHeaders.Accept.Clear();
                             _client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
 
-                            var responseTask = _client.PostAsJsonAsync("api/en/Payment/PaymentInfoInsert", _objPaymentModel).Result;
+                            var httpResponse = _client.PostAsJsonAsync("api/en/Payment/PaymentInfoInsert", _objPaymentModel).Result;
 
-                            if (responseTask.IsSuccessStatusCode)
+                            if (httpResponse.IsSuccessStatusCode)
                             {
-                                response = responseTask.Content.ReadAsStringAsync().Result;
-                                objRException = js.Deserialize<PaymentResponse>(response);
+                                response = httpResponse.Content.ReadAsStringAsync().Result;
+                                insertResponse = js.Deserialize<PaymentResponse>(response);
 
                             }
                         }

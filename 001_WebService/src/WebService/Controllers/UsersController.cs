@@ -312,7 +312,7 @@ namespace WebService.Controllers
         public bool PostRecoveryPassword(string username, string autopass, string newpass, string confpass, int customerID)
         {
             string language_id = RequestContext.RouteData.Values["language_id"].ToString();
-            bool user = false;
+            bool isPasswordReset = false;
             if (newpass == confpass)
             {
                
@@ -331,9 +331,9 @@ namespace WebService.Controllers
                 {
                     throw new HttpResponseException(this.Request.CreateErrorResponse(HttpStatusCode.NotFound, MultiLingualResource.GetText("Wrong_Password", language_id)));
                 }
-                user = true;
+                isPasswordReset = true;
             }
-            return user;
+            return isPasswordReset;
 
         }
         [System.Web.Http.HttpPost]
@@ -1063,9 +1063,9 @@ namespace WebService.Controllers
         [System.Web.Http.Route("api/{language_id}/Users/Recipientlogin")]
         public async Task<RecipientResponse> Recipientlogin(string Email, string Mobile)
         {
-            string CustomerName = string.Empty;
+            string UserName = string.Empty;
             int CustomerID = 0;
-            string OTP = string.Empty;
+            string CustomerTheme = string.Empty;
             DataTable Result = new System.Data.DataTable();
             Result =  new Users().Recipientlogin(Email, Mobile);
             RecipientResponse Response = new RecipientResponse();
@@ -1089,7 +1089,7 @@ namespace WebService.Controllers
             if (!new Users().UpdateRecipientEmailOTP(Mobile, Email, OneTimePassword,Response.UserId))
                 throw new HttpResponseException(this.Request.CreateErrorResponse(HttpStatusCode.BadRequest, "Unable to generate OTP.Please try again"));
             string NewcustomerName = await new ContactValidation().GetCustomerName(Response.UserId);
-            await SendEmail(CustomerName, OneTimePassword, Email, "EN", OTP, string.IsNullOrWhiteSpace(NewcustomerName) ? "" : NewcustomerName.ToUpper());
+            await SendEmail(UserName, OneTimePassword, Email, "EN", CustomerTheme, string.IsNullOrWhiteSpace(NewcustomerName) ? "" : NewcustomerName.ToUpper());
             SMSSend(Mobile, "OTPVerification", "en", CustomerID, OneTimePassword);
             NewcustomerName = null;
             return Response;
