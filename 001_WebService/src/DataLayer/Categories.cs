@@ -61,7 +61,7 @@ namespace DataLayer
             return translations ? WithTranslations(categories) : categories;
         }
 
-        private static Filter Filter12(int? customerID, bool customerCreated, int? webshopCustomerID, int? childCustomerID, int? supplierID,
+        private static Filter NewFilter(int? customerID, bool customerCreated, int? webshopCustomerID, int? childCustomerID, int? supplierID,
             bool productsWithoutWebshop, int? productsWithoutWebshopCustomerID, bool filterBatchProducts, bool noEmptyCategories, bool includeDeleted)
         {
             return new Filter
@@ -105,7 +105,7 @@ namespace DataLayer
             int? existsOnWebshopCustomerID, int? childCustomerID, int? supplierID, bool productsWithoutWebshop, int? productsWithoutWebshopCustomerID,
             bool filterBatchProducts, bool getNoEmptyCategories)
         {
-            return List(language_id, getTranslations, Filter12(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
+            return List(language_id, getTranslations, NewFilter(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
                 productsWithoutWebshop, productsWithoutWebshopCustomerID, filterBatchProducts, getNoEmptyCategories, includeDeleted));
         }
 
@@ -113,7 +113,7 @@ namespace DataLayer
             int? existsOnWebshopCustomerID, int? childCustomerID, int? supplierID, bool productsWithoutWebshop, int? productsWithoutWebshopCustomerID,
             bool filterBatchProducts, bool getNoEmptyCategories, string name)
         {
-            Filter filter = Filter12(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
+            Filter filter = NewFilter(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
                 productsWithoutWebshop, productsWithoutWebshopCustomerID, filterBatchProducts, getNoEmptyCategories, includeDeleted);
             filter.Name = name ?? "";
             return List(language_id, getTranslations, filter);
@@ -123,7 +123,7 @@ namespace DataLayer
             bool getCustomerCreatedCategories, int? existsOnWebshopCustomerID, int? childCustomerID, int? supplierID, bool productsWithoutWebshop,
             int? productsWithoutWebshopCustomerID, bool filterBatchProducts, bool getNoEmptyCategories, int pageSize, int pageIndex)
         {
-            Filter filter = Filter12(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
+            Filter filter = NewFilter(customerID, getCustomerCreatedCategories, existsOnWebshopCustomerID, childCustomerID, supplierID,
                 productsWithoutWebshop, productsWithoutWebshopCustomerID, filterBatchProducts, getNoEmptyCategories, includeDeleted);
             filter.PageSize = pageSize;
             filter.PageIndex = pageIndex;
@@ -156,7 +156,7 @@ namespace DataLayer
         public Category getCategory(int id, string language_id, bool getTranslations, bool includeDeleted, int? customerID, int? supplierID,
             bool productsWithoutWebshop, int? productsWithoutWebshopCustomerID, bool filterBatchProducts)
         {
-            Filter filter = Filter12(customerID, false, null, null, supplierID, productsWithoutWebshop, productsWithoutWebshopCustomerID, filterBatchProducts, false, includeDeleted);
+            Filter filter = NewFilter(customerID, false, null, null, supplierID, productsWithoutWebshop, productsWithoutWebshopCustomerID, filterBatchProducts, false, includeDeleted);
             filter.CategoryID = id;
             return List(language_id, getTranslations, filter).FirstOrDefault();
         }

@@ -255,7 +255,7 @@ namespace LanneNix
             //Registra il check-in della camera
             DateTime dataevento = DateAndTime.DateValue(Strings.Right(Strings.Left(data, 8), 2) + "/" + Strings.Right(Strings.Left(data, 6), 2) + "/" + Strings.Left(data, 4));
             // The data string uses the same layout as data_acquisto in SalvaEventiSuDB.
-            DateTime datacheckin = DateAndTime.TimeValue(Strings.Left(Strings.Right(data, 6), 2) + "." + Strings.Left(Strings.Right(data, 4), 2) + "." + Strings.Right(data, 2));
+            DateTime oracheckin = DateAndTime.TimeValue(Strings.Left(Strings.Right(data, 6), 2) + "." + Strings.Left(Strings.Right(data, 4), 2) + "." + Strings.Right(data, 2));
 
             DAO.DBEngine dBEngine = new DAO.DBEngine();
             DAO.Database dbwork;
@@ -280,7 +280,7 @@ namespace LanneNix
 
                 rstwork.Fields["camera"].Value = Camera;
                 rstwork.Fields["data"].Value = dataevento;
-                rstwork.Fields["ora"].Value = datacheckin;
+                rstwork.Fields["ora"].Value = oracheckin;
                 // The state keeps the service outcome in brackets after "Attivo".
                 rstwork.Fields["stato"].Value = "Attivo (" + Esito + ")";
 

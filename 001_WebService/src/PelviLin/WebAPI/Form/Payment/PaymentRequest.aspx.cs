@@ -42,12 +42,12 @@ namespace PelviLin.WebAPI.Form.Payment
         {
             if (!Page.IsPostBack)
             {
-                OrderIdRewardKart = Convert.ToString(Request.QueryString["OrderId"]);
-                ApplicationSource = Convert.ToString(Request.QueryString["ApplicationSource"]);
+                OrderIdRewardKart = Request.QueryString["OrderId"];
+                ApplicationSource = Request.QueryString["ApplicationSource"];
 
                 if (!string.IsNullOrEmpty(OrderIdRewardKart))
                 {
-                    OrderId = OrderIdRewardKart.ToString();
+                    OrderId = OrderIdRewardKart;
 
                     if (Convert.ToBoolean(IsRazorpay))
                     {
@@ -69,14 +69,14 @@ namespace PelviLin.WebAPI.Form.Payment
             byte[] messageBytes = encoder.GetBytes(text);
 
             HMACSHA256 hmacsha256 = new HMACSHA256(keybytes);
-            string Jsoncontent = "";
+            string hexDigest = "";
             hashValue = hmacsha256.ComputeHash(messageBytes);
             foreach (byte x in hashValue)
             {
-                Jsoncontent += string.Format("{0:x2}", x);
+                hexDigest += string.Format("{0:x2}", x);
             }
 
-            return Jsoncontent;
+            return hexDigest;
         }
 
      public string GetPlanbasedamount(string ReferenceNumber)
@@ -173,7 +173,7 @@ namespace PelviLin.WebAPI.Form.Payment
 
                   var serializer = new JavaScriptSerializer();
                   string jsonContent = string.Empty;
-                  Models.PaymentResponse lst = new Models.PaymentResponse();
+                  Models.PaymentResponse paymentResponse = new Models.PaymentResponse();
 
 
                   using (var httpClient = new HttpClient())
@@ -187,7 +187,7 @@ namespace PelviLin.WebAPI.Form.Payment
                      if (response.IsSuccessStatusCode)
                      {
                         jsonContent = response.Content.ReadAsStringAsync().Result;
-                        lst = serializer.Deserialize<PaymentResponse>(jsonContent);
+                        paymentResponse = serializer.Deserialize<PaymentResponse>(jsonContent);
                      }
                   }
 

@@ -57,11 +57,10 @@ namespace PelviLin.WebAPI.Form.Payment
 
      public void CreateTopUpOrder()
         {
-            string walletID  = Convert.ToString(Request.QueryString["walletID"]);
-            string userID = Convert.ToString(Request.QueryString["userID"]);
-            string campaignID = Convert.ToString(Request.QueryString["campaignID"]);
+            string walletID  = Request.QueryString["walletID"];
+            string userID = Request.QueryString["userID"];
             UserID = userID;
-            CampaignID = campaignID;
+            CampaignID = Request.QueryString["campaignID"];
             string domainName = string.Empty;
             string baseApiUrl = ConfigurationManager.AppSettings["baseApiUrl"].ToString();
             try
@@ -75,14 +74,14 @@ namespace PelviLin.WebAPI.Form.Payment
                     if (response.IsSuccessStatusCode)
                     {
                         string json = response.Content.ReadAsStringAsync().Result;
-                        dynamic logs = JsonConvert.DeserializeObject(json);
+                        dynamic topUpOrder = JsonConvert.DeserializeObject(json);
 
-                        orderId = logs.id;
-                        Amount = logs.amount;
-                        domainName = logs.domainName;
+                        orderId = topUpOrder.id;
+                        Amount = topUpOrder.amount;
+                        domainName = topUpOrder.domainName;
                         string ReturnWalletRZURL = ConfigurationManager.AppSettings["ReturnWalletURL"].ToString();
                         ReturnWalletRZURL = ReturnWalletRZURL.Replace("domain", domainName);
-                        ReturnWalletURL = ReturnWalletRZURL.ToString();
+                        ReturnWalletURL = ReturnWalletRZURL;
                     }
                     else
                     {
@@ -131,7 +130,7 @@ namespace PelviLin.WebAPI.Form.Payment
                             string baseApiUrl = ConfigurationManager.AppSettings["baseApiUrl"].ToString();
                             var serializer = new JavaScriptSerializer();
                             string jsonContent = string.Empty;
-                            Models.PaymentResponse lst = new Models.PaymentResponse();
+                            Models.PaymentResponse paymentResponse = new Models.PaymentResponse();
 
 
                             using (var httpClient = new HttpClient())
@@ -145,7 +144,7 @@ namespace PelviLin.WebAPI.Form.Payment
                                 if (response.IsSuccessStatusCode)
                                 {
                                     jsonContent = response.Content.ReadAsStringAsync().Result;
-                                    lst = serializer.Deserialize<PaymentResponse>(jsonContent);
+                                    paymentResponse = serializer.Deserialize<PaymentResponse>(jsonContent);
                                 }
                             }
 
