@@ -28,12 +28,12 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
         {
             // One query fetches whichever of the two fixed ids already exist, so each is added
             // only when missing.
-            var actionIds = await _dbContext.EmployeeScheduleItems.Where(x => x.Id == GuidConstants.DoubleAssignmentGuid || x.Id == GuidConstants.OccupiedGuid).Select(x => x.Id).ToListAsync(ct);
+            var existingIds = await _dbContext.EmployeeScheduleItems.Where(x => x.Id == GuidConstants.DoubleAssignmentGuid || x.Id == GuidConstants.OccupiedGuid).Select(x => x.Id).ToListAsync(ct);
 
-            if (!actionIds.Contains(GuidConstants.DoubleAssignmentGuid))
+            if (!existingIds.Contains(GuidConstants.DoubleAssignmentGuid))
             {
                 // System items are seeded without a Code, so they keep the empty default.
-                var dbe = new EmployeeScheduleItemRecord
+                var systemItem = new EmployeeScheduleItemRecord
                 {
                     Id = GuidConstants.DoubleAssignmentGuid,
                     Description = "Double",
@@ -41,11 +41,11 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
                     Hours = 0,
                     IsSystem = true
                 };
-                _dbContext.EmployeeScheduleItems.Add(dbe);
+                _dbContext.EmployeeScheduleItems.Add(systemItem);
             }
-            if (!actionIds.Contains(GuidConstants.OccupiedGuid))
+            if (!existingIds.Contains(GuidConstants.OccupiedGuid))
             {
-                var dbe = new EmployeeScheduleItemRecord
+                var systemItem = new EmployeeScheduleItemRecord
                 {
                     Id = GuidConstants.OccupiedGuid,
                     Description = "Occupied",
@@ -53,7 +53,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.EmployeeScheduleItems
                     Hours = 0,
                     IsSystem = true
                 };
-                _dbContext.EmployeeScheduleItems.Add(dbe);
+                _dbContext.EmployeeScheduleItems.Add(systemItem);
             }
             // Both inserts are saved together; when both already exist this saves nothing.
             await _dbContext.SaveChangesAsync(ct);

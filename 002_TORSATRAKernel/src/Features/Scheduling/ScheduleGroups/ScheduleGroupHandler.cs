@@ -65,9 +65,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
 
                 // Department was never loaded here, so the returned DTO carries a null Department
                 // and only DepartmentId.
-                var result = ScheduleGroupProjections.ToDto(newRecord);
-
-                return Result.Ok(result);
+                return Result.Ok(ScheduleGroupProjections.ToDto(newRecord));
             }
             catch (Exception ex)
             {
@@ -127,9 +125,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.ScheduleGroups
 
                 // Department is not loaded after the edit. It stays null unless it was already
                 // tracked in this context.
-                var result = ScheduleGroupProjections.ToDto(item);
-
-                return Result.Ok(result);
+                return Result.Ok(ScheduleGroupProjections.ToDto(item));
             }
             catch (Exception ex)
             {

@@ -98,9 +98,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             await _dbContext.AddAsync(newRecord);
             await _dbContext.SaveChangesAsync();
 
-            ScheduleItemDto result = YearScheduleItemProjections.ToDto(newRecord);
-
-            return Result.Ok(result);
+            return Result.Ok(YearScheduleItemProjections.ToDto(newRecord));
         }
         catch (Exception exception)
         {
@@ -192,9 +190,7 @@ public class YearScheduleItemHandler : IYearScheduleItemHandler
             _dbContext.Update(item);
             await _dbContext.SaveChangesAsync();
 
-            ScheduleItemDto result = YearScheduleItemProjections.ToDto(item);
-
-            return Result.Ok(result);
+            return Result.Ok(YearScheduleItemProjections.ToDto(item));
         }
         catch (Exception exception)
         {
