@@ -6,6 +6,7 @@ using TORSATRA.Kernel.Features.Basic.Employees;
 using TORSATRA.Kernel.Features.Basic.Projects;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
 using TORSATRA.Shared.Features.Scheduling.Contracts;
+using TORSATRA.Shared.General.Constants;
 using TORSATRA.Shared.General.Enumerations;
 using TORSATRA.Shared.Helpers;
 
@@ -251,7 +252,7 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             {
                 gridMatrix.SetColumn(0, new DataObjects.GridColumn
                 {
-                    Size = 200
+                    Size = DrawingContants.NameGridWidth
                 });
                 sizeStart = 1;
             }
@@ -259,11 +260,11 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             {
                 gridMatrix.SetColumn(0, new DataObjects.GridColumn
                 {
-                    Size = 250
+                    Size = DrawingContants.ProjectGridWidth
                 });
                 gridMatrix.SetColumn(1, new DataObjects.GridColumn
                 {
-                    Size = 200
+                    Size = DrawingContants.NameGridWidth
                 });
                 sizeStart = 2;
             }
@@ -273,7 +274,7 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             {
                 gridMatrix.SetColumn(col, new DataObjects.GridColumn
                 {
-                    Size = 25
+                    Size = DrawingContants.ScheduleGridWidth
                 });
             }
 
@@ -334,14 +335,14 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             var weekCount = (endDate.DayNumber - startDate.DayNumber + 3) / 7;
             gridMatrix.SetColumn(0, new DataObjects.GridColumn
             {
-                Size = 200
+                Size = DrawingContants.NameGridWidth
             });
             //Date Column
             for(int col = 1; col < ((weekCount * 5) + 2); col++)
             {
                 gridMatrix.SetColumn(col, new DataObjects.GridColumn
                 {
-                    Size = 25
+                    Size = DrawingContants.ScheduleGridWidth
                 });
             }
 
@@ -531,11 +532,11 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             //Date Column
             gridMatrix.SetColumn(0, new DataObjects.GridColumn
             {
-                Size = 250
+                Size = DrawingContants.ProjectGridWidth
             });
             gridMatrix.SetColumn(1, new DataObjects.GridColumn
             {
-                Size = 200
+                Size = DrawingContants.NameGridWidth
             });
             // Two name columns, then weekCount*5 + 1 date columns of width 25, starting at column
             // 2.
@@ -543,7 +544,7 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             {
                 gridMatrix.SetColumn(col, new DataObjects.GridColumn
                 {
-                    Size = 25
+                    Size = DrawingContants.ScheduleGridWidth
                 });
             }
 
@@ -781,17 +782,17 @@ internal class ScheduleMatrixBuilder : IScheduleMatrixBuilder
             //Date Column
             gridMatrix.SetColumn(0, new DataObjects.GridColumn
             {
-                Size = 250
+                Size = DrawingContants.ProjectGridWidth
             });
             gridMatrix.SetColumn(1, new DataObjects.GridColumn
             {
-                Size = 200
+                Size = DrawingContants.NameGridWidth
             });
             for(int col = 2; col < ((weekCount * 5) + 3); col++)
             {
                 gridMatrix.SetColumn(col, new DataObjects.GridColumn
                 {
-                    Size = 25
+                    Size = DrawingContants.ScheduleGridWidth
                 });
             }
 
