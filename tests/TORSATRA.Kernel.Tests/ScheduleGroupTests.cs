@@ -1,3 +1,5 @@
+using Microsoft.Extensions.DependencyInjection;
+using TORSATRA.Kernel.Context;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroupEmployee;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroupProject;
 using TORSATRA.Kernel.Features.Scheduling.ScheduleGroups;
@@ -48,6 +50,12 @@ public class ScheduleGroupTests(KernelFixture kernel)
         MasterDataKit.Ok(await processor.RemoveAsync(new RemoveScheduleGroupEmployeeCommand(group.Id, linked.Id), kernel.User, default));
         Assert.Empty(MasterDataKit.Ok(await processor.GetByScheduleGroupAsync(group.Id, kernel.User, default)));
         Assert.Equal(2, MasterDataKit.Ok(await processor.GetAvailibleEmployees(new GetAvailibleEmployeesCommand(group.Id, department.Id), kernel.User, default)).Count);
+
+        // A database that fails during the existence checks gives the exception error, not an exception.
+        using var scope = kernel.App.Services.CreateScope();
+        await scope.ServiceProvider.GetRequiredService<ApplicationDbContext>().DisposeAsync();
+        MasterDataKit.Fails(await scope.ServiceProvider.GetRequiredService<IScheduleGroupEmployeeProcessor>()
+            .AddAsync(new AddScheduleGroupEmployeeCommand(group.Id, other.Id), kernel.User, default), "System exception detected");
     }
 
     [Fact]

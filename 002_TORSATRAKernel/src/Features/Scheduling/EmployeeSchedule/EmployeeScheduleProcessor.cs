@@ -103,7 +103,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result> RemoveAsync(RemoveEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Delete);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");
@@ -126,7 +126,7 @@ public class EmployeeScheduleProcessor : IEmployeeScheduleProcessor
     /// <inheritdoc/>
     public async Task<Result> RemoveRangeAsync(RemoveRangeEmployeeScheduleCommand command, IUserContext userContext, CancellationToken ct)
     {
-        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Create);
+        var hasRight = _rightChecker.HasRight(userContext, UserRightsConstants.EmployeeProjectSchedule, UserRightFlags.Delete);
         if (!hasRight)
         {
             return Result.Fail("Common.RightsConflict");

@@ -47,7 +47,7 @@ public class ProjectHoursProcessor : IProjectHoursProcessor
 
     public async Task<Result<ProjectHoursDto>> EditAsync(EditProjectHoursCommand command, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Create))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Edit))
         {
             return Result.Fail("Common.RightsConflict");
         }
@@ -88,7 +88,7 @@ public class ProjectHoursProcessor : IProjectHoursProcessor
 
     public async Task<Result> RemoveAsync(Guid id, IUserContext userContext, CancellationToken ct)
     {
-        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Create))
+        if (!_rightChecker.HasRight(userContext, UserRightsConstants.ProjectHours, UserRightFlags.Delete))
         {
             return Result.Fail("Common.RightsConflict");
         }

@@ -45,28 +45,28 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Missing"));
         }
         
-        // Verify if Schedule Group is available in db
-        
-        bool scheduleGroupExist = await _dbContext.ScheduleGroups
-                                                  .AnyAsync(p => p.Id == command.ScheduleGroupId);
-        
-        if (!scheduleGroupExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
-        }
-        
-        // Verify if Employee is available in db
-        
-        bool employeeExist = await _dbContext.Employees
-                                             .AnyAsync(p => p.Id == command.EmployeeId);
-        
-        if (!employeeExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
-        }
-        
         try
         {
+            // Verify if Schedule Group is available in db
+        
+            bool scheduleGroupExist = await _dbContext.ScheduleGroups
+                                                      .AnyAsync(p => p.Id == command.ScheduleGroupId);
+        
+            if (!scheduleGroupExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
+            }
+        
+            // Verify if Employee is available in db
+        
+            bool employeeExist = await _dbContext.Employees
+                                                 .AnyAsync(p => p.Id == command.EmployeeId);
+        
+            if (!employeeExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
+            }
+        
             // No check is made for an existing link with the same group and employee, so a second
             // call with the same pair tries to insert again. Whether that fails depends on
             // database constraints. Any failure is caught below and returned as the generic
@@ -136,18 +136,18 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.DepartmentId.Missing"));
         }
         
-        // Verify if the department is available in db
-        
-        bool departmentExist = await _dbContext.Departments
-                                               .AnyAsync(p => p.Id == departmentId);
-        
-        if (!departmentExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.DepartmentId.Invalid"));
-        }
-        
         try
         {
+            // Verify if the department is available in db
+        
+            bool departmentExist = await _dbContext.Departments
+                                                   .AnyAsync(p => p.Id == departmentId);
+        
+            if (!departmentExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.DepartmentId.Invalid"));
+            }
+        
             // A link is listed for a department through its schedule group's DepartmentId, not the
             // employee's own department. Links whose schedule group is missing, or whose employee
             // is inactive, are left out. An existing department with no matching links gives an
@@ -176,18 +176,18 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Missing"));
         }
         
-        // Verify if Employee is available in db
-        
-        bool employeeExist = await _dbContext.Employees
-                                             .AnyAsync(p => p.Id == employeeId);
-        
-        if (!employeeExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
-        }
-        
         try
         {
+            // Verify if Employee is available in db
+        
+            bool employeeExist = await _dbContext.Employees
+                                                 .AnyAsync(p => p.Id == employeeId);
+        
+            if (!employeeExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
+            }
+        
             // Unlike the group and department lookups, this query does not filter on
             // Employee.IsActive, so links for inactive employees are included. The employee
             // existence check above also accepts inactive employees.
@@ -213,18 +213,18 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Missing"));
         }
         
-        // Verify if schedulegroup is available in db
-        
-        bool scheduleGroupExist = await _dbContext.ScheduleGroups
-                                                  .AnyAsync(p => p.Id == scheduleGroupId);
-        
-        if (!scheduleGroupExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
-        }
-        
         try
         {
+            // Verify if schedulegroup is available in db
+        
+            bool scheduleGroupExist = await _dbContext.ScheduleGroups
+                                                      .AnyAsync(p => p.Id == scheduleGroupId);
+        
+            if (!scheduleGroupExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
+            }
+        
             return Result.Ok(await _dbContext.ScheduleGroupEmployeeLinks
                                              .AsNoTracking()
                                              .Where(link => link.ScheduleGroupId == scheduleGroupId)  
@@ -261,28 +261,28 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Missing"));
         }
         
-        // Verify if Schedule Group is available in db
-        
-        bool scheduleGroupExist = await _dbContext.ScheduleGroups
-                                                  .AnyAsync(p => p.Id == command.ScheduleGroupId);
-        
-        if (!scheduleGroupExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
-        }
-        
-        // Verify if Employee is available in db
-        
-        bool employeeExist = await _dbContext.Employees
-                                             .AnyAsync(p => p.Id == command.EmployeeId);
-        
-        if (!employeeExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
-        }
-
         try
         {
+            // Verify if Schedule Group is available in db
+        
+            bool scheduleGroupExist = await _dbContext.ScheduleGroups
+                                                      .AnyAsync(p => p.Id == command.ScheduleGroupId);
+        
+            if (!scheduleGroupExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
+            }
+        
+            // Verify if Employee is available in db
+        
+            bool employeeExist = await _dbContext.Employees
+                                                 .AnyAsync(p => p.Id == command.EmployeeId);
+        
+            if (!employeeExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.EmployeeId.Invalid"));
+            }
+
             // Only the first link matching both ids is removed. If more than one row links the
             // same pair, the rest remain after a successful call.
             ScheduleGroupEmployeeRecord? record = await _dbContext.ScheduleGroupEmployeeLinks
@@ -321,18 +321,18 @@ public class ScheduleGroupEmployeeHandler : IScheduleGroupEmployeeHandler
             return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Missing"));
         }
         
-        // Verify if schedulegroup is available in db
-        
-        bool scheduleGroupExist = await _dbContext.ScheduleGroups
-                                                  .AnyAsync(p => p.Id == command.ScheduleGroupId);
-        
-        if (!scheduleGroupExist)
-        {
-            return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
-        }
-        
         try
         {
+            // Verify if schedulegroup is available in db
+        
+            bool scheduleGroupExist = await _dbContext.ScheduleGroups
+                                                      .AnyAsync(p => p.Id == command.ScheduleGroupId);
+        
+            if (!scheduleGroupExist)
+            {
+                return Result.Fail(ApplicationError.ValidationError("KernelError.ScheduleGroupEmployee.ScheduleGroupId.Invalid"));
+            }
+        
             // Returns employees with no link to this group, optionally only those whose department
             // matches DepartmentId; a null DepartmentId means all departments. Inactive employees
             // are not filtered out here, unlike most of the link queries. The sort by DisplayText

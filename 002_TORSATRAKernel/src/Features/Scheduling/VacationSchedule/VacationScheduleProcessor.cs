@@ -133,7 +133,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Create))
+                UserRightFlags.Delete))
             {
                 return Result.Fail("Common.RightsConflict");
             }
@@ -164,7 +164,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationSchedule
             if (!_rightChecker.HasRight(
                 userContext,
                 UserRightsConstants.VacationSchedule,
-                UserRightFlags.Create))
+                UserRightFlags.Delete))
             {
                 return Result.Fail("Common.RightsConflict");
             }

@@ -33,8 +33,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
 
         public async Task<Result<ScheduleItemDto>> AddAsync(AddScheduleItemCommand command, IUserContext userContext, CancellationToken ct)
         {
-            // Add, edit and remove all require the Create flag; no separate edit or delete flag is
-            // consulted.
+            // Add requires the Create flag, edit the Edit flag and remove the Delete flag.
             if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationScheduleItems, UserRightFlags.Create))
                 return Result.Fail("Common.RightsConflict");
 
@@ -59,7 +58,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
 
         public async Task<Result<ScheduleItemDto>> EditAsync(EditScheduleItemCommand command, IUserContext userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationScheduleItems, UserRightFlags.Create))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationScheduleItems, UserRightFlags.Edit))
                 return Result.Fail("Common.RightsConflict");
 
             _logger.LogDebug("Executing EditAsync({0})", command);
@@ -111,7 +110,7 @@ namespace TORSATRA.Kernel.Features.Scheduling.VacationScheduleItems
 
         public async Task<Result> RemoveAsync(Guid id, IUserContext userContext, CancellationToken ct)
         {
-            if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationScheduleItems, UserRightFlags.Create))
+            if (!_rightChecker.HasRight(userContext, UserRightsConstants.VacationScheduleItems, UserRightFlags.Delete))
                 return Result.Fail("Common.RightsConflict");
 
             _logger.LogDebug("Executing RemoveAsync({0})", id);
