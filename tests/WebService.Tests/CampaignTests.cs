@@ -123,6 +123,10 @@ public class CampaignTests(WebServiceFixture site)
         var shirt = new { UserId = Admin(), CampaignId = campaign, ProductId = new[] { site.ShirtID } };
         await site.Send(HttpMethod.Post, "CampaignProductAll", shirt);
         async Task<bool> Excluded() => (bool)(await site.Get($"CampaignProduct/{campaign}/{site.CustomerID}"))![0]!["IsExcluded"]!;
+        Assert.True((bool)(await site.Send(HttpMethod.Post, "IncludeProductALL", shirt))!);
+        Assert.False(await Excluded());
+        Assert.True((bool)(await site.Send(HttpMethod.Post, "ExcludeProductALL", shirt))!);
+        Assert.True(await Excluded());
         Assert.True((bool)(await site.Send(HttpMethod.Post, "ExcludeProductALL", shirt))!);
         Assert.True(await Excluded());
         Assert.True((bool)(await site.Send(HttpMethod.Post, "IncludeProductALL", shirt))!);

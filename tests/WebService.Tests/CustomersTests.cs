@@ -139,10 +139,12 @@ public class CustomersTests(WebServiceFixture site)
     [Fact]
     public async Task BankRequestIsEncryptedAndDecrypted()
     {
-        var sealedRequest = await Encrypt("Amount=100&Account=12345");
+        var plain = $"Amount=100&Account={site.Tag}";
+        var sealedRequest = await Encrypt(plain);
         var opened = await site.Send(HttpMethod.Post, "customer/DecryptRequest",
             new { Data = Uri.UnescapeDataString((string)sealedRequest["Data"]!), Key = Uri.UnescapeDataString((string)sealedRequest["Key"]!) });
-        Assert.Equal("Amount=100&Account=12345", (string)opened!["Data"]!);
+        Assert.Equal(plain, (string)opened!["Data"]!);
+        Assert.DoesNotContain(plain, File.ReadAllText(Path.Combine(site.Root, "001_WebService/src/WebService/App_Data/Logs/webservice.log")));
     }
 
     [Fact]
@@ -160,6 +162,7 @@ public class CustomersTests(WebServiceFixture site)
         Assert.True((bool)verified["IsParentAccessing"]!);
         await Task.Delay(1100); // a token is made of the time to the second
         Assert.Equal((long)user["UserID"]!, (long)(await site.Get(token))!["UserID"]!);
-        Assert.Equal(0, (int)(await site.Get($"customer/VerifySmartWorkToken?ClientToken={Uri.EscapeDataString((string)user["Token"]!)}"))!["UserID"]!);
+        var refused = await site.Http.GetAsync(WebServiceFixture.Api + $"customer/VerifySmartWorkToken?ClientToken={Uri.EscapeDataString((string)user["Token"]!)}");
+        Assert.Equal(HttpStatusCode.BadRequest, refused.StatusCode);
     }
 }

@@ -1,5 +1,8 @@
 using System.Net;
 using System.Net.Http.Json;
+using System.Security.Cryptography;
+using System.Text;
+using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 
@@ -45,6 +48,7 @@ public class PaymentTests(WebServiceFixture site)
     public async Task PaymentInfoIsKept()
     {
         var reference = Reference();
+        site.Sql("INSERT OR IGNORE INTO PaymentInfo (PaymentInfoID) VALUES (40000)"); // ids past 32767 are kept as well
         Assert.True((bool)(await site.Send(HttpMethod.Post, "Payment/PaymentInfoInsert", new { OrderIdRewardKart = reference, Amt = 12.5, F_Code = "i" }))!["IsSuccess"]!);
         Assert.Equal(12.5, Kept(reference, "Amt"));
     }
@@ -118,16 +122,23 @@ public class PaymentTests(WebServiceFixture site)
     }
 
     [Fact]
-    public async Task WebhookCapturesAnAuthorizedPayment()
+    public async Task WebhookCapturesAnAuthorizedPaymentThatItsSignatureVouchesFor()
     {
-        var reference = Reference();
-        var (order, payment) = await Pay(20000, "wallet", "authorized", reference);
-        var request = new HttpRequestMessage(HttpMethod.Post, WebServiceFixture.Api + "Payment/RazorpayWebHookEvent")
+        async Task Notify(string reference, string payment, string secret)
         {
-            Content = JsonContent.Create(new { payload = new { payment = new { entity = new { id = payment, status = "authorized", notes = new { ReferenceNumber = reference } } } } })
-        };
-        request.Headers.Add("x-razorpay-signature", "signature");
-        Assert.Equal(HttpStatusCode.NoContent, (await site.Http.SendAsync(request)).StatusCode);
+            var body = JsonSerializer.Serialize(new { payload = new { payment = new { entity = new { id = payment, status = "authorized", notes = new { ReferenceNumber = reference } } } } });
+            var request = new HttpRequestMessage(HttpMethod.Post, WebServiceFixture.Api + "Payment/RazorpayWebHookEvent")
+            {
+                Content = new StringContent(body, Encoding.UTF8, "application/json")
+            };
+            request.Headers.Add("x-razorpay-signature", Convert.ToHexStringLower(HMACSHA256.HashData(Encoding.UTF8.GetBytes(secret), Encoding.UTF8.GetBytes(body))));
+            Assert.Equal(HttpStatusCode.NoContent, (await site.Http.SendAsync(request)).StatusCode);
+        }
+        var (reference, forged) = (Reference(), Reference());
+        var (order, payment) = await Pay(20000, "wallet", "authorized", reference);
+        await Notify(forged, payment, "not the webhook secret");
+        Assert.Null(Kept(forged, "F_Code"));
+        await Notify(reference, payment, "standin-webhook"); // the webhook secret of Web.config
         Assert.Equal($"t {order} paytm", Kept(reference, "F_Code || ' ' || mmp_Transaction || ' ' || BankName"));
     }
 

@@ -19,10 +19,11 @@ public class VoucherTests(WebServiceFixture site)
 
     private async Task<long> Import()
     {
-        async Task<long> Add(string id) => (long)(await (await site.Http.PostAsJsonAsync(Provider + "_catalogue", new
+        async Task<long> Add(string id, string price = "300") => (long)(await (await site.Http.PostAsJsonAsync(Provider + "_catalogue", new
         {
-            external_product_id = id, name = $"Card {id}", brandName = $"Brand {site.Tag}", category = $"Cat {site.Tag}", price = "300", source = "9"
+            external_product_id = id, name = $"Card {id}", brandName = $"Brand {site.Tag}", category = $"Cat {site.Tag}", price, source = "9"
         })).Content.ReadFromJsonAsync<JsonNode>())!["id"]!;
+        await Add($"S-{site.Tag}", "299.50"); // can't be imported: the import goes on without it
         var id = await Add($"S-{site.Tag}");
         await Add($"N-{site.Tag}");
         foreach (var job in new[] { "GetCategoryList", "GetBrandList", "GetBrandProductMapping", "GetCategoryProductMapping", "GetProductList" })

@@ -162,11 +162,22 @@ namespace DataLayer
                 ("@campaign", campaignId), ("@product", productId)) > 0 ? 2 : 1);
         }
 
-        /// <summary>Excludes the campaign's product, or includes it again when it is excluded: 2 done, 1 when it is not in the campaign.</summary>
+        /// <summary>Excludes the campaign's product: 2 done, 1 when it is not in the campaign.</summary>
         public Task<int> ExcludeProductAll(int productId, int campaignId, int userId)
         {
-            return Task.FromResult(Database.Execute("UPDATE CampaignProducts SET IsExcluded = 1 - IsExcluded, UserID = @user WHERE CampaignID = @campaign AND ProductID = @product",
-                ("@campaign", campaignId), ("@product", productId), ("@user", userId)) > 0 ? 2 : 1);
+            return SetExcluded(productId, campaignId, userId, true);
+        }
+
+        /// <summary>Includes the campaign's product again: 2 done, 1 when it is not in the campaign.</summary>
+        public Task<int> IncludeProductAll(int productId, int campaignId, int userId)
+        {
+            return SetExcluded(productId, campaignId, userId, false);
+        }
+
+        private static Task<int> SetExcluded(int productId, int campaignId, int userId, bool excluded)
+        {
+            return Task.FromResult(Database.Execute("UPDATE CampaignProducts SET IsExcluded = @excluded, UserID = @user WHERE CampaignID = @campaign AND ProductID = @product",
+                ("@campaign", campaignId), ("@product", productId), ("@user", userId), ("@excluded", excluded)) > 0 ? 2 : 1);
         }
 
         /// <summary>One page of the products mapped to campaigns by the user (by anyone for 0).</summary>

@@ -939,6 +939,7 @@ namespace WebService.Controllers
 									}
 									
 									Task VoucherCodes = new UsersController().VoucherCodeUserMail(GetBulkOrderDetails.UserName, GetBulkOrderDetails.CustomerId, GetBulkOrderDetails.ProductName, GetBulkOrderDetails.Email, GetBulkOrderDetails.CompanyName, "en", GetBulkOrderDetails.Amount, GetBulkOrderDetails.GiftCardNumber, GetBulkOrderDetails.CardPIN, GetBulkOrderDetails.DomainName, "VoucherCode_DigitalOrder", "", GetBulkOrderDetails.Termandconditionlink, null);
+									VoucherCodes.Wait();
 
 									if (voucherCodeResponse.Messgae == "Fail")
                                     {

@@ -283,7 +283,7 @@ namespace WebService.Controllers
             for (int i = 0; i < objCampaignProductList.ProductId.Length; i++)
             {
                 ProductId = Convert.ToInt32(objCampaignProductList.ProductId[i]);
-                DeleteCampainProduct = await new CampaignBO().ExcludeProductAll(ProductId, objCampaignProductList.CampaignId, objCampaignProductList.UserId);
+                DeleteCampainProduct = await new CampaignBO().IncludeProductAll(ProductId, objCampaignProductList.CampaignId, objCampaignProductList.UserId);
             }
 
             if (DeleteCampainProduct == 1)

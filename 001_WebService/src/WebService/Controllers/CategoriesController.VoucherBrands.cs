@@ -78,6 +78,8 @@ namespace WebService.Controllers
 
                 foreach (var item in data)
                 {
+                    id = 0;
+                    parent_id = 0;
                     if (item.id != null)
                     {
                         id = item.id;

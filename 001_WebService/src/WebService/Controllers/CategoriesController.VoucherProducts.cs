@@ -173,7 +173,7 @@ namespace WebService.Controllers
                      // saved. All other entries are dropped without a record.
                      if(ProductIDManual != "")
                     {
-                        CreationError ObjCreationError = null;
+                        CreationError ObjCreationError = new CreationError();
 
                         try {
 

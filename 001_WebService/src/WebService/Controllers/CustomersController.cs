@@ -1055,7 +1055,7 @@ namespace WebService.Controllers
             byte[] encMessage = null;
             try
             {
-                CommonUtils.WriteLogFile("Step1::encrypt", Convert.ToString(plaintext));
+                CommonUtils.WriteLogFile("Step1::encrypt", Convert.ToString(plaintext.Length));
                 javax.crypto.Cipher cipher = javax.crypto.Cipher.getInstance("AES/GCM/NoPadding");
                 javax.crypto.spec.SecretKeySpec keySpec = new javax.crypto.spec.SecretKeySpec(key, "AES");
                 javax.crypto.spec.GCMParameterSpec gCMParameterSpec = new javax.crypto.spec.GCMParameterSpec(128, IV);
@@ -1192,7 +1192,7 @@ namespace WebService.Controllers
             EncResponse encResponse = new EncResponse();
             try
             {
-                CommonUtils.WriteLogFile("Step1::EncryptRequest", Convert.ToString(RequestData.Data));
+                CommonUtils.WriteLogFile("Step1::EncryptRequest", Convert.ToString(RequestData.Data.Length));
                 INBEncDecRequest objAESKeyGen = AESSymenticKeyGeneration();
 
                 encResponse.Data = encrypt(RequestData.Data, objAESKeyGen.SecretKey, AesGcmIV); ;
@@ -1361,7 +1361,7 @@ namespace WebService.Controllers
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is HttpResponseException))
             {
                 CommonUtils.Log4NetWriteException(System.Reflection.MethodBase.GetCurrentMethod().Name, ex, "LinkNetworkAPIRequestProcess");
             }

@@ -69,6 +69,18 @@ namespace WebService.Controllers
 
                 IEnumerable<string> headerValues = Request.Headers.GetValues("x-razorpay-signature");
                 var signature = headerValues.FirstOrDefault();
+                using (HMACSHA256 hmac = new HMACSHA256(System.Text.Encoding.UTF8.GetBytes(RazorpayWebhookSecret)))
+                {
+                    // The gateway signs the body as it was sent, with the webhook's secret.
+                    System.IO.Stream body = HttpContext.Current.Request.InputStream;
+                    body.Position = 0;
+                    string expected = BitConverter.ToString(hmac.ComputeHash(body)).Replace("-", "").ToLowerInvariant();
+                    if (signature != expected)
+                    {
+                        CommonUtils.Log4NetWriteInformation("RazorpayWebHookEvent: the signature does not match the body", "PelviLinBOPaymentExceptionLog");
+                        return;
+                    }
+                }
 
                 System.Threading.Thread.Sleep(6000);
 

@@ -23,6 +23,7 @@ namespace WebService.Controllers
         string RazorPayAuthorized = System.Configuration.ConfigurationManager.AppSettings["RazorPayAuthorized"].ToString();
         string RazorPayKey = System.Configuration.ConfigurationManager.AppSettings["RazorPayKey"].ToString();
         string RazorPaySecret = System.Configuration.ConfigurationManager.AppSettings["RazorPaySecret"].ToString();
+        string RazorpayWebhookSecret = System.Configuration.ConfigurationManager.AppSettings["RazorpayWebhookSecret"].ToString();
 
         /// <summary>
         /// Static, so read once per AppDomain; config edits apply only after restart.

@@ -30,7 +30,7 @@ namespace WebService.Controllers
                 var paymentIDResponse = new Razorpay().PaymentInfoInsert(req);
                 if (paymentIDResponse != null)
                 {
-                    if (Convert.ToInt16(paymentIDResponse) > 0)
+                    if (Convert.ToInt32(paymentIDResponse) > 0)
                     {
                         returnResponse.IsSuccess = true;
                         returnResponse.SuccessMessage = "Successfully inserted.";
