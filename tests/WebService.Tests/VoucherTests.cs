@@ -23,8 +23,8 @@ public class VoucherTests(WebServiceFixture site)
         {
             external_product_id = id, name = $"Card {id}", brandName = $"Brand {site.Tag}", category = $"Cat {site.Tag}", price, source = "9"
         })).Content.ReadFromJsonAsync<JsonNode>())!["id"]!;
-        await Add($"S-{site.Tag}", "299.50"); // can't be imported: the import goes on without it
-        var id = await Add($"S-{site.Tag}");
+        await Add($"S-{site.Tag}", ""); // can't be imported: the import goes on without it
+        var id = await Add($"S-{site.Tag}", "299.50");
         await Add($"N-{site.Tag}");
         foreach (var job in new[] { "GetCategoryList", "GetBrandList", "GetBrandProductMapping", "GetCategoryProductMapping", "GetProductList" })
             Assert.Equal(HttpStatusCode.NoContent, (await site.Http.GetAsync(WebServiceFixture.Api + "Categories/" + job)).StatusCode);

@@ -249,9 +249,8 @@ namespace WebService.Controllers
                             };
                             if (item.price != null)
                             {
-                                // The supplier price is converted to Int32 before it becomes a
-                                // decimal, so MRP only ever holds a whole number.
-                                product.MRP = Convert.ToDecimal(Convert.ToInt32(item.price));
+                                // The supplier price keeps its cents.
+                                product.MRP = Convert.ToDecimal(item.price, System.Globalization.CultureInfo.InvariantCulture);
                             }
                             else
                             {
